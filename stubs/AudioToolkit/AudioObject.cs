@@ -1,0 +1,7 @@
+// Stand-in for Audio Toolkit's AudioObject (own code, written from the game's calls): the component of
+// a playing sound. The stand-in's AudioController plays nothing, so none is ever made.
+using UnityEngine;
+
+public class AudioObject : MonoBehaviour
+{
+}

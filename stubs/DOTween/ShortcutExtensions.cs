@@ -1,0 +1,15 @@
+// Stand-in for DOTween's shortcut extensions on engine objects (own code, written from the game's calls).
+using UnityEngine;
+
+namespace DG.Tweening
+{
+	public static class ShortcutExtensions
+	{
+		public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+		{
+			PunchTweener tween = new PunchTweener(target, punch, duration, vibrato, elasticity, snapping);
+			DOTween.Add(tween);
+			return tween;
+		}
+	}
+}

@@ -1,0 +1,41 @@
+// The player's scene table: what each scene of the game holds (own code, written from the game's scripts).
+using System;
+using System.Collections.Generic;
+
+namespace Player
+{
+    /// <summary>One scene: the game scripts on its root object, and the objects those scripts look up by name.</summary>
+    public sealed class SceneDef
+    {
+        public readonly string Name;
+        public readonly string Root;
+        public readonly string[] Scripts;
+        public readonly string[] Lookups;
+
+        public SceneDef(string name, string root, string[] scripts, params string[] lookups)
+        {
+            Name = name;
+            Root = root;
+            Scripts = scripts;
+            Lookups = lookups;
+        }
+    }
+
+    public static class Scenes
+    {
+        // Scripts are named, not typed, so a class that is not (yet) in the build leaves its scene empty.
+        // Board scenes name their root object GAMEMANAGER.
+        public static readonly SceneDef[] Table =
+        {
+            new SceneDef("Splash", "SplashManager", new[] { "SplashManager" }),
+            new SceneDef("Credit", "CreditsManager", new[] { "CreditsManager" }),
+        };
+
+        public static SceneDef Find(string name)
+        {
+            foreach (SceneDef d in Table)
+                if (string.Equals(d.Name, name, StringComparison.OrdinalIgnoreCase)) return d;
+            return null;
+        }
+    }
+}

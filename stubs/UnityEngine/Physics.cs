@@ -1,0 +1,34 @@
+// Stand-in for the Unity engine's Rigidbody, AudioSource and Animation (own code, written from the game's calls).
+namespace UnityEngine
+{
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    /// <summary>
+    /// A body keeps its settings and the impulses it was given. There is no physics world (no table,
+    /// walls or gravity here), so a body keeps the pose that code gives it.
+    /// </summary>
+    public class Rigidbody : Component
+    {
+        public bool isKinematic;
+        public bool useGravity = true;
+        public Vector3 velocity;
+        public Vector3 angularVelocity;
+
+        public void AddForce(Vector3 force, ForceMode mode) { if (!isKinematic) velocity = velocity + force; }
+        public void AddTorque(Vector3 torque, ForceMode mode) { if (!isKinematic) angularVelocity = angularVelocity + torque; }
+        public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
+    }
+
+    /// <summary>A sound source: no audio device, it keeps its settings.</summary>
+    public class AudioSource : Behaviour
+    {
+        public float pitch = 1f;
+    }
+
+    /// <summary>Plays named clips: there is no animation data, so it only records the last one played.</summary>
+    public class Animation : Behaviour
+    {
+        internal string playing;
+        public bool Play(string animation) { playing = animation; return true; }
+    }
+}
