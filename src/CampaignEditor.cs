@@ -1215,6 +1215,7 @@ public class CampaignEditor : MonoBehaviour
 		{
 			GlobalData.campaignDialogs[1 + i] = result[5 + i + sumi];
 			GlobalData.campaignLevels[i + 1] = result[6 + i + sumi];
+			GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[i + 1];
 			SaveLevel.SaveLevelToPrefs("CampaignMap" + (i + 2));
 			sumi++;
 		}

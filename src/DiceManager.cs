@@ -1273,6 +1273,8 @@ private GameObject[] dataDetailsEffects = new GameObject[40];
 		holderSet2.SetActive(false);
 		dice[2].SetActive(false);
 		dice[3].SetActive(false);
+		set1full=GlobalData.playerDiceSet[0,classSelected]!=-1;
+		set2full=GlobalData.playerDiceSet[1,classSelected]!=-1;
 		if(GlobalData.playerDiceSet[0,classSelected]!=-1)
 		{
 						

@@ -5,6 +5,68 @@ using DG.Tweening;
 
 public partial class EditorManager : MonoBehaviour {
 
+	public GameObject myLoading;
+	public tk2dCamera TCAM;
+	// The tile brush buttons: 1x1 (tile1..4) and 4x4 (bigtile1..4), in the order force, wall, fire wall, water.
+	public GameObject tile1;
+	public GameObject tile2;
+	public GameObject tile3;
+	public GameObject tile4;
+	public GameObject bigtile1;
+	public GameObject bigtile2;
+	public GameObject bigtile3;
+	public GameObject bigtile4;
+
+	private int ratioHeight;
+	private float tomodX;
+	private float tomodY;
+	private Vector3 newCamPosition;
+	private float smoothMove = 0.1f;
+	private int tileToDraw;
+	// The brush size (1 or 4) and its preview.
+	private int brushSize = 1;
+	private GameObject fondDraw;
+
+	void Start () {
+		// The screen height in units of a 768-pixel short side, as on the boards.
+		ratioHeight = Mathf.CeilToInt((768f / Screen.width) * Screen.height / 64 * 64);
+		myLoading.SetActive(false);
+
+		if (GlobalData.ReloadTested) {
+			// Back from GoReload or a test play: the level saved as TEST, the camera where it was.
+			LoadLevelo.LoadGameLevelToPrefs("TEST");
+			LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, 
+				LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
+			TCAM.transform.position = new Vector3(GlobalData.BasePosX, GlobalData.BasePosY, -10);
+		} else {
+			// A new level: a 16x12 puzzle of zone 1 with an empty floor.
+			GlobalData.MAP_TYPE = 0;
+			GlobalData.DUNGEON_MODE = 1;
+			GlobalData.DUNGEON_SIZE = 1;
+			GlobalData.DUNGEON_TYPE = 1;
+			GlobalData.DUNGEON_ZONE = 1;
+			GlobalData.DUNGEON_STARTLEVEL = 1;
+			LevelData.InitBoard();
+			for (int i = 0; i < 36; i++) {
+				for (int j = 0; j < 32; j++) {
+					LevelData.dataTilesLayer[i, j] = false;
+					LevelData.dataSpecialTilesLayer[i, j] = 0;
+					LevelData.dataRandomLayer[i, j] = false;
+					LevelData.dataObjectsLayer[i, j] = "0-0-0-1";
+				}
+			}
+			CenterCamera(GlobalData.COLUMNS / 2, GlobalData.ROWS / 2);
+		}
+
+		// The tool and tile prefabs of the level's zone, mode and style.
+		EditorData.LoadResources();
+
+		// No brush is chosen yet.
+		foreach (GameObject b in new GameObject[] { tile1, tile2, tile3, tile4, bigtile1, bigtile2, bigtile3, bigtile4 }) {
+			b.GetComponent<tk2dSprite>().spriteId = 97;
+		}
+	}
+
 	void ToMain()
 	{
         // The loading panel is shown before the scene load starts.
@@ -57,6 +119,10 @@ public partial class EditorManager : MonoBehaviour {
 		}
 		
 		
+	}
+
+	private void MoveToPosition(Vector3 newPosition, float time) {
+		TCAM.transform.DOMove(newPosition, time, true).SetId("camera");
 	}
 	
 	void GoReload()
@@ -140,5 +206,42 @@ public partial class EditorManager : MonoBehaviour {
 		}
 		InitFondDraw();
 		
+	}
+
+	/// <summary>
+	/// Takes up the brush just chosen. DrawTile1 lights a button of the 1x1 row and DrawTile4 one of
+	/// the 4x4 row, neither dims the other row: when both rows are lit, the new brush is the size it
+	/// was not. The other row is dimmed and the preview becomes the selected tile of that size.
+	/// </summary>
+	private void InitFondDraw() {
+		bool small = false;
+		bool big = false;
+		foreach (GameObject b in new GameObject[] { tile1, tile2, tile3, tile4 }) {
+			if (b.GetComponent<tk2dSprite>().spriteId == 72) small = true;
+		}
+		foreach (GameObject b in new GameObject[] { bigtile1, bigtile2, bigtile3, bigtile4 }) {
+			if (b.GetComponent<tk2dSprite>().spriteId == 72) big = true;
+		}
+		if (small && big) {
+			brushSize = brushSize == 1 ? 4 : 1;
+		} else if (small) {
+			brushSize = 1;
+		} else if (big) {
+			brushSize = 4;
+		}
+
+		GameObject[] other = brushSize == 1 ? new GameObject[] { bigtile1, bigtile2, bigtile3, bigtile4 } : new GameObject[] { tile1, tile2, tile3, tile4 };
+		foreach (GameObject b in other) {
+			b.GetComponent<tk2dSprite>().spriteId = 97;
+		}
+
+		if (fondDraw != null) {
+			Destroy(fondDraw);
+		}
+		fondDraw = null;
+		if (tileToDraw >= 1 && tileToDraw <= 4) {
+			// editorItems: 4..7 the selected 1x1 tiles, 8..11 the selected 4x4 tiles.
+			fondDraw = Instantiate(EditorData.editorItems[(brushSize == 1 ? 4 : 8) + tileToDraw - 1]) as GameObject;
+		}
 	}
 }

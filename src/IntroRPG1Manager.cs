@@ -61,7 +61,7 @@ public class IntroRPG1Manager : MonoBehaviour {
 		myLoading.SetActive(true);
 		// The level index is stored before the scene change so the dungeon scene can read it after
 		// loading.
-		GlobalData.lastLevelLoad[0] = lvlnumber;
+		GlobalData.lastLevelLoad[GlobalData.VOID ? 2 : 1] = lvlnumber;
 		GlobalData.levelToLoad = "Level "+lvlnumber;
 		GlobalData.numberLevelToLoad = lvlnumber;
 		GlobalData.ReloadSavePointRPG = false;

@@ -11,5 +11,12 @@ namespace DG.Tweening
 			DOTween.Add(tween);
 			return tween;
 		}
+
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+		{
+			MoveTweener tween = new MoveTweener(target, endValue, duration, snapping);
+			DOTween.Add(tween);
+			return tween;
+		}
 	}
 }

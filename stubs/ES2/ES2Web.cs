@@ -29,10 +29,11 @@ public class ES2Web
 			string target = Engine.ServerUrl.TrimEnd('/') + new Uri(url).PathAndQuery;
 			string body = (data == null ? JValue.CreateNull() : JToken.FromObject(data)).ToString(Newtonsoft.Json.Formatting.None);
 			HttpResponseMessage reply = client.PostAsync(target, new StringContent(body, Encoding.UTF8, "application/json")).Result;
-			if (!reply.IsSuccessStatusCode) {
+			string answer = reply.Content.ReadAsStringAsync().Result;
+			if (!reply.IsSuccessStatusCode || answer != "") {   // the server script answers nothing when done
 				isError = true;
 				errorCode = ((int)reply.StatusCode).ToString();
-				error = reply.Content.ReadAsStringAsync().Result;
+				error = answer != "" ? answer : reply.ReasonPhrase;
 			}
 		} catch (Exception e) {
 			isError = true;

@@ -28,7 +28,16 @@ namespace Player
         public static readonly SceneDef[] Table =
         {
             new SceneDef("Splash", "SplashManager", new[] { "SplashManager" }),
-            new SceneDef("Credit", "CreditsManager", new[] { "CreditsManager" }),
+            new SceneDef("Credit", "CreditsManager", new[] { "CreditsManager", "BackToCredit" }),
+            new SceneDef("Intro", "IntroManager", new[] { "IntroManager", "SteamScript" }),
+            new SceneDef("SelectCoop", "StartLan", new[] { "StartLan", "BackToMain" }),
+            new SceneDef("DiceSelect", "DiceManager", new[] { "DiceManager" }),
+            new SceneDef("SelectLevelRPG1", "IntroRPG1Manager", new[] { "IntroRPG1Manager" }),
+            new SceneDef("SelectLevelRPG4", "SelectLevelManagerRPG4", new[] { "SelectLevelManagerRPG4" }),
+            new SceneDef("Dialog", "Dialog", new[] { "Dialog" }),
+            new SceneDef("DialogRPG", "Dialog", new[] { "Dialog" }),
+            new SceneDef("CampaignEditor", "CampaignEditor", new[] { "CampaignEditor" }),
+            new SceneDef("Editor", "EditorManager", new[] { "EditorManager", "EditorData" }),
         };
 
         public static SceneDef Find(string name)

@@ -41,11 +41,22 @@ namespace Player
             Engine.Output = output;
             Engine.DataPath = dataPath;
             if (serverUrl != null) Engine.ServerUrl = serverUrl;
+            else StartOwnServer();   // without --server: the web server stand-in, in this process, on a free loopback port
             Engine.SceneLoader = LoadScene;
             ResetStatics(Assembly.Load("Game"));
             Application.LoadLevel("Splash");
             Engine.Frame();   // the scene loads at the end of this frame
             Engine.Frame();   // its scripts start
+        }
+
+        static Servers.WebServer ownServer;
+
+        // A fresh one each session (its accounts and maps are kept in memory).
+        static void StartOwnServer()
+        {
+            if (ownServer != null) ownServer.Dispose();
+            ownServer = new Servers.WebServer();
+            Engine.ServerUrl = ownServer.Url;
         }
 
         // Every static field of the game back to its default, then the type initializers run again
@@ -198,17 +209,22 @@ namespace Player
 
         static bool IsUnset(object value) { return value == null || value is UnityEngine.Object && (UnityEngine.Object)value == null; }
 
-        // A field points at the scene's object of that name, or its component of that type, if there is one.
+        // A field points at the scene's object of that name; a field of a game script's type or of Camera at the
+        // scene's one of that type; any other field at a blank placeholder of its own, named after the field.
         static object Make(System.Type type, string name)
         {
             GameObject named = GameObject.Find(name);
             if (type == typeof(GameObject)) return named ?? Engine.Placeholder(name);
             if (type == typeof(Transform)) return (named ?? Engine.Placeholder(name)).transform;
+            if (type == typeof(Texture2D) || type == typeof(Texture)) return new Texture2D(1, 1) { name = name };   // missing art: a blank texture
             if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
             {
-                foreach (GameObject g in Engine.Objects())
-                    foreach (Component c in g.GetComponents<Component>())
-                        if (type.IsInstanceOfType(c)) return c;
+                Component own = named != null ? named.GetComponent(type) : null;
+                if (own != null) return own;
+                if (type.Assembly.GetName().Name == "Game" || type == typeof(Camera))
+                    foreach (GameObject g in Engine.Objects())
+                        foreach (Component c in g.GetComponents<Component>())
+                            if (type.IsInstanceOfType(c)) return c;
                 return Engine.Placeholder(name).GetComponent(type);
             }
             // Plain engine classes that a scene stores inline (GUIStyle ...) are never null there.

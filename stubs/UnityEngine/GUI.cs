@@ -37,7 +37,6 @@ namespace UnityEngine
         static readonly GUISkin defaultSkin = new GUISkin { name = "Default" };
         static readonly Dictionary<string, string> typed = new Dictionary<string, string>();
         static List<string> drawn = new List<string>();
-        static List<string> lastDrawn = new List<string>();
         static string lastLabel = "";
         internal static readonly Stack<Vector2> areas = new Stack<Vector2>();
 
@@ -50,26 +49,32 @@ namespace UnityEngine
             contentColor = Color.white;
             typed.Clear();
             drawn.Clear();
-            lastDrawn.Clear();
             areas.Clear();
         }
 
         internal static void BeginFrame()
         {
-            lastDrawn = drawn;
             drawn = new List<string>();
             lastLabel = "";
             areas.Clear();
         }
 
         /// <summary>Stand-in only: the controls drawn in the last frame, one line each (the player's show prints them).</summary>
-        public static List<string> Controls { get { return drawn.Count > 0 ? drawn : lastDrawn; } }
+        public static List<string> Controls { get { return drawn; } }
 
-        /// <summary>Stand-in only (the player's type command): false if no field with that label was drawn.</summary>
+        /// <summary>Stand-in only (the player's type command): false if no field with that label was drawn.
+        /// A label may have spaces ("type Retype Password abcd"): the longest label that starts the line wins.</summary>
         public static bool Fill(string field, string text)
         {
-            if (!Controls.Exists(c => c.StartsWith("Field " + field + " =", StringComparison.Ordinal))) return false;
-            typed[field] = text;
+            string line = field + " " + text, label = null;
+            foreach (string c in Controls)
+            {
+                if (!c.StartsWith("Field ", StringComparison.Ordinal)) continue;
+                string l = c.Substring(6, c.IndexOf(" = \"", StringComparison.Ordinal) - 6);
+                if ((line.StartsWith(l + " ", StringComparison.Ordinal) || line == l) && (label == null || l.Length > label.Length)) label = l;
+            }
+            if (label == null) return false;
+            typed[label] = line.Length > label.Length ? line.Substring(label.Length + 1) : "";
             return true;
         }
 

@@ -9,6 +9,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
         internal bool placeholder;   // missing art or a scene object: carries any component asked of it
+        internal const int PlaceholderParts = 9;
         internal bool asset;         // a prefab from Resources: not in the scene
         internal bool keepOnLoad;
         readonly Transform transformValue;
@@ -111,6 +112,10 @@ namespace UnityEngine
                 foreach (Component c in g.components)
                     if (!c.destroyed && c is T) list.Add((T)(object)c);
             }
+            // Missing art stands for a prefab made of parts: a placeholder has at least PlaceholderParts
+            // of them (the most that the game's callers index, e.g. a dice tile's nine sprites).
+            if (placeholder && !destroyed && CanAdd(typeof(T)))
+                while (list.Count < PlaceholderParts) list.Add((T)(object)AddComponent(typeof(T)));
             return list.ToArray();
         }
 

@@ -3,6 +3,12 @@ namespace UnityEngine
 {
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
+    /// <summary>The physics settings: gravity is kept (there is no physics world to pull on).</summary>
+    public static class Physics
+    {
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+    }
+
     /// <summary>
     /// A body keeps its settings and the impulses it was given. There is no physics world (no table,
     /// walls or gravity here), so a body keeps the pose that code gives it.

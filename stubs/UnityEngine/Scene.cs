@@ -13,6 +13,12 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // The old session's objects count as destroyed, so stand-ins holding them (tweens) let go.
+            foreach (GameObject g in objects)
+            {
+                foreach (Component c in g.components) c.destroyed = true;
+                g.destroyed = true;
+            }
             objects.Clear();
             pendingDestroys.Clear();
         }

@@ -10,6 +10,9 @@ public class tk2dCamera : MonoBehaviour
 
 	public tk2dCameraResolutionOverride[] resolutionOverride = { new tk2dCameraResolutionOverride() };
 
+	// The width the camera was laid out for: the player's one fixed screen.
+	public int nativeResolutionWidth = Screen.width;
+
 	void Awake() { instance = this; }
 }
 
