@@ -206,4 +206,84 @@ public partial class GameManager : MonoBehaviour
 			DrawWalls(i, j, (int)(GlobalData.DRAW_MODE.CONDUCTOR));
 		}
 	}
+
+	/// <summary>
+	/// Places the mobs, items and hero of dataObjectsLayer ("TYPE-a-b-c"): a mob is "MOB-type-
+	/// level-x" (boss from BOSSLEVEL on), an item "ITEM-code-index-x", the hero "PLAYER-0-1-0".
+	/// </summary>
+	public void InitObjects()
+	{
+		GameData.LoadResources();
+		for (int col = 0; col < GlobalData.COLUMNS; col++)
+		{
+			for (int row = 0; row < GlobalData.ROWS; row++)
+			{
+				objectsLayer[col, row] = null;
+				testValues(col, row);
+				if (indexValues[0] == "MOB")
+				{
+					GameObject[] prefabs = values[2] >= GlobalData.BOSSLEVEL ? LevelData.mobsBossPrefabs : LevelData.mobsPrefabs;
+					objectsLayer[col, row] = Instantiate(prefabs[values[1] + 1], transform.position, transform.rotation) as GameObject;
+					objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row));
+					objectsLayer[col, row].name = "mob_" + col + "_" + row;
+					world.MarkPosition(new Point3D(col, row, 0), true);
+				}
+				else if (indexValues[0] == "ITEM")
+				{
+					objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1]], transform.position, transform.rotation) as GameObject;
+					objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
+					objectsLayer[col, row].name = "item_" + col + "_" + row;
+					// Teleport pads 17-22 pair up as 1A/1B, 2A/2B, 3A/3B.
+					if (values[1] >= 17 && values[1] <= 22)
+					{
+						int slot = values[1] - 17;
+						teleportCoord[slot, 0] = col;
+						teleportCoord[slot, 1] = row;
+						if (slot == 0) teleport1A = true;
+						if (slot == 1) teleport1B = true;
+						if (slot == 2) teleport2A = true;
+						if (slot == 3) teleport2B = true;
+						if (slot == 4) teleport3A = true;
+						if (slot == 5) teleport3B = true;
+					}
+				}
+				else if (indexValues[0] == "PLAYER")
+				{
+					objectsLayer[col, row] = Instantiate(LevelData.playerPrefabs[0], transform.position, transform.rotation) as GameObject;
+					objectsLayer[col, row].name = "player";
+					objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row));
+					playerHolder = Instantiate(LevelData.playerPrefabs[16], objectsLayer[col, row].transform.position, transform.rotation) as GameObject;
+					playerHolder.name = "PlayerHolder";
+					objectsLayer[col, row].transform.parent = playerHolder.transform;
+					player = objectsLayer[col, row];
+					ombre = GameObject.Find("OmbrePlayer").GetComponent<tk2dSprite>();
+					GlobalData.PlayerPosX = col;
+					GlobalData.PlayerPosY = row;
+				}
+			}
+		}
+
+		if (!testReloadCheckpoint)
+		{
+			InitPlayerStats();
+		}
+		testQuadDark();
+	}
+
+	/// <summary>
+	/// The hero's stats at the start of a level. No source gives them: plain values by level and
+	/// class (class 0 hits harder, 1 has more defence, 3 more mana).
+	/// </summary>
+	void InitPlayerStats()
+	{
+		int level = GlobalData.PLAYER_LEVEL;
+		GlobalData.PLAYER_LIFEMAX = 30 + 10 * level;
+		GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
+		GlobalData.PLAYER_ATTACK = 4 + 2 * level + (GlobalData.PLAYER_CLASSNUM == 0 ? 1 : 0);
+		GlobalData.PLAYER_DEFENSE = 1 + level + (GlobalData.PLAYER_CLASSNUM == 1 ? 1 : 0);
+		GlobalData.PLAYER_MANAMAX = GlobalData.PLAYER_CLASSNUM == 3 ? 30 : 20;
+		GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX;
+		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK;
+		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE;
+	}
 }

@@ -77,7 +77,7 @@ public partial class GameManager : MonoBehaviour
 				StartCoroutine(WaitForButtonUp());
 			}
 
-			else if (LevelData.dataSpecialTilesLayer[GlobalData.boardX, GlobalData.boardY] == 2 && !inFight)
+			else if (LevelData.dataSpecialTilesLayer[GlobalData.boardX, GlobalData.boardY] == 2 && !inFight && !LevelData.dataDarksLayer[GlobalData.boardX, GlobalData.boardY] && pathFound != null)
 			{
 				if (!GlobalData.IceSpell)
 				{
@@ -492,6 +492,8 @@ public partial class GameManager : MonoBehaviour
 				{
 					TestPoison(1);
 
+					TestFire(1);
+
 					ShowDamages();
 				}
 				destroyWall(GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1);
@@ -548,8 +550,8 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-					stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1] = "0-0-0-1";
+					stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY + 1);
 					StartCoroutine(WaitForKeyUp2("Up"));
 				}
 			}
@@ -652,8 +654,8 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-					stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1] = "0-0-0-1";
+					stopFire(GlobalData.PlayerPosX, GlobalData.PlayerPosY - 1);
 
 					StartCoroutine(WaitForKeyUp2("Down"));
 				}
@@ -758,8 +760,8 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-					stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY] = "0-0-0-1";
+					stopFire(GlobalData.PlayerPosX + 1, GlobalData.PlayerPosY);
 					StartCoroutine(WaitForKeyUp2("Right"));
 				}
 			}
@@ -862,8 +864,8 @@ public partial class GameManager : MonoBehaviour
 				}
 				else
 				{
-					LevelData.dataObjectsLayer[GlobalData.boardX, GlobalData.boardY] = "0-0-0-1";
-					stopFire(GlobalData.boardX, GlobalData.boardY);
+					LevelData.dataObjectsLayer[GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY] = "0-0-0-1";
+					stopFire(GlobalData.PlayerPosX - 1, GlobalData.PlayerPosY);
 
 					StartCoroutine(WaitForKeyUp2("Left"));
 				}
@@ -903,7 +905,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 
-		if (Input.GetButton("InstaPotion") && !cantHitKey && GlobalData.manaTaken >= 1)
+		if (Input.GetButton("InstaPotion") && !cantHitKey && GlobalData.buyItem4)
 		{
 
 			DrinkHeal();
@@ -1022,5 +1024,21 @@ public partial class GameManager : MonoBehaviour
 		newCamPosition = new Vector3(GlobalData.BasePosX, GlobalData.BasePosY, -500.0f);
 
 		MoveToPosition(newCamPosition, smoothMove);
+	}
+
+	public void Update()
+	{
+		if (!GlobalData.questionAsk & !cantClick & !cantHitKey)
+		{
+			KeysTest();
+			detectLocation();
+			myUI.refreshInfo();
+		}
+
+		if (Input.GetButton("LoadPoint"))
+		{
+			LoadPoint();
+			StartCoroutine(WaitForKeyUp("LoadPoint"));
+		}
 	}
 }

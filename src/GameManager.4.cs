@@ -305,4 +305,122 @@ public partial class GameManager : MonoBehaviour
         }
         this.nothurt = true;
     }
+
+    void testValues(int x, int y)
+    {
+        indexValues = LevelData.dataObjectsLayer[x, y].Split(chArray);
+        values[1] = int.Parse(indexValues[1]);
+        values[2] = int.Parse(indexValues[2]);
+        values[3] = int.Parse(indexValues[3]);
+    }
+
+    void testValues2(int x, int y)
+    {
+        indexValues2 = LevelData.dataObjectsLayer[x, y].Split(chArray);
+        values2[1] = int.Parse(indexValues2[1]);
+        values2[2] = int.Parse(indexValues2[2]);
+        values2[3] = int.Parse(indexValues2[3]);
+    }
+
+    void testIndex(int x, int y)
+    {
+        indexTest = LevelData.dataObjectsLayer[x, y].Split(chArray);
+    }
+
+    void DestroyTagObjects(string tag)
+    {
+        foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag))
+        {
+            Destroy(go);
+        }
+    }
+
+    /// <summary>
+    /// Traces the path from the hero to the cell under the cursor (boardX, boardY). The target
+    /// itself counts as free, so walls, mobs and items can be reached. aPathX/aPathY hold the
+    /// cells from the hero (index 0) to the target; toMoveNumbers is the number of steps.
+    /// </summary>
+    void TracePath()
+    {
+        aPathX.Clear();
+        aPathY.Clear();
+        aDir.Clear();
+        aMobX.Clear();
+        aMobY.Clear();
+        toMoveNumbers = 0;
+        DestroyTagObjects("path");
+
+        Point3D target = new Point3D(GlobalData.boardX, GlobalData.boardY, 0);
+        bool targetBlocked = !world.PositionIsFree(target);
+        if (!LevelData.dataDarksLayer[GlobalData.boardX, GlobalData.boardY]) world.MarkPosition(target, false);
+        pathFound = PathFinder.FindPath(world, new Point3D(GlobalData.PlayerPosX, GlobalData.PlayerPosY, 0), target);
+        if (targetBlocked) world.MarkPosition(target, true);
+        if (pathFound == null) return;
+
+        for (SearchNode n = pathFound; n != null; n = n.next)
+        {
+            aPathX.Add(n.position.X);
+            aPathY.Add(n.position.Y);
+            if (n.next != null)
+            {
+                // 0 up, 1 down, 2 right, 3 left
+                int dx = n.next.position.X - n.position.X;
+                int dy = n.next.position.Y - n.position.Y;
+                aDir.Add(dy > 0 ? 0 : dy < 0 ? 1 : dx > 0 ? 2 : 3);
+            }
+        }
+        toMoveNumbers = aPathX.Count - 1;
+
+        for (int i = 1; i < aPathX.Count; i++)
+        {
+            GameObject dot = Instantiate(Resources.Load("Prefabs/GameUI/PathDot") as GameObject, transform.position, transform.rotation) as GameObject;
+            dot.transform.position = new Vector3(aPathX[i] * 64, aPathY[i] * 64, -3);
+            dot.name = "path_" + aPathX[i] + "_" + aPathY[i];
+            dot.tag = "path";
+        }
+    }
+
+    /// <summary>
+    /// Reveals the 3x3 area around a path cell without moving the hero.
+    /// </summary>
+    void goPlace(int movex, int movey)
+    {
+        testQuadDark2(movex, movey);
+    }
+
+    /// <summary>
+    /// testQuadDark around (goX, goY): each dark cell of the 3x3 block is revealed, opened for the
+    /// path finding when nothing stands on it, and heals the hero while below max life.
+    /// </summary>
+    void testQuadDark2(int goX, int goY)
+    {
+        bool discovered = false;
+        for (int x = goX - 1; x <= goX + 1; x++)
+        {
+            for (int y = goY - 1; y <= goY + 1; y++)
+            {
+                if (!LevelData.dataDarksLayer[x, y]) continue;
+                discovered = true;
+                UnityEngine.Object.DestroyImmediate(this.darksLayer[x, y]);
+                GameObject shattered = UnityEngine.Object.Instantiate(GameData.effectsPrefabs[3], base.transform.position, base.transform.rotation) as GameObject;
+                shattered.transform.position = new Vector3(x * 64f, y * 64f, -4f);
+                shattered.tag = "shatter";
+                LevelData.dataDarksLayer[x, y] = false;
+                this.testValues2(x, y);
+                if (!LevelData.dataTilesLayer[x, y] && this.indexValues2[0] != "MOB" && this.indexValues2[0] != "WALL" && !(this.indexValues2[0] == "ITEM" && ((this.values2[1] >= 0 && this.values2[1] <= 5) || (this.values2[1] >= 8 && this.values2[1] <= 15) || (this.values2[1] >= 28 && this.values2[1] <= 33))))
+                {
+                    this.world.MarkPosition(new Point3D(x, y, 0), false);
+                }
+                if (GlobalData.PLAYER_LIFE < GlobalData.PLAYER_LIFEMAX)
+                {
+                    GlobalData.PLAYER_LIFE = Mathf.Clamp(GlobalData.PLAYER_LIFE + LevelData.HealTiles[GlobalData.DUNGEON_ZONE - 1], (float)(-LevelData.DamageTiles[GlobalData.DUNGEON_ZONE - 1]), GlobalData.PLAYER_LIFEMAX);
+                    this.ModifLifeTile(x, y);
+                }
+            }
+        }
+        if (discovered)
+        {
+            AudioController.Play("DiscoverDark");
+        }
+    }
 }

@@ -723,13 +723,7 @@ public partial class GameManager : MonoBehaviour // Main script which manage all
         GlobalData.PLAYER_XPTOLEVEL = 30;
         // The level text is reloaded and parsed back into the layer arrays before the scene loads,
         // so the board starts from its first state.
-        LoadLevelo.LoadGameLevelToTxtAsset(GlobalData.levelToLoad);
-        LevelData.ConvertStringToLevelArrays(
-            GlobalData.dungeonLayersTXT,
-            LevelData.dataTilesLayer,
-            LevelData.dataSpecialTilesLayer,
-            LevelData.dataRandomLayer,
-            LevelData.dataObjectsLayer);
+        PrepReload();
         // A restart drops the save point of the current mode only. Offline and online points are
         // kept apart.
         if (!isOnline)
@@ -829,5 +823,159 @@ public partial class GameManager : MonoBehaviour // Main script which manage all
         GlobalData.questionAsk = false;
         UIHOLD.SetActive(true);
         camSprite.GetComponent<BlurOptimized>().enabled = false;
+    }
+
+    // The cell left keeps ITEM 6-10, ITEM 17-23 and WALL 2-3 (temple, shop, traps, teleports,
+    // lever, fire); any other cell becomes empty, and the cell reached becomes the hero's.
+    bool keepsCell(int x, int y)
+    {
+        testIndex(x, y);
+        return (indexTest[0] == "ITEM" && int.Parse(indexTest[1]) >= 6 && int.Parse(indexTest[1]) <= 10)
+            || (indexTest[0] == "ITEM" && int.Parse(indexTest[1]) >= 17 && int.Parse(indexTest[1]) <= 23)
+            || (indexTest[0] == "WALL" && int.Parse(indexTest[1]) >= 2 && int.Parse(indexTest[1]) <= 3);
+    }
+
+    void movePosition(int movex, int movey)
+    {
+        if (!cantClick)
+        {
+            AudioController.Play("BruitsdePas");
+            DestroyTagObjects("path");
+            float toX = movex * 64;
+            float toY = movey * 64;
+
+            if (!keepsCell(GlobalData.PlayerPosX, GlobalData.PlayerPosY))
+                LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+            if (!keepsCell(movex, movey))
+                LevelData.dataObjectsLayer[movex, movey] = "PLAYER-0-1-0";
+
+            GlobalData.PlayerPosX = movex;
+            GlobalData.PlayerPosY = movey;
+
+            DOTween.Complete("HitPlayer");
+            DOTween.Complete("move");
+
+            if (moreThanOne)
+                ContinueMovePlayer(new Vector3(toX, toY, GlobalData.calcZ(movex, movey)));
+            else
+                SingleMovePlayer(new Vector3(toX, toY, GlobalData.calcZ(movex, movey)), smoothMove);
+
+            testQuadDark();
+        }
+    }
+
+    /// <summary>
+    /// Places the hero at once (teleport), reveals the darkness and moves the camera.
+    /// </summary>
+    void moveDirectPosition(int movex, int movey)
+    {
+        if (!cantClick)
+        {
+            AudioController.Play("BruitsdePas");
+            DestroyTagObjects("path");
+
+            if (!keepsCell(GlobalData.PlayerPosX, GlobalData.PlayerPosY))
+                LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+            if (!keepsCell(movex, movey))
+                LevelData.dataObjectsLayer[movex, movey] = "PLAYER-0-1-0";
+
+            GlobalData.PlayerPosX = movex;
+            GlobalData.PlayerPosY = movey;
+
+            DOTween.Complete("HitPlayer");
+            DOTween.Complete("move");
+            playerHolder.transform.position = new Vector3(movex * 64, movey * 64, GlobalData.calcZ(movex, movey));
+            testQuadDark();
+
+            myUI.UpdateLife();
+            myUI.UpdateLifeBar();
+        }
+
+        if (GlobalData.cameraPlayer) CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+        else MoveCam();
+
+        if (AnimeHitPlayer)
+        {
+            AnimeHitPlayer = false;
+            AnimeHit(player);
+        }
+    }
+
+    /// <summary>
+    /// Without the wall spell a wall takes two calls: the first hurts the hero and walks him onto
+    /// it (goDestroyWall), the second, from CheckHitPlayer, clears it. With the spell the wall is
+    /// cleared at once and the hero stays.
+    /// </summary>
+    void destroyWall(int movex, int movey)
+    {
+        AudioController.Play("DestroyWall");
+        myUI.wallActivated.SetActive(false);
+        CursorParticle.SetActive(false);
+
+        int wallDamage = 0;
+        if (!keepsCell(GlobalData.PlayerPosX, GlobalData.PlayerPosY))
+            LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+
+        if (!GlobalData.WallSpell && !goDestroyWall)
+        {
+            goDestroyX = movex;
+            goDestroyY = movey;
+
+            if (!GlobalData.achievUnlock[3])
+            {
+                GlobalData.achievNumi[3] += 1;
+                if (GlobalData.achievNumi[3] >= 100) unlockAchiev(3);
+            }
+
+            // The earth blessing halves the wall damage.
+            wallDamage = LevelData.DamageTiles[GlobalData.DUNGEON_ZONE - 1];
+            if (GlobalData.BonusWalls) wallDamage = wallDamage / 2;
+            GlobalData.PLAYER_LIFE -= wallDamage;
+
+            LevelData.dataTilesLayer[movex, movey] = false;
+            movePosition(movex, movey);
+            if (moreThanOne) FinishMovePlayer(smoothMove);
+
+            toModifLife = wallDamage;
+            goDestroyWall = true;
+        }
+        else if (!GlobalData.WallSpell && goDestroyWall)
+        {
+            goDestroyWall = false;
+            LevelData.dataObjectsLayer[movex, movey] = "PLAYER-0-1-0";
+            LevelData.dataTilesLayer[movex, movey] = false;
+            world.MarkPosition(new Point3D(movex, movey, 0), false);
+            EraseQuadTiles(movex, movey);
+            DrawQuadTiles(movex, movey);
+
+            GlobalData.PlayerPosX = movex;
+            GlobalData.PlayerPosY = movey;
+            DOTween.Complete("HitPlayer");
+            nothurt = false;
+            testQuadDark();
+            MoveCam();
+            myUI.UpdateLife();
+            myUI.UpdateLifeBar();
+
+            if (GlobalData.PLAYER_LIFE > 0)
+            {
+                AudioObject hurt = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
+                if (hurt != null) hurt.GetComponent<AudioSource>().pitch = AudioObject.TransformPitch(GlobalData.PLAYER_PITCH);
+                AnimeHit(player);
+            }
+        }
+        else
+        {
+            GameObject wallEffect = Instantiate(GameData.effectsPrefabs[0], transform.position, transform.rotation) as GameObject;
+            wallEffect.transform.position = new Vector3(movex * 64, movey * 64, -4);
+            wallEffect.name = "WallEffect";
+            Invoke("DestroyEffectWall", 1f);
+            GlobalData.WallSpell = false;
+
+            LevelData.dataTilesLayer[movex, movey] = false;
+            world.MarkPosition(new Point3D(movex, movey, 0), false);
+            EraseQuadTiles(movex, movey);
+            DrawQuadTiles(movex, movey);
+        }
     }
 }

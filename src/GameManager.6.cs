@@ -1025,4 +1025,114 @@ Application.LoadLevel("DungeonBoard");
 
 else{ToRestart();}
 }
+
+/// <summary>
+/// Poison ticks like fire: each step costs POISON_POWER life, queued in toPoisonDamage outside a
+/// fight, until POISON_ROUND runs out and the poison is cured.
+/// </summary>
+void TestPoison(int steps)
+{
+if(GlobalData.isPoisoned && steps > 0)
+{
+int rounds = Mathf.Min(steps, GlobalData.POISON_ROUND);
+int damage = GlobalData.POISON_POWER * rounds;
+playerdamages += damage;
+if(!inFight)
+{
+if(toPoisonDamage == -1) toPoisonDamage = 0;
+toPoisonDamage += damage;
+}
+else
+{
+GlobalData.PLAYER_LIFE -= damage;
+}
+GlobalData.POISON_ROUND -= steps;
+if(GlobalData.POISON_ROUND <= 0)
+{
+GlobalData.POISON_ROUND = 0;
+GlobalData.isPoisoned = false;
+GlobalData.POISON_FORCE = 0;
+GlobalData.POISON_POWER = 0;
+myUI.RemovePoison();
+ColorRarityPlayer();
+}
+}
+}
+
+// Spell costs in mana. No source gives them: plain values.
+const int WallSpellCost = 5, CureSpellCost = 10, IceSpellCost = 15;
+
+bool PaySpell(int cost)
+{
+if(GlobalData.PLAYER_MANA < cost)
+{
+AudioController.Play("NotGood");
+return false;
+}
+GlobalData.PLAYER_MANA -= cost;
+AudioController.Play("CastSpell");
+return true;
+}
+
+void SpellDestroyWall()
+{
+if(GlobalData.WallSpell || !PaySpell(WallSpellCost)) return;
+GlobalData.WallSpell = true;
+myUI.wallActivated.SetActive(true);
+ShowParticle(0);
+myUI.UpdatePlayerStats();
+}
+
+void SpellCureAll()
+{
+if(!PaySpell(CureSpellCost)) return;
+GameObject effect = Instantiate (GameData.effectsPrefabs[1] as GameObject,player.transform.position,transform.rotation) as GameObject;
+effect.transform.parent = player.transform;
+effect.transform.localPosition = new Vector3 (0,0,-4);
+effect.name = "CureEffect";
+Invoke("DestroyEffectCure", 1);
+myUI.ActiveSpell2();
+GlobalData.isPoisoned = false;
+GlobalData.POISON_FORCE = 0;
+GlobalData.POISON_POWER = 0;
+GlobalData.POISON_ROUND = 0;
+myUI.RemovePoison();
+GlobalData.PLAYER_ATTACK_BONUS += GlobalData.ResistWeakness ? GlobalData.WEAKNESS_FORCE : GlobalData.WEAKNESS_FORCE * 2;
+GlobalData.WEAKNESS_FORCE = 0;
+GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK + GlobalData.PLAYER_ATTACK * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f;
+ColorRarityPlayer();
+myUI.UpdatePlayerStats();
+}
+
+void SpellIceBlast()
+{
+if(GlobalData.IceSpell || !PaySpell(IceSpellCost)) return;
+GlobalData.IceSpell = true;
+myUI.iceActivated.SetActive(true);
+ShowParticle(1);
+GameObject flame = Instantiate (GameData.effectsPrefabs[2] as GameObject,player.transform.position,transform.rotation) as GameObject;
+flame.transform.parent = player.transform;
+flame.name = "IceFlame";
+myUI.UpdatePlayerStats();
+}
+
+void UseChicken()
+{
+GlobalData.chikenTaken--;
+int heal = LevelData.ChickenGive[GlobalData.DUNGEON_ZONE-1];
+GlobalData.PLAYER_LIFE = Mathf.Min(GlobalData.PLAYER_LIFE + heal, GlobalData.PLAYER_LIFEMAX);
+PlaceEffect(9);
+AudioController.Play("Heal");
+ModifLife(heal);
+myUI.UpdatePlayerStats();
+}
+
+void UseMana()
+{
+GlobalData.manaTaken--;
+GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX;
+AudioController.Play("Heal");
+DrinkMe(Mathf.CeilToInt(GlobalData.PLAYER_MANAMAX), 1);
+myUI.UpdatePlayerStats();
+}
 }

@@ -851,4 +851,92 @@ public partial class GameManager : MonoBehaviour {
 
 
 
+
+    private void MoveToPosition(Vector3 newPosition, float time)
+    {
+        camSprite.transform.DOMove(newPosition, time, true).SetId("camera");
+    }
+
+    /// <summary>
+    /// Blocks key input until the camera tween ends; finiMoveCam2 releases it.
+    /// </summary>
+    private void MoveToPosition2(Vector3 newPosition, float time)
+    {
+        cantHitKey = true;
+        camSprite.transform.DOMove(newPosition, time, true).SetId("camera").OnComplete(finiMoveCam2);
+    }
+
+    private void finiMoveCam2()
+    {
+        cantHitKey = false;
+        DOTween.Complete("camera", false);
+    }
+
+    // Offsets into a wall type's run of 15 prefabs, indexed by the matching corners of the 2x2
+    // window (bit 1 = (x,y), 2 = (x+1,y), 4 = (x,y+1), 8 = (x+1,y+1)), as in DrawQuadWalls.
+    static readonly int[] wallPieceOffset = { -1, 3, 0, 11, 2, 8, 13, 7, 1, 12, 10, 6, 9, 4, 5, 14 };
+
+    /// <summary>
+    /// One wall piece for the 2x2 window at (x, y) of the special tiles equal to valueWall. The
+    /// plain floor (0) has no wall piece.
+    /// </summary>
+    private GameObject DrawWallPiece(int x, int y, int valueWall)
+    {
+        if (valueWall == 0) return null;
+        int pattern = 0;
+        if (LevelData.dataSpecialTilesLayer[x, y] == valueWall) pattern |= 1;
+        if (LevelData.dataSpecialTilesLayer[x + 1, y] == valueWall) pattern |= 2;
+        if (LevelData.dataSpecialTilesLayer[x, y + 1] == valueWall) pattern |= 4;
+        if (LevelData.dataSpecialTilesLayer[x + 1, y + 1] == valueWall) pattern |= 8;
+        if (pattern == 0) return null;
+
+        int first = valueWall == 2 ? 30 : valueWall == 3 ? 45 : 15;
+        int extra = valueWall == 2 ? 2 : valueWall == 3 ? 4 : 0;
+        GameObject piece = Instantiate(LevelData.levelPrefabs[first + wallPieceOffset[pattern]], transform.position, transform.rotation) as GameObject;
+        piece.name = "wall" + valueWall + "_" + x + "_" + y;
+        float z = valueWall == 3 ? 99 : GlobalData.calcZ1(x, y);
+        piece.transform.position = new Vector3(x * 64 + 32 + extra, y * 64 + 32 - extra, z);
+        piece.tag = "tile";
+        return piece;
+    }
+
+    private void DrawWalls(int x, int y, int valueWall)
+    {
+        DrawWallPiece(x, y, valueWall);
+    }
+
+    /// <summary>
+    /// As DrawWalls, but the piece is kept in fireLayer, where stopFire destroys it.
+    /// </summary>
+    private void DrawFireWalls(int x, int y, int valueWall)
+    {
+        GameObject piece = DrawWallPiece(x, y, valueWall);
+        if (piece != null) fireLayer[x, y] = piece;
+    }
+
+    /// <summary>
+    /// Item 33: the floor around the cell catches fire (special tile 2) and the hero burns.
+    /// </summary>
+    private void CreateFire(int x, int y)
+    {
+        for (int i = x - 1; i <= x + 1; i++)
+        {
+            for (int j = y - 1; j <= y + 1; j++)
+            {
+                if (i < 1 || j < 1 || i > GlobalData.COLUMNS - 2 || j > GlobalData.ROWS - 2) continue;
+                if (LevelData.dataTilesLayer[i, j] || LevelData.dataObjectsLayer[i, j] != "0-0-0-1") continue;
+                LevelData.dataSpecialTilesLayer[i, j] = 2;
+            }
+        }
+        LevelData.dataSpecialTilesLayer[x, y] = 2;
+        for (int i = x - 1; i < x + 1; i++)
+        {
+            for (int j = y - 1; j < y + 1; j++)
+            {
+                Destroy(fireLayer[i, j]);
+            }
+        }
+        DrawQuadWalls(x, y, 2);
+        putOnFirePlayer();
+    }
 }

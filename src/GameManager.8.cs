@@ -858,4 +858,375 @@ public partial class GameManager : MonoBehaviour {
 	
 
     
+
+	void SingleMovePlayer(Vector3 newPosition, float time) {
+		DOTween.Complete("move", false);
+		DOTween.Kill("move", false);
+		playerHolder.transform.DOMove(newPosition, 0.1f, true).OnComplete(CheckHitPlayer).SetId("move");
+		player.transform.DOPunchPosition(new Vector3(0, 8, 0), 0.1f, 20, 1, true).SetId("move");
+		if (GlobalData.cameraPlayer) CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+	}
+
+	// A number pop-up (life lost or healed) over a board position, digits as DrinkMe draws them.
+	GameObject NumberPopup(int modelNumber, string numberColor, int life, Vector3 where) {
+		GameObject popup = Instantiate(GameData.inBoardPrefabs[modelNumber], where, transform.rotation) as GameObject;
+		popup.transform.position = new Vector3(where.x - 8, where.y + 16, -10);
+		if (life < 0) life = -life;
+		tk2dSprite[] digits = popup.GetComponentsInChildren<tk2dSprite>();
+		string text = "" + life;
+		for (int i = 0; i < text.Length && i + 1 < digits.Length; i++) {
+			digits[i + 1].spriteId = digits[i + 1].GetSpriteIdByName(numberColor + "Number" + text[i]);
+		}
+		return popup;
+	}
+
+	/// <summary>
+	/// Shows a change of the hero's life (the life itself is already changed) and refreshes the HUD.
+	/// type picks the hit effect as DrinkMe does (-1: none).
+	/// </summary>
+	void ModifLife(int amount, int type = -1) {
+		DrinkMe(amount, type);
+		myUI.UpdateLife();
+		myUI.UpdateLifeBar();
+	}
+
+	// The heal after a kill, shown one second later (ShowAfterLife shows the number).
+	void ModifLife2() {
+		myUI.UpdateLife();
+		myUI.UpdateLifeBar();
+		myUI.UpdatePlayerStats();
+	}
+
+	// A revealed cell healed the hero: green number on that cell.
+	void ModifLifeTile(int x, int y) {
+		GameObject popup = NumberPopup(5, "Green", LevelData.HealTiles[GlobalData.DUNGEON_ZONE - 1], new Vector3(x * 64, y * 64, -10));
+		popup.name = "lifeTile_" + x + "_" + y;
+		AudioController.Play("HealingTile");
+		myUI.UpdateLife();
+		myUI.UpdateLifeBar();
+	}
+
+	// The mob lost damage life: red number over it, then the mob's HUD (and its death).
+	void ModifLifeMob(int damage) {
+		if (activeMob != null) {
+			GameObject popup = NumberPopup(4, "Red", damage, activeMob.transform.position);
+			popup.name = numberNameMob;
+		}
+		myUI.UpdateLifeMob();
+	}
+
+	/// <summary>
+	/// One round against the mob at (movex, movey). A mob further away is walked to first (the
+	/// fight goes on from CheckHitPlayer). The hero strikes, then a living mob strikes back.
+	/// No source gives the fight rules: damage is attack minus defence (at least 1); the
+	/// blessings add 20 %.
+	/// </summary>
+	void attackClickMob(int movex, int movey) {
+		DestroyTagObjects("path");
+		moveToFight = false;
+
+		int distance = Mathf.Abs(movex - GlobalData.PlayerPosX) + Mathf.Abs(movey - GlobalData.PlayerPosY);
+		if (distance > 1 && !inFight) {
+			if (aPathX.Count < 3) return;
+			moreThanOne = true;
+			for (int t = 1; t < aPathX.Count - 1; t++) {
+				movePosition(aPathX[t], aPathY[t]);
+			}
+			goAttackX = movex;
+			goAttackY = movey;
+			moveToFight = true;
+			FinishMovePlayer(smoothMove);
+			return;
+		}
+
+		if (firstHit) {
+			testValues(movex, movey);
+			GlobalData.MOB_LOCX = movex;
+			GlobalData.MOB_LOCY = movey;
+			GlobalData.MOB_TYPE = values[1];
+			GlobalData.MOB_LEVEL = values[2];
+			int lvl = Mathf.Clamp(values[2], 1, LevelData.mobHP.GetLength(1)) - 1;
+			GlobalData.MOB_LIFEMAX = LevelData.mobHP[values[1], lvl];
+			GlobalData.MOB_LIFE = GlobalData.MOB_LIFEMAX;
+			GlobalData.MOB_ATTACK = LevelData.mobATT[values[1], lvl];
+			GlobalData.MOB_DEFENSE = LevelData.mobDEF[values[1], lvl];
+			GlobalData.MOB_ATTACK_TOTAL = GlobalData.MOB_ATTACK + GlobalData.MOB_ATTACK_BONUS;
+			GlobalData.MOB_DEFENSE_TOTAL = GlobalData.MOB_DEFENSE + GlobalData.MOB_DEFENSE_BONUS;
+			inFight = true;
+			initFace();
+			if (GlobalData.IceSpell) {
+				ResolveIceSpell(movex, movey);
+				return;
+			}
+			cantRun = true;
+			toReplace.Clear();
+			toReplaceX.Clear();
+			toReplaceY.Clear();
+			toReplace.Add(LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY]);
+			toReplaceX.Add(GlobalData.PlayerPosX);
+			toReplaceY.Add(GlobalData.PlayerPosY);
+			ombre.color = new Color(0.7f, 0f, 0f, 1f);
+			activeMob = GameObject.Find("mob_" + movex + "_" + movey);
+			mobLifeBar = Instantiate(LevelData.mobsPrefabs[0], activeMob.transform.position, transform.rotation) as GameObject;
+			mobLifeBar.transform.position = new Vector3(activeMob.transform.position.x - 31, activeMob.transform.position.y - 29, -4);
+			mobLifeBar.transform.parent = activeMob.transform;
+			mobLifeBar.name = "mobLifeBar";
+			firstHit = false;
+			firstDamage = true;
+		} else if (GlobalData.IceSpell) {
+			ResolveIceSpell(movex, movey);
+			return;
+		}
+
+		int damage = Mathf.Max(1, Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL);
+		int bonus = 0;
+		if (GlobalData.BonusDamages) bonus += 20;
+		if ((GlobalData.BonusUndead && GlobalData.MOB_TYPE == 3) || (GlobalData.BonusPlant && GlobalData.MOB_TYPE == 1) || (GlobalData.BonusEarth && GlobalData.MOB_TYPE == 2)) bonus += 20;
+		damage += Mathf.CeilToInt(damage * bonus / 100f);
+		GlobalData.MOB_LIFE -= damage;
+		AudioController.Play("Click");
+		AnimeHitMob(activeMob);
+		myUI.ShowMobDamages(damage);
+
+		if (GlobalData.MOB_LIFE > 0) {
+			int mobDamage = Mathf.Max(1, GlobalData.MOB_ATTACK_TOTAL - GlobalData.MOB_ATTACK_MALUS - Mathf.FloorToInt(GlobalData.PLAYER_DEFENSE_TOTAL));
+			GlobalData.PLAYER_LIFE -= mobDamage;
+			if (GlobalData.ReflectDamages) GlobalData.MOB_LIFE -= Mathf.CeilToInt(mobDamage * 20f / 100f);
+			// Mob type 4 poisons the hero unless he resists it.
+			if (GlobalData.MOB_TYPE == 4 && !GlobalData.ResistPoison) {
+				GlobalData.isPoisoned = true;
+				GlobalData.POISON_FORCE = Mathf.Max(GlobalData.POISON_FORCE, 1);
+				GlobalData.POISON_POWER = Mathf.Max(GlobalData.POISON_POWER, LevelData.DamagePoison[(GlobalData.DUNGEON_ZONE - 1) * 3]);
+				GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+				myUI.PoisonMalus();
+				initFace();
+			}
+			AudioObject ouch = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
+			if (ouch != null) ouch.GetComponent<AudioSource>().pitch = AudioObject.TransformPitch(GlobalData.PLAYER_PITCH);
+			AnimeHit(player);
+			ModifLife(-mobDamage, 0);
+			firstDamage = false;
+		}
+
+		if (mobLifeBar != null) {
+			mobLifeBar.GetComponent<tk2dSprite>().scale = new Vector3(100, GlobalData.MOB_LIFE * 100f / GlobalData.MOB_LIFEMAX, 100);
+		}
+
+		if (GlobalData.MOB_LIFE <= 0) {
+			KillMob(movex, movey);
+		}
+		ModifLifeMob(damage);
+		myUI.UpdateMobStats();
+	}
+
+	// End of a fight won: the cell is freed, the saved cells come back, a boss wins the level,
+	// and the after-fight blessings heal (as ResolveIceSpell does).
+	void KillMob(int movex, int movey) {
+		cantRun = false;
+		firstHit = true;
+		inFight = false;
+		mobInWall = false;
+		initFace();
+		PlaceEffectMob(6);
+		Destroy(mobLifeBar);
+		ombre.color = Color.white;
+		ColorRarityPlayer();
+		world.MarkPosition(new Point3D(movex, movey, 0), false);
+		LevelData.dataObjectsLayer[GlobalData.MOB_LOCX, GlobalData.MOB_LOCY] = "0-0-0-1";
+		for (int i = 0; i < toReplace.Count; i++) {
+			LevelData.dataObjectsLayer[toReplaceX[i], toReplaceY[i]] = toReplace[i];
+		}
+		if ((GlobalData.MOB_LEVEL >= GlobalData.BOSSLEVEL) & (GlobalData.PLAYER_LIFE > 0)) {
+			myUI.WinLevel();
+		}
+		plusB = 0;
+		if (GlobalData.BonusRestoreLife) plusB += Mathf.CeilToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
+		if (GlobalData.BonusLifeAfterFight) plusB += Mathf.CeilToInt((GlobalData.PLAYER_LIFEMAX * 20f) / 100f);
+		if (plusB > 0) {
+			GlobalData.PLAYER_LIFE = Mathf.Min(GlobalData.PLAYER_LIFE + plusB, GlobalData.PLAYER_LIFEMAX);
+			Invoke("ModifLife2", 1f);
+			Invoke("ShowAfterLife", 1f);
+		}
+	}
+
+	void initGoldNum() {
+		myUI.UpdatePlayerStats();
+	}
+
+	void initPietyNum() {
+		myUI.UpdatePlayerStats();
+	}
+
+	void unlockAchiev(int num) {
+		GlobalData.achievUnlock[num] = true;
+		print("Achievement " + num + " unlocked");
+		SaveLevel.SavePlayerPrefs();
+	}
+
+	// After a reload, the armed spells show their markers again.
+	void ReplaceActivePowers() {
+		myUI.wallActivated.SetActive(GlobalData.WallSpell);
+		myUI.iceActivated.SetActive(GlobalData.IceSpell);
+		if (GlobalData.WallSpell) ShowParticle(0);
+		else if (GlobalData.IceSpell) ShowParticle(1);
+		else CursorParticle.SetActive(false);
+	}
+
+	void FillUpNpc2(int x, int y) {
+		string[] t = GlobalData.npc2Content[values[2]-1].Split('#');
+		GlobalData.questionAsk = true;
+		Reward1Npc2.SetActive(true);
+		Reward2Npc2.SetActive(true);
+		TextNpc2.text = t[0];
+		TextReward1Npc2.text = t[1];
+		TextReward2Npc2.text = t[3];
+		ContentReward1Npc2 = t[2];
+		ContentReward2Npc2 = t[4];
+		if (t[1] == string.Empty & t[2] == "EMPTY-0") Reward1Npc2.SetActive(false);
+		if (t[3] == string.Empty & t[4] == "EMPTY-0") Reward2Npc2.SetActive(false);
+		PersoFace[1].GetComponent<MeshRenderer>().material = Resources.Load("Materials/" + t[5]) as Material;
+	}
+
+	// NPC3 entries: text, label 1, cost 1, content 1, label 2, cost 2, content 2, material; a cost
+	// of "0" hides the ask. NPC4 has the same layout.
+	void FillUpNpc3(int x, int y) {
+		string[] t = GlobalData.npc3Content[values[2]-1].Split('#');
+		GlobalData.questionAsk = true;
+		Reward1Npc3.SetActive(true);
+		Reward2Npc3.SetActive(true);
+		ask1NPC3.SetActive(t[2] != "0");
+		ask2NPC3.SetActive(t[5] != "0");
+		TextNpc3.text = t[0];
+		TextReward1Npc3.text = t[1];
+		TextReward2Npc3.text = t[4];
+		TextAsk1Npc3.text = t[2];
+		TextAsk2Npc3.text = t[5];
+		ContentReward1Npc3 = t[3];
+		ContentReward2Npc3 = t[6];
+		if ((t[2] == "0" || t[2] == string.Empty) & t[1] == string.Empty & t[3] == "EMPTY-0") Reward1Npc3.SetActive(false);
+		if ((t[5] == "0" || t[5] == string.Empty) & t[4] == string.Empty & t[6] == "EMPTY-0") Reward2Npc3.SetActive(false);
+		PersoFace[2].GetComponent<MeshRenderer>().material = Resources.Load("Materials/" + t[7]) as Material;
+	}
+
+	void FillUpNpc4(int x, int y) {
+		string[] t = GlobalData.npc4Content[values[2]-1].Split('#');
+		GlobalData.questionAsk = true;
+		Reward1Npc4.SetActive(true);
+		Reward2Npc4.SetActive(true);
+		ask1NPC4.SetActive(t[2] != "0");
+		ask2NPC4.SetActive(t[5] != "0");
+		TextNpc4.text = t[0];
+		TextReward1Npc4.text = t[1];
+		TextReward2Npc4.text = t[4];
+		TextAsk1Npc4.text = t[2];
+		TextAsk2Npc4.text = t[5];
+		ContentReward1Npc4 = t[3];
+		ContentReward2Npc4 = t[6];
+		if (t[2] == "0" & t[1] == string.Empty & t[3] == "EMPTY-0") Reward1Npc4.SetActive(false);
+		if (t[5] == "0" & t[4] == string.Empty & t[6] == "EMPTY-0") Reward2Npc4.SetActive(false);
+		PersoFace[3].GetComponent<MeshRenderer>().material = Resources.Load("Materials/" + t[7]) as Material;
+	}
+
+	// NPC5 entries have the NPC3 layout; the cost fields are monster levels, t[7] the monster name.
+	void FillUpNpc5(int x, int y) {
+		string[] t = GlobalData.npc5Content[values[2]-1].Split('#');
+		GlobalData.questionAsk = true;
+		Reward1Npc5.SetActive(true);
+		Reward2Npc5.SetActive(true);
+		TextNpc5.text = t[0];
+		TextReward1Npc5.text = t[1];
+		TextReward2Npc5.text = t[4];
+		npc5Level1 = t[2];
+		npc5Level2 = t[5];
+		npc5Name = t[7];
+		ContentReward1Npc5 = t[3];
+		ContentReward2Npc5 = t[6];
+		if (t[2] == "0" & t[1] == string.Empty & t[3] == "EMPTY-0") Reward1Npc5.SetActive(false);
+		if (t[5] == "0" & t[4] == string.Empty & t[6] == "EMPTY-0") Reward2Npc5.SetActive(false);
+		PersoFace[4].GetComponent<MeshRenderer>().material = Resources.Load("Materials/" + t[7]) as Material;
+	}
+
+	void CancelNPC(int numi) {
+		GlobalData.questionAsk = false;
+		GameObject[] npcs = { Npc1, Npc2, Npc3, Npc4, Npc5 };
+		GameObject[] texts = { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT };
+		if (numi >= 1 && numi <= 5) {
+			npcs[numi - 1].SetActive(false);
+			texts[numi - 1].SetActive(false);
+		}
+		AudioController.Play("SubClick");
+		UIHOLD.SetActive(true);
+	}
+
+	void RewardsNPC1(int numi) { GiveNpcReward(1, numi == 1 ? ContentReward1Npc1 : ContentReward2Npc1, 0, false); }
+	void RewardsNPC2(int numi) { GiveNpcReward(2, numi == 1 ? ContentReward1Npc2 : ContentReward2Npc2, 0, false); }
+	void RewardsNPC3(int numi) { GiveNpcReward(3, numi == 1 ? ContentReward1Npc3 : ContentReward2Npc3, AskCost(numi == 1 ? TextAsk1Npc3 : TextAsk2Npc3), false); }
+	void RewardsNPC4(int numi) { GiveNpcReward(4, numi == 1 ? ContentReward1Npc4 : ContentReward2Npc4, AskCost(numi == 1 ? TextAsk1Npc4 : TextAsk2Npc4), true); }
+	void RewardsNPC5(int numi) { GiveNpcReward(5, numi == 1 ? ContentReward1Npc5 : ContentReward2Npc5, 0, false); }
+
+	int AskCost(UnityEngine.UI.Text ask) {
+		int cost;
+		return int.TryParse(ask.text, out cost) ? cost : 0;
+	}
+
+	/// <summary>
+	/// The NPC at (npcx, npcy) gives its reward and leaves. NPC3 asks gold, NPC4 piety (the ask
+	/// texts); without enough the panel stays open.
+	/// </summary>
+	void GiveNpcReward(int npc, string reward, int cost, bool costIsPiety) {
+		if (cost > 0) {
+			if ((costIsPiety ? GlobalData.PLAYER_PIETY : GlobalData.PLAYER_GOLD) < cost) {
+				AudioController.Play("NotGood");
+				return;
+			}
+			if (costIsPiety) GlobalData.PLAYER_PIETY -= cost;
+			else GlobalData.PLAYER_GOLD -= cost;
+		}
+		CancelNPC(npc);
+		GameObject temp = objectsLayer[npcx, npcy];
+		objectsLayer[npcx, npcy] = null;
+		if (temp != null) {
+			temp.AddComponent<ZoomIcon>();
+			temp.transform.position = new Vector3(temp.transform.position.x, temp.transform.position.y, -5f);
+			Destroy(temp, 1f);
+		}
+		world.MarkPosition(new Point3D(npcx, npcy, 0), false);
+		LevelData.dataObjectsLayer[npcx, npcy] = "0-0-0-1";
+		if (reward != "EMPTY-0") {
+			AudioController.Play("Benediction");
+			TestReward(reward);
+		}
+		myUI.UpdatePlayerStats();
+	}
+
+	/// <summary>
+	/// An NPC reward "KIND-n": GOLD, PIETY, LIFE, MANA, XP, ATTACK, DEFENSE (bonus points), SPELL,
+	/// CHICKEN, CHARM, KEY (key n). No source lists the kinds: these are the puzzle's own stats.
+	/// </summary>
+	void TestReward(string reward) {
+		string[] r = reward.Split(chArray);
+		int n = r.Length > 1 ? int.Parse(r[1]) : 0;
+		switch (r[0]) {
+			case "GOLD": GlobalData.PLAYER_GOLD += n; break;
+			case "PIETY": GlobalData.PLAYER_PIETY += n; break;
+			case "LIFE": GlobalData.PLAYER_LIFE = Mathf.Min(GlobalData.PLAYER_LIFE + n, GlobalData.PLAYER_LIFEMAX); ModifLife(n); break;
+			case "MANA": GlobalData.PLAYER_MANA = Mathf.Min(GlobalData.PLAYER_MANA + n, GlobalData.PLAYER_MANAMAX); break;
+			case "XP": GlobalData.PLAYER_XP += n; break;
+			case "ATTACK":
+				GlobalData.PLAYER_ATTACK_BONUS += n;
+				myUI.TakeAttackBoost();
+				break;
+			case "DEFENSE":
+				GlobalData.PLAYER_DEFENSE_BONUS += n;
+				myUI.TakeDefenseBoost();
+				break;
+			case "SPELL": myUI.TakeSpell(); break;
+			case "CHICKEN": myUI.TakeChicken(); break;
+			case "CHARM": myUI.TakeManaCharm(); break;
+			case "KEY":
+				GlobalData.doorsKey[n - 1]++;
+				myUI.ShowKey(n);
+				break;
+		}
+	}
 } // End Game

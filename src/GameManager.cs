@@ -825,4 +825,92 @@ public partial class GameManager : MonoBehaviour
             }
         }
     }
+
+    // Path finding: a plain A* over the board cells (4 neighbours, unit cost).
+    public struct Point3D
+    {
+        public int X, Y, Z;
+        public Point3D(int x, int y, int z) { X = x; Y = y; Z = z; }
+    }
+
+    public class World
+    {
+        public readonly int Width, Height, Depth;
+        readonly bool[,,] blocked;
+
+        public World(int width, int height, int depth)
+        {
+            Width = width; Height = height; Depth = depth;
+            blocked = new bool[width, height, depth];
+        }
+
+        public void MarkPosition(Point3D p, bool isBlocked)
+        {
+            if (Inside(p)) blocked[p.X, p.Y, p.Z] = isBlocked;
+        }
+
+        public bool Inside(Point3D p)
+        {
+            return p.X >= 0 && p.Y >= 0 && p.Z >= 0 && p.X < Width && p.Y < Height && p.Z < Depth;
+        }
+
+        public bool PositionIsFree(Point3D p)
+        {
+            return Inside(p) && !blocked[p.X, p.Y, p.Z];
+        }
+    }
+
+    public class SearchNode
+    {
+        public Point3D position;
+        public int cost, pathCost;
+        public SearchNode next;
+
+        public SearchNode(Point3D position, int cost, int pathCost, SearchNode next)
+        {
+            this.position = position; this.cost = cost; this.pathCost = pathCost; this.next = next;
+        }
+    }
+
+    public static class PathFinder
+    {
+        static readonly int[,] steps = { { 1, 0 }, { -1, 0 }, { 0, 1 }, { 0, -1 } };
+
+        /// Returns the path as a chain from start to end (start.next ... end), or null.
+        public static SearchNode FindPath(World world, Point3D start, Point3D end)
+        {
+            Dictionary<Point3D, SearchNode> seen = new Dictionary<Point3D, SearchNode>();
+            List<SearchNode> open = new List<SearchNode>();
+            // Searched from the end back to the start, so the next links run start to end.
+            SearchNode first = new SearchNode(end, Distance(end, start), 0, null);
+            open.Add(first);
+            seen[end] = first;
+            while (open.Count > 0)
+            {
+                SearchNode best = open[0];
+                foreach (SearchNode n in open) if (n.cost < best.cost) best = n;
+                open.Remove(best);
+                if (best.position.X == start.X && best.position.Y == start.Y) return best;
+                for (int i = 0; i < 4; i++)
+                {
+                    Point3D p = new Point3D(best.position.X + steps[i, 0], best.position.Y + steps[i, 1], 0);
+                    bool isStart = p.X == start.X && p.Y == start.Y;
+                    if (!isStart && !world.PositionIsFree(p)) continue;
+                    if (!world.Inside(p)) continue;
+                    int pathCost = best.pathCost + 1;
+                    SearchNode old;
+                    if (seen.TryGetValue(p, out old) && old.pathCost <= pathCost) continue;
+                    SearchNode node = new SearchNode(p, pathCost + Distance(p, start), pathCost, best);
+                    seen[p] = node;
+                    open.Add(node);
+                }
+            }
+            return null;
+        }
+
+        static int Distance(Point3D a, Point3D b)
+        {
+            return Math.Abs(a.X - b.X) + Math.Abs(a.Y - b.Y);
+        }
+    }
 }

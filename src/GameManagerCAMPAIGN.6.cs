@@ -4,27 +4,16 @@ using DG.Tweening;
 
 public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
-	private UIManagerCAMPAIGN myUI;
-	private int darkToClear;
 	private bool moreThanOne;
-	private bool AnimeHitPlayer;
 	public GameObject CursorParticle;
-	private bool goDestroyWall;
 	private GameObject playerHolder;
-	private GameObject player;
 	private GameObject hitPlayer;
-	public GameObject[,] darksLayer;
-	private int toModifLife;
 	private int goDestroyX;
 	private int goDestroyY;
 	private bool nothurt;
 	private string hitPlayerName;
 	private float smoothMove;
-	private string[] indexValues2;
 	private string[] indexTest;
-	private int[] values2;
-	private World world;
-	public static bool cantClick;
 
 	/// <summary>
 	/// Reveals the 3x3 block centred on (goX, goY): the centre and its eight neighbours. Neighbour

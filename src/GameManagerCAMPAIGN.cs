@@ -142,6 +142,43 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	
 	
 	World world;
+	public class Point3D { public int X, Y, Z; public Point3D(int x, int y, int z) { X = x; Y = y; Z = z; } }
+	public class World {
+		bool[,] blocked;
+		public int Width, Height;
+		public World(int width, int height, int depth) { Width = width; Height = height; blocked = new bool[width, height]; }
+		public void MarkPosition(Point3D p, bool isBlocked) { blocked[p.X, p.Y] = isBlocked; }
+		public bool IsBlocked(int x, int y) { return x < 0 || y < 0 || x >= Width || y >= Height || blocked[x, y]; }
+		// Plain A* over the 4 neighbours; the end cell may be blocked (a mob, an item, a wall to break). Returns start..end, or null.
+		public List<Vector2> FindPath(int sx, int sy, int ex, int ey) {
+			int[,] g = new int[Width, Height]; int[,] from = new int[Width, Height];
+			for (int i = 0; i < Width; i++) for (int j = 0; j < Height; j++) { g[i, j] = int.MaxValue; from[i, j] = -1; }
+			List<int> open = new List<int>(); g[sx, sy] = 0; open.Add(sx * Height + sy);
+			int[] dx = {1, 0, -1, 0}; int[] dy = {0, 1, 0, -1};
+			while (open.Count > 0) {
+				int best = 0;
+				for (int k = 1; k < open.Count; k++) {
+					int a = open[k], b = open[best];
+					if (g[a / Height, a % Height] + Mathf.Abs(a / Height - ex) + Mathf.Abs(a % Height - ey) < g[b / Height, b % Height] + Mathf.Abs(b / Height - ex) + Mathf.Abs(b % Height - ey)) best = k;
+				}
+				int cur = open[best]; open.RemoveAt(best);
+				int cx = cur / Height, cy = cur % Height;
+				if (cx == ex && cy == ey) {
+					List<Vector2> path = new List<Vector2>();
+					for (int c = cur; c != -1; c = from[c / Height, c % Height]) path.Insert(0, new Vector2(c / Height, c % Height));
+					return path;
+				}
+				for (int d = 0; d < 4; d++) {
+					int nx = cx + dx[d], ny = cy + dy[d];
+					if (nx < 0 || ny < 0 || nx >= Width || ny >= Height) continue;
+					if (blocked[nx, ny] && !(nx == ex && ny == ey)) continue;
+					if (g[cx, cy] + 1 < g[nx, ny]) { g[nx, ny] = g[cx, cy] + 1; from[nx, ny] = cur; if (!open.Contains(nx * Height + ny)) open.Add(nx * Height + ny); }
+				}
+			}
+			return null;
+		}
+	}
+	public enum MobType { Basic, Elemental, Vampiric, Magical, Poisonous, Undead }
 	public static bool idAtShop;
 	
 	public static bool UncurseAtTemple;
@@ -149,6 +186,104 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	public static bool finishingFight;
 	public static bool cantClick;
 	public static bool cantRun;
+
+	public GameObject[,] objectsLayer = new GameObject[36, 32];
+	GameObject[,] hiddenObjectsLayer = new GameObject[36, 32];
+	public GameObject[,] fireLayer = new GameObject[36, 32];
+	string[] indexValues = new string[8];
+	int[] values = new int[8];
+	char[] chArray = new char[] { '-' };
+	bool[,] testLayer;
+	int[] availableTilesX, availableTilesY;
+	int compte, dir, xtest, ytest;
+	List<string> dataToPlace = new List<string>();
+	List<string> mobToPlace = new List<string>();
+	List<int> mobLevels = new List<int>();
+	List<string> toReplace = new List<string>();
+	List<int> toReplaceX = new List<int>();
+	List<int> toReplaceY = new List<int>();
+	int[,] teleportCoord = new int[6, 2];
+	bool teleport1A, teleport1B, teleport2A, teleport2B, teleport3A, teleport3B;
+	int mobRarity, mobZoneOrigin, poolmax, quart, numMob, activeMobRarity, mobAdvance, rariplayer, bouncedamage, leechdamage, plusB;
+	int counterlife = 1;
+	int toMoveNumbers, dieDamageNumber, dieEffectNumber, dieRarity;
+	bool isBoss, inFight, attackMe, attackClicked, firstFireDamages, moveToFight, isRolling, inventoryOn, reUpMob, reUpPlayer, modif_healinfight, modif_healinfightMob;
+	bool firstHit = true;
+	public static bool attackResolved = true;
+	int[] diceFaceUp = new int[4];
+	tk2dSpriteAnimator anim;
+	GameObject mobLifeBar, actualDetail2;
+	tk2dSprite ombre;
+	tk2dSprite[] multiScriptLife, dice1Sprites, dice2Sprites, multiScript;
+	Texture text1, text2, text3, text4;
+	string sex, actualPos, oldPos;
+	string numberName = "lifeNumber";
+	float posX, posY, tomodX, tomodY;
+	Vector3 newCamPosition;
+	List<int> lootcommonToFind = new List<int>();
+	List<int> lootuncoToFind = new List<int>();
+	List<int> lootrareToFind = new List<int>();
+	int UIRatio, UIRatio2, resolveX, resolveY, originPointX, originPointY;
+	int goAttackX = -1, goAttackY = -1;
+	float toFireDamage = -1f, toPoisonDamage = -1f;
+	int toPoison;
+	bool inMovement, mobAttakeMe;
+	public GameObject camSprite, cursor, ClickDice, diceBar, humanHand, monsterHand, playerShadow1, playerShadow2, icoDamageMob, icoEffectMob;
+	public GameObject fondShowDice, fondNoirTotalF, clickDismiss, chest, set1, set2, deadRogue, InventoryObj, LoadingTXT, mainMenuEditor, mainMenuOnline;
+	public GameObject powerActivated, altPowerAnim1, altPowerAnim2, altPowerAnim3, aprotectPoison, aprotectUndead, adivineLight, reUpMobTxt, reUpPlayerTxt;
+	public GameObject fightdetailspot, fightdetailspot2, locDice1, locDice2, mobShadow1, mobShadow2;
+	public GameObject[] dice = new GameObject[9];
+	public GameObject[] miniPower = new GameObject[3];
+	public GameObject[] set1damage = new GameObject[6];
+	public GameObject[] set1effect = new GameObject[6];
+	public GameObject[] set2damage = new GameObject[6];
+	public GameObject[] set2effect = new GameObject[6];
+	public tk2dSprite DicePowerSprite, setNumSprite, mobFigure, icoStyle, playerFace;
+	public tk2dTextMesh txtStyle, playerDetailStart, playerDetailEnd, mobDetailStart, mobDetailEnd, DiceSetNumber, DiceSetNum1, DiceSetNum2;
+	public tk2dUIToggleButton[] cursoreffect = new tk2dUIToggleButton[3];
+	public tk2dUIToggleButton[] showfightdetails = new tk2dUIToggleButton[3];
+	public tk2dUIToggleButton[] cameraplayer = new tk2dUIToggleButton[3];
+	public tk2dUIToggleButton[] voiceover = new tk2dUIToggleButton[3];
+	public tk2dUIToggleButton[] showdiceroll = new tk2dUIToggleButton[3];
+	public tk2dUIToggleButton[] clickdicebar = new tk2dUIToggleButton[3];
+	public tk2dUIScrollbar[] soundSlide = new tk2dUIScrollbar[3];
+	public tk2dUIScrollbar[] musicSlide = new tk2dUIScrollbar[3];
+	public Texture[] cursorTextures = new Texture[22];
+	int[,,] numIDFace = {
+		{ { 9, 26, 31, 34, 43, 50 }, { 3, 19, 25, 32, 45, 57 } },
+		{ { 5, 41, 42, 37, 48, 53 }, { 0, 38, 40, 39, 55, 49 } },
+		{ { 4, 13, 23, 15, 54, 52 }, { 8, 35, 22, 24, 56, 44 } },
+		{ { 2, 33, 16, 14, 47, 51 }, { 7, 18, 28, 27, 46, 58 } },
+		{ { 1, 21, 17, 20, 61, 62 }, { 6, 36, 30, 29, 59, 60 } },
+	};
+	int[] numIDRarity = { 68, 65, 64, 66 };
+	int[] numIDSymbolDamage = { 5, 4, 2, 6, 1, 3, 7, 0, 10, 8 };
+	int[] numIDSymbolEffect = { 22, 28, 25, 18, 15, 32, 27, 29, 70, 21, 20, 19, 31, 14, 23, 24, 16, 30, 26, 17,
+		56, 52, 49, 53, 54, 59, 43, 55, 45, 46, 48, 61, 57, 47, 51, 44, 58, 62, 50, 60 };
+	int[] numiPlayerOnBar;
+	// No source gives these: plain rarity tints (common, uncommon, rare, epic), and each class's alt powers
+	// (util, escape, action) taken in order from the sets the Launch* switches handle.
+	public Color[] activeMobColor = { Color.white, new Color(0.4f, 1f, 0.4f, 1f), new Color(0.4f, 0.6f, 1f, 1f), new Color(0.8f, 0.4f, 1f, 1f) };
+	int[,] numPower = { { 7, 6, 8 }, { 11, 10, 9 }, { 12, 14, 13 }, { 15, 17, 16 }, { 18, 19, 20 } };
+	// Dice of the mobs by rarity and the damage/effect sprite ids: no source gives them, plain values.
+	int[] mobDiceCommon = { 0, 1, 2, 0, 1, 2 };
+	int[] mobDiceUnCommon = { 3, 4, 5, 3, 4, 5 };
+	int[] mobDiceRare = { 6, 7, 8, 6, 7, 8 };
+	int[] mobDiceEpic = { 9, 10, 11, 12 };
+	int[] bigNumber = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
+	int[] bigNumberG = { 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21 };
+	int[] numberShowDamage = { 40, 41, 42, 43, 44, 45, 46, 47, 48, 49 };
+	int[] numberShowEffect = new int[51];
+	Vector3[] force = new Vector3[4];
+	bool firstDamage;
+	int test, modif_plusheal;
+	tk2dSprite[] multiScript2;
+	public GameObject effectDragonFire, holderLifeM, holderLifeP, icoDamagePlayer, icoEffectPlayer;
+	public GameObject damageMob1, damageMob2, damageMob3, damagePlayer1, damagePlayer2, damagePlayer3;
+	public GameObject[] holderLifeMob = new GameObject[5];
+	public GameObject[] holderLifePlayer = new GameObject[5];
+	public tk2dTextMesh effectDragonFireTxt, damageOnMobTxt, damageOnPlayerTxt;
+	public tk2dSpriteCollectionData showmobi1, showmobi2, showmobi3, showmobi4, showmobi5;
 	
 	//-------------------------------------------------------------------------------------
 	
@@ -411,6 +546,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 				}
 			
 			GlobalData.actualCampaignLevel = GlobalData.campaignPosi;
+			NewCampaignHero();
 			GameData.LoadResources();
 		}
 		else if (GlobalData.nextCampaignLevel) {
@@ -490,6 +626,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 			// for first level
 			
 			MiniInit();
+			LevelData.InitMobsData();
 			
 			GlobalData.RogueBonusAttack = 0;
 			GlobalData.RogueBonusDefense = 0;

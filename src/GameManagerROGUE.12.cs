@@ -6,7 +6,6 @@ public partial class GameManagerROGUE : MonoBehaviour
 {
 	private bool moreThanOne;
 	private string name;
-	private bool inFight;
 	private int activeMobRarity;
 	private tk2dSpriteAnimator anim;
 	private GameObject mobStatus;
@@ -15,18 +14,8 @@ public partial class GameManagerROGUE : MonoBehaviour
 	private GameObject activeMob;
 
 	private tk2dSprite[] multiScriptLife;
-	/// <summary>
-	/// This static list is shared by every instance. numMob holds an index into it, so that index
-	/// goes stale if the list changes.
-	/// </summary>
-	public static List<MonsterR> listMonsters;
-	private int numMob;
-	private int[] values;
+	private int[] values = new int[8];
 	private GameManagerROGUE.World world;
-	/// <summary>
-	/// Being static, this flag is shared across instances and keeps its value between calls.
-	/// </summary>
-	public static bool cantRun;
 	/// <summary>
 	/// Shoves the monster at (mobAtX, mobAtY) away from the hero along a shared row or column, and
 	/// the hero follows one cell per shove. It needs a straight line with every cell between them

@@ -183,6 +183,22 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	 
 	}
 
+	/// <summary>
+	/// The one wall piece of special tiles valueWall (1 or 3) for the 2x2 window at (x, y), as DrawFireWalls
+	/// picks it (model: GameManagerCAMPAIGN.DrawWalls); level 3 pieces sit at depth 99.
+	/// </summary>
+	void DrawWalls(int x, int y, int valueWall) {
+		int offsetFire = valueWall == 3 ? 45 : (valueWall == 2 ? 30 : 15);
+		int moving = valueWall == 3 ? 4 : (valueWall == 2 ? 2 : 0);
+		int k = (LevelData.dataSpecialTilesLayer[x, y] == valueWall ? 8 : 0) + (LevelData.dataSpecialTilesLayer[x + 1, y] == valueWall ? 4 : 0)
+			+ (LevelData.dataSpecialTilesLayer[x, y + 1] == valueWall ? 2 : 0) + (LevelData.dataSpecialTilesLayer[x + 1, y + 1] == valueWall ? 1 : 0);
+		if (quadPrefab[k] < 0) return;
+		GameObject item = Instantiate(LevelData.levelPrefabs[offsetFire + quadPrefab[k]], transform.position, transform.rotation) as GameObject;
+		item.name = "wall" + valueWall + "_" + x + "_" + y;
+		item.transform.position = new Vector3(x * 64 + 32 + moving, y * 64 + 32 - moving, valueWall != 3 ? GlobalData.calcZ1(x, y) : 99);
+		item.tag = "wall";
+	}
+
 	//////////////////////////////////////////////
 	////////// MULTI RED NUMBRERS
 	/////////////////////////////////////////////

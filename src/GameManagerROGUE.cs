@@ -4,6 +4,164 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 public partial class GameManagerROGUE : MonoBehaviour {
+	public class Point3D { public int X, Y, Z; public Point3D(int x, int y, int z) { X = x; Y = y; Z = z; } }
+	public class World {
+		bool[,] blocked;
+		public int Width, Height;
+		public World(int width, int height, int depth) { Width = width; Height = height; blocked = new bool[width, height]; }
+		public void MarkPosition(Point3D p, bool isBlocked) { if (p.X >= 0 && p.Y >= 0 && p.X < Width && p.Y < Height) blocked[p.X, p.Y] = isBlocked; }
+		// Plain A* over the 4 neighbours; the end cell may be blocked (mob, item, wall). Returns start..end, or null.
+		public List<Point3D> FindPath(int sx, int sy, int ex, int ey) {
+			if (ex < 0 || ey < 0 || ex >= Width || ey >= Height) return null;
+			int[,] g = new int[Width, Height]; int[,] from = new int[Width, Height]; bool[,] closed = new bool[Width, Height];
+			for (int i = 0; i < Width; i++) for (int j = 0; j < Height; j++) { g[i, j] = int.MaxValue; from[i, j] = -1; }
+			List<int> open = new List<int>(); g[sx, sy] = 0; open.Add(sx * Height + sy);
+			int[] dx = {1, 0, -1, 0}; int[] dy = {0, 1, 0, -1};
+			while (open.Count > 0) {
+				int best = 0, bestF = int.MaxValue;
+				for (int k = 0; k < open.Count; k++) {
+					int ax = open[k] / Height, ay = open[k] % Height;
+					int f = g[ax, ay] + Math.Abs(ax - ex) + Math.Abs(ay - ey);
+					if (f < bestF) { bestF = f; best = k; }
+				}
+				int cur = open[best]; open.RemoveAt(best);
+				int cx = cur / Height, cy = cur % Height; closed[cx, cy] = true;
+				if (cx == ex && cy == ey) {
+					List<Point3D> path = new List<Point3D>();
+					for (int c = cur; c != -1; c = from[c / Height, c % Height]) path.Insert(0, new Point3D(c / Height, c % Height, 0));
+					return path;
+				}
+				for (int d = 0; d < 4; d++) {
+					int nx = cx + dx[d], ny = cy + dy[d];
+					if (nx < 0 || ny < 0 || nx >= Width || ny >= Height || closed[nx, ny]) continue;
+					if (blocked[nx, ny] && !(nx == ex && ny == ey)) continue;
+					if (g[cx, cy] + 1 < g[nx, ny]) { g[nx, ny] = g[cx, cy] + 1; from[nx, ny] = cur; if (!open.Contains(nx * Height + ny)) open.Add(nx * Height + ny); }
+				}
+			}
+			return null;
+		}
+	}
+	public enum MobType { Basic, Elemental, Vampiric, Magical, Poisonous, Undead }
+
+	public GameObject Npc1, Npc2, Npc3, Npc4, Npc5, Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT;
+	public GameObject ClickDice, CursorParticle, InventoryObj, NameAtStart, altPowerAnim2, altPowerAnim3, camSprite, camUI, chest, clickDismiss, cursor, daggers, diceBar;
+	public GameObject effectDragonFire, effectFire, fightdetailspot, fightdetailspot2, fondNoirTotal, fondNoirTotalF, fondShowDice, fondcarreau, holderLifeM, holderLifeP;
+	public GameObject humanHand, monsterHand, icoDamageMob, icoEffectMob, locDice1, locDice2, mainMenuIntro, mobShadow1, mobShadow2, playerShadow1, playerShadow2;
+	public GameObject reUpMobTxt, reUpPlayerTxt, set1, set2, startInfos, warningBoss, warningZone;
+	public GameObject[] cadreP = new GameObject[3];
+	public GameObject[] cursed = new GameObject[4];
+	public GameObject[] dice = new GameObject[9];
+	public GameObject[] miniPower = new GameObject[3];
+	public tk2dCamera TCAM;
+	public tk2dUITextInput MyNameInput;
+	public tk2dTextMesh MyNameInputToFill, effectFireTxt, mobDetailStart, mobDetailEnd, playerDetailStart, playerDetailEnd;
+	public tk2dTextMesh[] percentPower = new tk2dTextMesh[3];
+	public tk2dSprite mobFigure, setNumSprite;
+
+	GameObject gameM, animatedFlame, levelName, levelDescription, playerLifeBar, playerManaBar, playerHolder, mobLifeBar;
+	Transform camera;
+	GameObject[] iconPower = new GameObject[3];
+	tk2dSprite[] powerSprite = new tk2dSprite[3];
+	tk2dSprite[] multiScript, multiScript2;
+	Texture text1, text2, text3, text4;
+
+	GameObject[,] darksLayer = new GameObject[36, 32];
+	GameObject[,] tilesLayer = new GameObject[36, 32];
+	GameObject[,] fireLayer = new GameObject[36, 32];
+	GameObject[,] objectsLayer = new GameObject[36, 32];
+	GameObject[,] hiddenObjectsLayer = new GameObject[36, 32];
+	GameObject[,] floorLayer = new GameObject[36, 32];
+
+	string[] indexValues = new string[8];
+	string[] indexValues2 = new string[8];
+	string[] indexTest = new string[8];
+	int[] values2 = new int[8];
+	char[] chArray = { '-' };
+
+	List<int> aPathX = new List<int>(), aPathY = new List<int>(), aDir = new List<int>(), aMobX = new List<int>(), aMobY = new List<int>();
+	List<Vector3> inMovePos = new List<Vector3>();
+	bool moveToFight, attackClicked, attackMe, panActive;
+	int originPointX, originPointY, dontGo, dontGo2, dontGo3, ratioHeight, ratioWidth;
+	float posX, posY, smoothMove = 0.1f, pixelSize, timeLerped, fondCarreauX, fondCarreauY, diviseur;
+	string actualPos = "", oldPos = "";
+	Vector3 newCamPosition;
+	static System.Random rand = new System.Random();
+
+	int toModifLife = -1, toPlaySound = -1, toGoTeleport = -1, goPlaceEffect = -1, goDestroyX = -1, goDestroyY = -1, goAttackX = -1, goAttackY = -1;
+	float toPoisonDamage = -1f, toFireDamage = -1f;
+	bool goDestroyWall, AnimeHitPlayer, nothurt = true, firstFireDamages, flameOn;
+	string hitPlayerName = "hitPlayer";
+	string[] soundList = new string[6];
+
+	bool firstHit = true, firstDamage, isRolling, mobAttakeMe, reUpMob, reUpPlayer, modif_healinfight, modif_healinfightMob, modif_FirstStrike;
+	bool modif_PlayerParade, modif_MobParade, modif_PlayerSuperParade, modif_MobSuperParade;
+	public static bool finishingFight;
+	int playerdamages, mobdamages, modifplayer, modifmob, modif_PlayerDamages, modif_MobDamages, modif_plusheal, leechdamage, bouncedamage, mobAdvance;
+	int resolveX, resolveY, mobDiceChosen, toPoison, activeSpellEffect;
+	public static int modif_PlayerAttack, modif_PlayerDefense, modif_MobAttack, modif_MobDefense;
+	int[] modif_MobVsType = new int[5], modif_PlayerVsType = new int[5];
+	int[] diceFaceUp = new int[4];
+	Vector3[] force = new Vector3[4];
+	List<string> toReplace = new List<string>();
+	List<int> toReplaceX = new List<int>(), toReplaceY = new List<int>();
+
+	bool isBoss, onlyOneAttack, onlyOneDefense, onlyOneGhost, teleport1A, teleport1B, teleport2A, teleport2B, teleport3A, teleport3B;
+	int mobZoneOrigin, mobRarity, rariplayer, poolmax, quart;
+	int[,] teleportCoord = new int[6, 2];
+
+	// Sprite ids and dice indices below have no values in the sources: plain values that make the rules work.
+	int[] numberShowSpell = { 69, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
+	int[] numiRedNumbers = { 23, 43, 29, 18, 4, 8, 28, 32, 9, 1, 52 };
+	Color[] activeMobColor = { Color.white, new Color(0.4f, 1f, 0.4f, 1f), new Color(0.4f, 0.6f, 1f, 1f), new Color(0.8f, 0.4f, 1f, 1f) };
+	int[] mobDiceCommon = { 0, 1, 2, 3, 4, 5 };
+	int[] mobDiceUnCommon = { 6, 7, 8, 9, 10, 11 };
+	int[] mobDiceRare = { 12, 13, 14, 15, 16, 17 };
+	int[] mobDiceEpic = { 18, 19, 20, 21 };
+	int[,] numPower = { { 7, 6, 8 }, { 11, 10, 9 }, { 12, 14, 13 }, { 15, 17, 16 }, { 18, 19, 20 } };
+	Vector3[] miniPowerPos = new Vector3[3];
+	List<int> lootcommonToFind = new List<int>(), lootuncoToFind = new List<int>(), lootrareToFind = new List<int>();
+
+	bool cantHitKey, choosingSet, inventoryOn, mainMenuOn;
+	public static bool idAtShop, UncurseAtTemple;
+	int miniActive;
+	private static GameManagerROGUE instance;
+	float tomodX, tomodY;
+	bool[,] testLayer;
+	int[] availableTilesX, availableTilesY;
+	int compte, dir, xtest, ytest, toMoveNumbers, plusB, dieDamageNumber, dieEffectNumber, dieRarity;
+	List<string> dataToPlace = new List<string>(), mobToPlace = new List<string>();
+	List<int> mobLevels = new List<int>();
+	string sex = "";
+	public GameObject altPowerAnim1, aprotectPoison, aprotectUndead, adivineLight, LoadingTXT, actualDetail2;
+	public GameObject[] set1damage = new GameObject[6], set1effect = new GameObject[6], set2damage = new GameObject[6], set2effect = new GameObject[6];
+	public tk2dTextMesh DiceSetNumber, DiceSetNum1, DiceSetNum2;
+	public tk2dSprite playerFace;
+	int[] numIDRarity = { 68, 65, 64, 66 };
+	int[] numIDSymbolDamage = { 5, 4, 2, 6, 1, 3, 7, 0, 10, 8 };
+	int[] numIDSymbolEffect = { 22, 28, 25, 18, 15, 32, 27, 29, 70, 21, 20, 19, 31, 14, 23, 24, 16, 30, 26, 17,
+		56, 52, 49, 53, 54, 59, 43, 55, 45, 46, 48, 61, 57, 47, 51, 44, 58, 62, 50, 60 };
+	int[,,] numIDFace = {
+		{ { 9, 26, 31, 34, 43, 50 }, { 3, 19, 25, 32, 45, 57 } },
+		{ { 5, 41, 42, 37, 48, 53 }, { 0, 38, 40, 39, 55, 49 } },
+		{ { 4, 13, 23, 15, 54, 52 }, { 8, 35, 22, 24, 56, 44 } },
+		{ { 2, 33, 16, 14, 47, 51 }, { 7, 18, 28, 27, 46, 58 } },
+		{ { 1, 21, 17, 20, 61, 62 }, { 6, 36, 30, 29, 59, 60 } },
+	};
+	public Texture[] cursorTextures = new Texture[22];
+	int counterlife = 1;
+	string numberName = "lifeNumber";
+	int[] numiPlayerOnBar;
+	tk2dSprite[] dice1Sprites, dice2Sprites;
+	int UIRatio = 128, UIRatio2 = 256;
+	public GameObject[] holderLifeMob = new GameObject[5], holderLifePlayer = new GameObject[5];
+	public GameObject damagePlayer1, damagePlayer2, damagePlayer3, damageMob1, damageMob2, damageMob3, icoDamagePlayer, icoEffectPlayer;
+	public tk2dTextMesh effectDragonFireTxt, damageOnMobTxt, damageOnPlayerTxt;
+	public tk2dSpriteCollectionData showmobi1, showmobi2, showmobi3, showmobi4, showmobi5;
+	int[] bigNumber = { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9, 10 };
+	int[] bigNumberG = { 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 };
+	int[] numberShowDamage = { 40, 41, 42, 43, 44, 45, 46, 47, 48, 49 };
+	int[] numberShowEffect = new int[51];
+	int test;
 	// Use this for initialization
 	private void Start () {
 		myUI = gameObject.GetComponent<UIManagerROGUE> ();

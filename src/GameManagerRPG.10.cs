@@ -1142,4 +1142,119 @@ public partial class GameManagerRPG : MonoBehaviour
     {
         AudioController.Play("FireOff");
     }
+
+	// The ending dialog of the board game.
+	void Dialog(int numi)
+	{
+		GlobalData.lastLevelLoad[GlobalData.VOID ? 2 : 1] = numi;
+		LoadLevelo.LoadBoardToTxtAsset(numi);
+		GlobalData.DUNGEON_MODE = 4;
+		GlobalData.GameState = "CAMPAIGN";
+		if (numi == 126) GlobalData.campaignPosi = 2;
+		Application.LoadLevel("DialogRPG");
+	}
+
+	void unlockAchiev(int n)
+	{
+		if (GlobalData.achievUnlock[n]) return;
+		GlobalData.achievUnlock[n] = true;
+		Debug.Log("Achievement " + n + " unlocked");
+		SaveLevel.SavePlayerPrefs();
+	}
+
+	void PlaceEffect(int n)
+	{
+		GameObject fx = Instantiate(GameData.effectsPrefabs[n], transform.position, transform.rotation) as GameObject;
+		fx.transform.position = new Vector3(GlobalData.PlayerPosX * 64, GlobalData.PlayerPosY * 64, -5);
+		Destroy(fx, 1f);
+	}
+
+	void PlaceEffectMob(int n)
+	{
+		GameObject fx = Instantiate(GameData.effectsPrefabs[n], transform.position, transform.rotation) as GameObject;
+		fx.transform.position = new Vector3(GlobalData.MOB_LOCX * 64, GlobalData.MOB_LOCY * 64, -5);
+		Destroy(fx, 1f);
+	}
+
+	void fireOffPlayer()
+	{
+		GlobalData.isOnFire = 0;
+		if (animatedFlame != null) Destroy(animatedFlame);
+		flameOn = false;
+		AudioController.Play("FireOff");
+	}
+
+	void EndTeleport()
+	{
+		cantRun = false;
+		inFight = false;
+		initFace();
+	}
+
+	static void SetLayerRecursively(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform) SetLayerRecursively(child.gameObject, layer);
+	}
+
+	// The monster's level in red digits on its sprite.
+	void UpdateRedNumbers(GameObject mob, int level, int type)
+	{
+		tk2dSprite[] digits = mob.GetComponentsInChildren<tk2dSprite>();
+		if (digits.Length < 3) return;
+		digits[digits.Length - 2].spriteId = digits[0].GetSpriteIdByName("RedNumber" + (level / 10));
+		digits[digits.Length - 1].spriteId = digits[0].GetSpriteIdByName("RedNumber" + (level % 10));
+	}
+
+	void InitLevelPlayer()
+	{
+		for (int i = 1; i <= 3; i++)
+		{
+			GameObject digit = GameObject.Find(i == 1 ? "PlayerLevel" : "PlayerLevel" + i);
+			if (digit == null) continue;
+			int d = i == 1 ? GlobalData.PLAYER_LEVEL % 10 : i == 2 ? GlobalData.PLAYER_LEVEL / 10 % 10 : GlobalData.PLAYER_LEVEL / 100;
+			digit.GetComponent<tk2dSprite>().spriteId = digit.GetComponent<tk2dSprite>().GetSpriteIdByName("BlueNumber" + d);
+		}
+	}
+
+	public static void PrepReload()
+	{
+		LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
+		GlobalData.questionAsk = false;
+	}
+
+	// A save point of the board (the "SavePoint" key).
+	void SavePoint()
+	{
+		if (inFight) { AudioController.Play("NotGood"); return; }
+		Inventory.Instance.ConvertInventoryToText();
+		WhereAreMyEpics();
+		PlaceDamagedMobs();
+		SaveLevel.SavePoint();
+		GlobalData.ExistSavePointRPG = true;
+		SaveLevel.SavePlayerPrefs();
+		AudioController.Play("Click");
+		Debug.Log("Save point");
+	}
+
+	// Back to the save point, or the level from its start when there is none.
+	void LoadPoint()
+	{
+		GlobalData.questionAsk = false;
+		GlobalData.MOB_LIFE = 0;
+		if (GlobalData.ExistSavePointRPG)
+		{
+			GlobalData.ReloadSavePointRPG = true;
+			GlobalData.reloadBoard = true;
+			LoadingTXT.SetActive(true);
+			Application.LoadLevel("DungeonBoardRPG");
+		}
+		else
+		{
+			GlobalData.ReloadSavePointRPG = false;
+			LoadLevelo.LoadGameLevelToTxtAsset(GlobalData.levelToLoad);
+			PrepReload();
+			Application.LoadLevel("DungeonBoardRPG");
+		}
+	}
 }

@@ -611,8 +611,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 			
 			GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)];
 			AnimeHitMob(activeMob);
-			UIManagerROGUE.Instance.ShowMobDamages( LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)]);
-			UIManagerROGUE.Instance.UpdateLifeMob();
+			myUI.ShowMobDamages( LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)]);
+			myUI.UpdateLifeMob();
 			
 			if(GlobalData.MOB_LIFE <= 0){
 				KillTheMob();
@@ -683,8 +683,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 			int tdam = LevelData.DamagePoison[(1 + 3 * (GlobalData.DUNGEON_ZONE - 1)) - 1];
 			GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - tdam;
 			AnimeHitMob(activeMob);
-			myUI.ShowMobDamages( mobdamages);
-			ModifLifeMob(mobdamages);
+			myUI.ShowMobDamages(tdam);
+			ModifLifeMob(tdam);
 			
 			tk2dSprite thebar3 = listMonsters[numMob].mobBar.transform.GetComponent<tk2dSprite>();
 			thebar3.scale = new Vector3(100,( GlobalData.MOB_LIFE * 1f / GlobalData.MOB_LIFEMAX * 1f ) * 100  , 100);
@@ -859,8 +859,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 
 			GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)];
 			AnimeHitMob(activeMob);
-			UIManagerROGUE.Instance.ShowMobDamages( LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)]);
-			UIManagerROGUE.Instance.UpdateLifeMob();
+			myUI.ShowMobDamages( LevelData.DamageTraps[(GlobalData.DUNGEON_ZONE - 1)]);
+			myUI.UpdateLifeMob();
 			
 			if(GlobalData.MOB_LIFE <= 0){
 				KillTheMob();

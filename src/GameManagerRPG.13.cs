@@ -1275,4 +1275,107 @@ public partial class GameManagerRPG : MonoBehaviour
 
 		Destroy(temp,1f);
 	}
+
+	// The player steps onto an item cell: equipment goes to the inventory, a potion is drunk, a
+	// scroll is read, a trap hurts, an NPC opens its panel.
+	void takeItem(int movex, int movey)
+	{
+		DestroyTagObjects("path");
+		testValues(movex, movey);
+		int code = values[1], id = values[2];
+		if (code >= 28 && code <= 32)
+		{
+			npcx = movex;
+			npcy = movey;
+			if (code == 28) FillUpNpc1(movex, movey);
+			else if (code == 29) FillUpNpc2(movex, movey);
+			else if (code == 30) FillUpNpc3(movex, movey);
+			else if (code == 31) FillUpNpc4(movex, movey);
+			else FillUpNpc5(movex, movey);
+			return;
+		}
+		GameObject taken = objectsLayer[movex, movey];
+		objectsLayer[movex, movey] = null;
+		for (int i = listItems.Count - 1; i >= 0; i--)
+			if (listItems[i].locX == movex && listItems[i].locY == movey) listItems.RemoveAt(i);
+		LevelData.dataObjectsLayer[movex, movey] = "0-0-0-1";
+		world.MarkPosition(new Point3D(movex, movey, 0), false);
+		if (code == 24)
+		{
+			AudioController.Play("PickItem");
+			Inventory.Instance.loots.Add("24-" + id);
+			GlobalData.PLAYER_ATTACK_BONUS_EQUIP += Inventory.equip[id].type == 1 ? Inventory.equip[id].rarity : 0;
+			GlobalData.PLAYER_DEFENSE_BONUS_EQUIP += Inventory.equip[id].type == 2 ? Inventory.equip[id].rarity : 0;
+			Debug.Log("Took equipment " + id);
+		}
+		else if (code == 25)
+		{
+			GlobalData.KnownPotions[id - 1] = true;
+			DrinkPotion(id);
+			Debug.Log("Drank potion " + id);
+		}
+		else if (code == 26)
+		{
+			GlobalData.KnownScrolls[id - 1] = true;
+			ReadScroll(id);
+			Debug.Log("Read scroll " + id);
+		}
+		else if (code == 9)
+		{
+			ModifLife(-LevelData.DamageTraps[GlobalData.DUNGEON_ZONE - 1], -1);
+		}
+		else
+		{
+			AudioController.Play("Coins");
+			GlobalData.PLAYER_GOLD += 5 * (code + 1);
+		}
+		if (taken != null) Destroy(taken);
+		movePosition(movex, movey);
+		myUI.UpdatePlayerStats();
+	}
+
+	// An NPC reward "KIND-n": GOLD, PIETY, LIFE, MANA, ITEM (equipment), POTION or SCROLL; EMPTY-0 is nothing.
+	void TestReward(string content, GameObject npc)
+	{
+		string[] r = content.Split(chArray);
+		int n = r.Length > 1 ? int.Parse(r[1]) : 0;
+		switch (r[0])
+		{
+			case "GOLD": GlobalData.PLAYER_GOLD += n; myUI.ShowOverBonus(80); break;
+			case "PIETY": GlobalData.PLAYER_PIETY += n; myUI.ShowOverBonus(11); break;
+			case "LIFE": HealPlayer(n); break;
+			case "MANA": GlobalData.PLAYER_MANA = Mathf.Min(GlobalData.PLAYER_MANAMAX, GlobalData.PLAYER_MANA + n); break;
+			case "POTION": DrinkPotion(n); break;
+			case "SCROLL": ReadScroll(n); break;
+			case "ITEM":
+				LevelData.dataObjectsLayer[npcx, npcy] = "ITEM-24-" + n + "-0";
+				reward = Instantiate(Resources.Load("Prefabs/Drop/Tier" + GlobalData.DUNGEON_ZONE + "/Drop" + Inventory.equip[n].type + Inventory.equip[n].rarity + Inventory.equip[n].id), transform.position, transform.rotation) as GameObject;
+				reward.transform.position = new Vector3(npcx * 64, npcy * 64, GlobalData.calcZ(npcx, npcy));
+				listItems.Add(new Item(reward, npcx, npcy));
+				world.MarkPosition(new Point3D(npcx, npcy, 0), true);
+				Invoke("ReplaceReward", 1f);
+				break;
+		}
+		myUI.UpdatePlayerStats();
+	}
+
+	// NPC 5 calls a monster of that level, named "Type" or "Type-material", onto its cell.
+	void CreateMonster(int level, string name)
+	{
+		int type = 0;
+		string[] parts = name.Split(chArray);
+		for (int t = 0; t < 6; t++)
+			if (System.Enum.GetName(typeof(MobType), t) == parts[0]) type = t;
+		int rank = LevelData.rapportLevel[level];
+		GameObject mob = Instantiate(LevelData.mobsPrefabs[Mathf.Clamp((type * 3) + rank, 1, 18)], transform.position, transform.rotation) as GameObject;
+		mob.name = "mob_" + npcx + "_" + npcy;
+		mob.transform.position = new Vector3(npcx * 64, npcy * 64, GlobalData.calcZ(npcx, npcy));
+		GameObject bar = Instantiate(LevelData.mobsPrefabs[0], transform.position, transform.rotation) as GameObject;
+		bar.SetActive(false);
+		LevelData.dataObjectsLayer[npcx, npcy] = "MOB-" + type + "-" + level + "-0";
+		objectsLayer[npcx, npcy] = mob;
+		listMonsters.Add(new Monster(mob, npcx, npcy, type, rank, level, GlobalData.DUNGEON_ZONE, 2, null, 0, true, 0, false, -1, bar));
+		world.MarkPosition(new Point3D(npcx, npcy, 0), true);
+		AudioController.Play("Roar");
+	}
 }

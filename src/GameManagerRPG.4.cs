@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Game manager RPG.
@@ -444,4 +445,239 @@ public partial class GameManagerRPG : MonoBehaviour
 	#endregion
 	#endregion
 
+	void testValues(int x, int y)
+	{
+		string cell = LevelData.dataObjectsLayer[x, y] ?? "0-0-0-1";
+		indexValues = cell.Split(chArray);
+		for (int i = 1; i < 4 && i < indexValues.Length; i++) int.TryParse(indexValues[i], out values[i]);
+	}
+
+	void testValues2(int x, int y)
+	{
+		string cell = LevelData.dataObjectsLayer[x, y] ?? "0-0-0-1";
+		indexValues2 = cell.Split(chArray);
+		for (int i = 1; i < 4 && i < indexValues2.Length; i++) int.TryParse(indexValues2[i], out values2[i]);
+	}
+
+	void DestroyTagObjects(string tag)
+	{
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag(tag)) Destroy(go);
+	}
+
+	// A* over the world grid, 4 directions; the goal may be blocked (a monster or an item).
+	List<Point3D> FindPath(int sx, int sy, int ex, int ey)
+	{
+		int w = GlobalData.COLUMNS, h = GlobalData.ROWS;
+		if (ex < 0 || ey < 0 || ex >= w || ey >= h) return null;
+		int[,] g = new int[w, h];
+		Point3D[,] from = new Point3D[w, h];
+		bool[,] closed = new bool[w, h];
+		for (int i = 0; i < w; i++) for (int j = 0; j < h; j++) g[i, j] = int.MaxValue;
+		List<Point3D> open = new List<Point3D> { new Point3D(sx, sy, 0) };
+		g[sx, sy] = 0;
+		int[] dx = { 1, -1, 0, 0 }, dy = { 0, 0, 1, -1 };
+		while (open.Count > 0)
+		{
+			int best = 0;
+			for (int k = 1; k < open.Count; k++)
+				if (g[open[k].X, open[k].Y] + Mathf.Abs(open[k].X - ex) + Mathf.Abs(open[k].Y - ey) < g[open[best].X, open[best].Y] + Mathf.Abs(open[best].X - ex) + Mathf.Abs(open[best].Y - ey)) best = k;
+			Point3D cur = open[best];
+			open.RemoveAt(best);
+			if (cur.X == ex && cur.Y == ey)
+			{
+				List<Point3D> path = new List<Point3D>();
+				for (Point3D p = cur; p != null; p = from[p.X, p.Y]) path.Insert(0, p);
+				path.RemoveAt(0);
+				return path;
+			}
+			closed[cur.X, cur.Y] = true;
+			for (int d = 0; d < 4; d++)
+			{
+				int nx = cur.X + dx[d], ny = cur.Y + dy[d];
+				if (nx < 0 || ny < 0 || nx >= w || ny >= h || closed[nx, ny]) continue;
+				if (!world.PositionIsFree(nx, ny) && !(nx == ex && ny == ey)) continue;
+				if (g[cur.X, cur.Y] + 1 < g[nx, ny])
+				{
+					g[nx, ny] = g[cur.X, cur.Y] + 1;
+					from[nx, ny] = cur;
+					open.Add(new Point3D(nx, ny, 0));
+				}
+			}
+		}
+		return null;
+	}
+
+	// The path from the player to the hovered cell, drawn with objects tagged "path".
+	void TracePath()
+	{
+		aPathX.Clear();
+		aPathY.Clear();
+		aDir.Clear();
+		moreThanOne = false;
+		if (LevelData.dataDarksLayer[GlobalData.boardX, GlobalData.boardY]) return;
+		List<Point3D> path = FindPath(GlobalData.PlayerPosX, GlobalData.PlayerPosY, GlobalData.boardX, GlobalData.boardY);
+		if (path == null) return;
+		int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
+		foreach (Point3D p in path)
+		{
+			aPathX.Add(p.X);
+			aPathY.Add(p.Y);
+			aDir.Add(p.X > px ? 0 : p.X < px ? 1 : p.Y > py ? 2 : 3);
+			px = p.X;
+			py = p.Y;
+			GameObject mark = Instantiate(LevelData.playerPrefabs[2], transform.position, transform.rotation) as GameObject;
+			mark.name = "path_" + p.X + "_" + p.Y;
+			mark.transform.position = new Vector3(p.X * 64, p.Y * 64, -1);
+			mark.tag = "path";
+		}
+		moreThanOne = aPathX.Count > 1;
+	}
+
+	// The steps the monster in fight must still walk to stand next to the player.
+	void checkPath()
+	{
+		aMobX.Clear();
+		aMobY.Clear();
+		List<Point3D> path = FindPath(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		if (path == null) return;
+		for (int i = 0; i < path.Count - 1; i++)
+		{
+			aMobX.Add(path[i].X);
+			aMobY.Add(path[i].Y);
+		}
+	}
+
+	// Input: a click on a cell walks the path, fights a monster or casts the armed power; the arrow keys step.
+	void KeysTest()
+	{
+		if (inMovement) return;
+		int stepX = 0, stepY = 0;
+		if (Input.GetButtonDown("Up")) stepY = 1;
+		else if (Input.GetButtonDown("Down")) stepY = -1;
+		else if (Input.GetButtonDown("Left")) stepX = -1;
+		else if (Input.GetButtonDown("Right")) stepX = 1;
+		if (Input.GetButtonDown("CenterCamera")) CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		if (Input.GetButtonDown("SavePoint")) SavePoint();
+		if (Input.GetButtonDown("Cancel")) ResetPower();
+
+		if ((stepX != 0 || stepY != 0) && !cantRun)
+		{
+			int x = GlobalData.PlayerPosX + stepX, y = GlobalData.PlayerPosY + stepY;
+			attackClicked = false;
+			GoToCell(x, y, true);
+			StartCoroutine(WaitForKeyUp2(stepX != 0 ? (stepX > 0 ? "Right" : "Left") : (stepY > 0 ? "Up" : "Down")));
+			return;
+		}
+
+		if (Input.GetButtonDown("Fire1"))
+		{
+			detectLocation();
+			int x = GlobalData.boardX, y = GlobalData.boardY;
+			StartCoroutine(WaitForButtonUp());
+			if (cantRun)
+			{
+				InvisibleClick();
+				return;
+			}
+			testValues(x, y);
+			if (GlobalData.WallSpell && LevelData.dataTilesLayer[x, y]) { DestroyItem(x, y); return; }
+			if (GlobalData.IceSpell)
+			{
+				if (fireLayer[x, y] != null) stopFire(x, y);
+				else if (indexValues[0] == "MOB") StartAttack(x, y);
+				return;
+			}
+			if (indexValues[0] == "MOB" && !LevelData.dataDarksLayer[x, y])
+			{
+				if (GlobalData.POWER_WizardEye || GlobalData.POWER_Teleport) { ResetPower(); return; }
+				attackClicked = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY) > 1;
+				StartAttack(x, y);
+				return;
+			}
+			if (GlobalData.POWER_WizardEye) { ResolveWizardEye(x, y); return; }
+			if (GlobalData.POWER_Teleport) { ResolveTeleport(x, y); return; }
+			attackClicked = false;
+			GoToCell(x, y, false);
+		}
+	}
+
+	// Walks the path to the cell step by step (a key press: one step to a neighbour).
+	void GoToCell(int x, int y, bool oneStep)
+	{
+		if (x < 0 || y < 0 || x >= GlobalData.COLUMNS || y >= GlobalData.ROWS) return;
+		testValues(x, y);
+		if (oneStep)
+		{
+			if (indexValues[0] == "MOB" && !LevelData.dataDarksLayer[x, y]) { StartAttack(x, y); return; }
+			if (!world.PositionIsFree(x, y) && indexValues[0] != "ITEM") return;
+			aPathX.Clear(); aPathY.Clear();
+			aPathX.Add(x); aPathY.Add(y);
+		}
+		else
+		{
+			GlobalData.boardX = x;
+			GlobalData.boardY = y;
+			TracePath();
+		}
+		if (aPathX.Count == 0) return;
+		DestroyTagObjects("path");
+		StartCoroutine(WalkPath(new List<int>(aPathX), new List<int>(aPathY)));
+	}
+
+	IEnumerator WalkPath(List<int> px, List<int> py)
+	{
+		inMovement = true;
+		for (int i = 0; i < px.Count; i++)
+		{
+			testValues(px[i], py[i]);
+			if (indexValues[0] == "ITEM")
+			{
+				takeItem(px[i], py[i]);
+				break;
+			}
+			if (!world.PositionIsFree(px[i], py[i]) || GlobalData.PLAYER_LIFE <= 0) break;
+			movePosition(px[i], py[i]);
+			yield return new WaitForSeconds(smoothMove);
+		}
+		inMovement = false;
+		oldPos = "";
+	}
+
+	// One step of the player: the old cell empties, the new one holds the player, the fog opens.
+	void movePosition(int x, int y)
+	{
+		AudioController.Play("Footsteps");
+		LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+		GlobalData.PlayerPosX = x;
+		GlobalData.PlayerPosY = y;
+		LevelData.dataObjectsLayer[x, y] = "PLAYER-0-1-0";
+		if (playerHolder != null) playerHolder.transform.positionTo(smoothMove, new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) - 1), false);
+		testQuadDark();
+		CenterCamera(x, y);
+		myUI.UpdatePlayerStats();
+	}
+
+	// An instant move (teleport): same cell bookkeeping, and the camera follows.
+	void moveDirectPosition(int x, int y)
+	{
+		LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+		GlobalData.PlayerPosX = x;
+		GlobalData.PlayerPosY = y;
+		LevelData.dataObjectsLayer[x, y] = "PLAYER-0-1-0";
+		if (playerHolder != null) playerHolder.transform.position = new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) - 1);
+		testQuadDark();
+		CenterCamera(x, y);
+	}
+
+	// The camera centres on a cell: screen centre looks at that cell.
+	void CenterCamera(int x, int y)
+	{
+		newCamPosition = new Vector3(x * 64 - Screen.width / 2, y * 64 - Screen.height / 2, TCAM.transform.position.z);
+		MoveToPosition(newCamPosition, 0.2f);
+	}
+
+	void MoveToPosition(Vector3 pos, float t)
+	{
+		TCAM.transform.position = pos;
+	}
 }

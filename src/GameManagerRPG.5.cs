@@ -32,6 +32,7 @@ public partial class GameManagerRPG : MonoBehaviour {
             // Unmarks the old monster cell in the pathfinding world before MOB_LOCX/Y move to the
             // new tile.
             world.MarkPosition(new Point3D(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, 0),false);
+            world.MarkPosition(new Point3D(aMobX[0], aMobY[0], 0), true);
             GlobalData.MOB_LOCX = aMobX[0];
 			GlobalData.MOB_LOCY = aMobY[0];
             // Each step consumes the head of both path lists together, so they keep equal length.
@@ -305,7 +306,7 @@ public partial class GameManagerRPG : MonoBehaviour {
         // rounded up; negatives count as zero for the comparison. The reUp flags record that the
         // floor was used.
         int Rvaldef = playerdamages;
-        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
 
         if (playerdamages < 0)
             Rvaldef = 0;
@@ -319,7 +320,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 
 
         int Rvalatt = mobdamages;
-        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
 		
 		if(mobdamages < 0)
 			Rvalatt = 0;
@@ -827,5 +828,245 @@ public partial class GameManagerRPG : MonoBehaviour {
 			dam0.GetComponent<tk2dSprite>().spriteId = bigNumber[10];
         }
     }
+	}
+
+	// One exchange of a fight against the monster on (movex, movey): poison tick, the monster's
+	// stats, then the dice roll that resolves it.
+	private void StartAttack(int movex, int movey)
+	{
+		if (!inFight) cursor.SetActive(false);
+		leechdamage = 0;
+		bouncedamage = 0;
+		reUpPlayerTxt.SetActive(false);
+		reUpMobTxt.SetActive(false);
+		reUpPlayer = false;
+		reUpMob = false;
+		fightdetailspot.SetActive(false);
+		fightdetailspot2.SetActive(false);
+		holderLifeM.SetActive(false);
+		holderLifeP.SetActive(false);
+		modif_healinfight = false;
+		modif_healinfightMob = false;
+
+		if (GlobalData.MobPoisoned && !firstHit)
+		{
+			mobdamages = GlobalData.POISON_FORCE;
+			GlobalData.MOB_LIFE -= mobdamages;
+			myUI.ShowMobDamages(mobdamages);
+			ModifLifeMob(mobdamages);
+		}
+		if (!firstHit && GlobalData.MOB_LIFE <= 0)
+		{
+			KillTheMob();
+			playerdamages = 0;
+			mobdamages = 0;
+			firstHit = true;
+			return;
+		}
+		finishingFight = false;
+		cantRun = true;
+		GlobalData.boardX = movex;
+		GlobalData.boardY = movey;
+		GlobalData.MOB_LOCX = movex;
+		GlobalData.MOB_LOCY = movey;
+		if (GlobalData.POWER_Vanish) ResetPower();
+
+		modif_FirstStrike = false;
+		modif_PlayerDamages = 0;
+		modif_MobDamages = 0;
+		modif_MobParade = false;
+		modif_PlayerParade = false;
+		modif_MobSuperParade = false;
+		modif_PlayerSuperParade = false;
+		modif_MobVsType = new int[5];
+		modif_PlayerVsType = new int[5];
+		modif_PlayerDefense = 0;
+		modif_MobDefense = 0;
+		modif_PlayerAttack = 0;
+		modif_MobAttack = 0;
+
+		for (int i = 0; i < listMonsters.Count; i++)
+			if (listMonsters[i].locX == movex && listMonsters[i].locY == movey) numMob = i;
+		Monster m = listMonsters[numMob];
+		GlobalData.MOB_TYPE = m.mobType;
+		GlobalData.MOB_LEVEL = m.mobLevel;
+		GlobalData.MOB_REALLEVEL = m.mobLevel;
+		GlobalData.MOB_RANK = m.mobRank;
+		testValues(movex, movey);
+
+		if (firstHit)
+		{
+			inFight = true;
+			UIManagerRPG.inFight = true;
+			DestroyTagObjects("path");
+			int t = Mathf.Clamp(m.mobType, 0, LevelData.mobHP.GetLength(0) - 1), l = Mathf.Clamp(m.mobLevel - 1, 0, LevelData.mobHP.GetLength(1) - 1);
+			GlobalData.MOB_LIFEMAX = LevelData.mobHP[t, l];
+			GlobalData.MOB_LIFE = m.mobLife > 0 ? m.mobLife : GlobalData.MOB_LIFEMAX;
+			GlobalData.MOB_ATTACK = LevelData.mobATT[t, l];
+			GlobalData.MOB_DEFENSE = LevelData.mobDEF[t, l];
+			m.mob.SetActive(true);
+			if (m.mobStatus != null) m.mobStatus.SetActive(false);
+			toReplace.Clear();
+			toReplaceX.Clear();
+			toReplaceY.Clear();
+			activeMob = m.mob;
+			activeMobRarity = m.mobRarity;
+			// Monster dice by rarity: 0-5 common, 6-11 uncommon, 12-17 rare, 18-21 epic.
+			mobDiceChosen = Mathf.Clamp(activeMobRarity, 0, 3) * 6 + UnityEngine.Random.Range(0, activeMobRarity >= 3 ? 4 : 6);
+			multiScript2 = activeMob.GetComponentsInChildren<tk2dSprite>();
+			ombre.color = new Color(0.7f, 0.0f, 0.0f, 1.0f);
+			firstHit = false;
+			firstDamage = true;
+			if (m.mobBar != null)
+			{
+				m.mobBar.SetActive(true);
+				m.mobBar.transform.position = new Vector3(activeMob.transform.position.x - 31, activeMob.transform.position.y - 29, -4);
+			}
+			initFace();
+		}
+		myUI.UpdateMobStats();
+		myUI.UpdatePlayerStats();
+
+		if (GlobalData.IceSpell)
+		{
+			ResolveIceSpell(movex, movey);
+			return;
+		}
+		resolveX = movex;
+		resolveY = movey;
+		attackResolved = false;
+		mobdamages = 0;
+		playerdamages = 0;
+		modifplayer = 0;
+		modifmob = 0;
+		if (GlobalData.showdiceroll)
+		{
+			RollDice();
+		}
+		else
+		{
+			HideRollDice();
+			CalcDice();
+			ResolveAttack(resolveX, resolveY);
+			ShowDiceBar();
+		}
+	}
+
+	// The thrown dice: they spin, land on a random pose, and the face up is read from it.
+	void RollDice()
+	{
+		AudioController.Play("Dice");
+		diceBar.SetActive(true);
+		dice[4].SetActive(true);
+		for (int i = 0; i < 4; i++)
+		{
+			dice[i].SetActive(true);
+			dice[i].transform.position = dice[i + 5].transform.position;
+		}
+		InitDicePlayer();
+		isRolling = true;
+		Invoke("ThrowDice", 0.5f);
+	}
+
+	void ThrowDice()
+	{
+		isRolling = false;
+		for (int i = 0; i < 4; i++) dice[i].transform.rotation = Random.rotation;
+		Invoke("SideUp", 1.5f);
+	}
+
+	// The face whose axis points most toward the camera (-Z) is up: up=1, down=2, right=3,
+	// left=4, forward=5, back=6.
+	void SideUp()
+	{
+		Vector3 toCam = new Vector3(0, 0, -1);
+		for (int i = 0; i < 4; i++)
+		{
+			Transform t = dice[i].transform;
+			Vector3[] axes = { t.up, -t.up, t.right, -t.right, t.forward, -t.forward };
+			int num = 1;
+			float best = Vector3.Dot(axes[0], toCam);
+			for (int k = 1; k < 6; k++)
+			{
+				float v = Vector3.Dot(axes[k], toCam);
+				if (v > best) { best = v; num = k + 1; }
+			}
+			diceFaceUp[i] = num;
+		}
+		CalcDice();
+		ResolveAttack(resolveX, resolveY);
+		ShowDiceBar();
+	}
+
+	// End of a fight: the dice bar and hands go, the modifiers reset, the path shows again.
+	public void RemoveDice()
+	{
+		fightdetailspot.SetActive(false);
+		fightdetailspot2.SetActive(false);
+		modif_healinfight = false;
+		modif_healinfightMob = false;
+		humanHand.SetActive(false);
+		monsterHand.SetActive(false);
+		clickDismiss.SetActive(false);
+		fondNoirTotalF.SetActive(false);
+		dice[4].SetActive(false);
+		for (int i = 0; i < 4; i++) dice[i].SetActive(false);
+		diceBar.SetActive(false);
+		modif_PlayerAttack = 0;
+		modif_PlayerDefense = 0;
+		modif_MobAttack = 0;
+		modif_MobDefense = 0;
+		UIManagerRPG.inFight = false;
+		inFight = false;
+		firstHit = true;
+		cantRun = false;
+		finishingFight = false;
+		attackResolved = true;
+		if (ombre != null) ombre.color = activeMobColor[rariplayer];
+		myUI.UpdatePlayerStats();
+		oldPos = "";
+	}
+
+	public void RemoveDiceDeath()
+	{
+		if (!GlobalData.clickdicebar)
+		{
+			Invoke("RemoveDice", 2F);
+		}
+		else
+		{
+			clickDismiss.SetActive(true);
+			fondNoirTotalF.SetActive(true);
+		}
+	}
+
+	// The player's life changed by delta (type: the monster type + 1, -1 for no source, 12 for a tile).
+	void ModifLife(int delta, int type)
+	{
+		DrinkMe(delta, type);
+		myUI.UpdateLifeBar();
+		myUI.UpdateLife();
+	}
+
+	void ModifLife2()
+	{
+		myUI.UpdateLifeBar();
+		myUI.UpdateLife();
+	}
+
+	void ModifLifeMob(int dmg)
+	{
+		if (numMob < listMonsters.Count) listMonsters[numMob].mobLife = GlobalData.MOB_LIFE;
+		myUI.UpdateMobStats();
+		myUI.UpdateLifeMob();
+	}
+
+	// A revealed heal tile shows its green number.
+	void ModifLifeTile(int x, int y)
+	{
+		GameObject heal = Instantiate(GameData.inBoardPrefabs[5], transform.position, transform.rotation) as GameObject;
+		heal.transform.position = new Vector3(x * 64, y * 64, -6);
+		Destroy(heal, 1f);
+		myUI.UpdateLifeBar();
 	}
 }

@@ -492,4 +492,38 @@ public partial class GameManagerRPG : MonoBehaviour
 			}
 		}
 	}
+
+	// Clears every power flag and the power visuals (an alt power keeps the main selection).
+	private void ResetPower()
+	{
+		CursorParticle.SetActive(false);
+		GlobalData.POWER_Reach = false;
+		GlobalData.POWER_Regen = false;
+		GlobalData.POWER_RegenRound = 0;
+		GlobalData.POWER_Shot = false;
+		GlobalData.POWER_WizardEye = false;
+		GlobalData.POWER_FireMissile = false;
+		GlobalData.POWER_Teleport = false;
+		GlobalData.POWER_Vanish = false;
+		GlobalData.POWER_BackStab = false;
+		if (player != null & !inFight) ColorRarityPlayer();
+		GlobalData.PowerSpell = false;
+		GlobalData.PowerSpellAttack = false;
+		if (!altActivated)
+		{
+			GlobalData.activePower = 0;
+			SpellButton.GetComponent<tk2dSprite>().color = new Color(1, 1, 1, 0.2f);
+			SpellSelected.GetComponent<tk2dSprite>().spriteId = 69;
+		}
+		else
+		{
+			altActivated = false;
+			GlobalData.activeAltPower = 0;
+		}
+		powerActivated.SetActive(false);
+		altPowerAnim1.SetActive(false);
+		altPowerAnim2.SetActive(false);
+		altPowerAnim3.SetActive(false);
+		initFace();
+	}
 }

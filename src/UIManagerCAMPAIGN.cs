@@ -2,11 +2,27 @@ using UnityEngine;
 using System;
 using System.Runtime.InteropServices;
 using DG.Tweening;
+using System.Collections;
 
 
 
 public partial class UIManagerCAMPAIGN : MonoBehaviour
 {
+	public static bool inFight;
+	bool alreadyDead;
+	char[] chArray = { '-' };
+	string detectedBefore = "", lastCell = "";
+	float diviseur = 2f;
+	string[] indexValues = new string[8];
+	int[] values = new int[8];
+	int numMob;
+	GameObject detectedStuff, player, playerLifeBar;
+	public GameObject itemSelected, myDad, lifeBar1, XPBar1, manaBar1, playerATT, playerATTBonus, playerATTTotal, playerDEF, playerDEFBonus, playerDEFTotal;
+	public GameObject playerGold, playerHP, playerLevel, playerPiety, playerXP, playerMana, tooltip, savePoint, endDetails, deathPanel, victoryPanel, poisonMalus, weaknessMalus, fightBarPlayer, fightBarMob;
+	GameObject mobHP, mobHP2, mobAtt, mobAtt2, mobAtt3, mobDef, mobDef2, mobDef3;
+	public tk2dTextMesh txtDaggers, tooltipTxt, endDetailsTxt;
+	public GameObject wallActivated, iceActivated;
+
 	/// <summary>
 	/// Shows the overlay for the monster under the cursor and recomputes its attack and defence
 	/// bonus steps before refreshing the monster readouts.
@@ -619,5 +635,197 @@ public partial class UIManagerCAMPAIGN : MonoBehaviour
 		}
 		
 
+	}
+
+	/// <summary>
+	/// Once, at the end of the board's Start: the hero and his bar, the divisor of the drain (2, or 1 in VOID), all readouts.
+	/// </summary>
+	public void FirstInitUI()
+	{
+		player = GameObject.Find("player");
+		playerLifeBar = GameObject.Find("PlayerLifeBar");
+		diviseur = GlobalData.VOID ? 1f : 2f;
+		alreadyDead = false;
+		inFight = false;
+		detectedBefore = lastCell = "";
+		UpdatePlayerStats();
+		UpdateLife();
+	}
+
+	/// <summary>
+	/// Every frame: what is under the cursor. A mob fills the MOB_* globals and shows its overlay, once per cell.
+	/// </summary>
+	public void refreshInfo()
+	{
+		if (inFight) return;
+		int x = GlobalData.boardX, y = GlobalData.boardY;
+		string here = LevelData.dataObjectsLayer[x, y] + "@" + x + "_" + y;
+		if (here == lastCell) return;
+		lastCell = here;
+		if (ReadMob(x, y)) ShowDetectedMob();
+		else {
+			detectedBefore = "";
+			DestroyImmediate(detectedStuff);
+			GlobalData.MobDetected = false;
+		}
+	}
+
+	// The fight start: the mob on (x, y) is the one fought, whatever the cursor shows.
+	public void RefreshInfoFight(int x, int y)
+	{
+		lastCell = "";
+		if (ReadMob(x, y)) ShowDetectedMob();
+	}
+
+	// Reads the cell into indexValues/values; a visible mob fills numMob and the MOB_* globals (life, attack and defence from LevelData, +10 % a rank).
+	bool ReadMob(int x, int y)
+	{
+		indexValues = LevelData.dataObjectsLayer[x, y].Split(chArray);
+		for (int i = 1; i < 8; i++) values[i] = int.Parse(indexValues[i]);
+		numMob = -1;
+		if (indexValues[0] == "MOB" && !LevelData.dataDarksLayer[x, y] && GameManagerCAMPAIGN.listMonsters != null)
+			for (int i = 0; i < GameManagerCAMPAIGN.listMonsters.Count; i++)
+				if (GameManagerCAMPAIGN.listMonsters[i].locX == x && GameManagerCAMPAIGN.listMonsters[i].locY == y) numMob = i;
+		if (numMob == -1) return false;
+		MonsterR m = GameManagerCAMPAIGN.listMonsters[numMob];
+		GlobalData.MobDetected = true;
+		GlobalData.MOB_TYPE = m.mobType;
+		GlobalData.MOB_RANK = m.mobRank;
+		GlobalData.MOB_REALRANK = m.realRank;
+		GlobalData.MOB_LEVEL = m.mobLevel;
+		GlobalData.MOB_REALLEVEL = m.mobLevel;
+		GlobalData.MOB_ZONE = m.mobZone;
+		GlobalData.MOB_isBOSS = m.isBoss;
+		GlobalData.MOB_LOCX = x;
+		GlobalData.MOB_LOCY = y;
+		GlobalData.MOB_ATTACK_BONUS = 0;
+		GlobalData.MOB_DEFENSE_BONUS = 0;
+		int level = Mathf.Clamp(m.mobLevel - 1, 0, LevelData.mobHP.GetLength(1) - 1);
+		float rank = 1f + (m.mobRank - 1) * 0.1f;
+		GlobalData.MOB_LIFEMAX = Mathf.CeilToInt(LevelData.mobHP[m.mobType, level] * rank);
+		GlobalData.MOB_LIFE = m.mobLife == -1 ? GlobalData.MOB_LIFEMAX : m.mobLife;
+		GlobalData.MOB_ATTACK = Mathf.CeilToInt(LevelData.mobATT[m.mobType, level] * rank);
+		GlobalData.MOB_DEFENSE = Mathf.CeilToInt(LevelData.mobDEF[m.mobType, level] * rank);
+		GlobalData.MOB_ATTACK_TOTAL = GlobalData.MOB_ATTACK;
+		GlobalData.MOB_DEFENSE_TOTAL = GlobalData.MOB_DEFENSE;
+		return true;
+	}
+
+	public void ShowMobDamages(int damages) { ShowNumber(GameObject.Find("mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY), "-" + damages, Color.red); }
+
+	public void ShowPlayerDamages(int damages) { ShowNumber(player, "-" + damages, Color.red); }
+
+	public void ShowOverLife(int life) { ShowNumber(player, "+" + life, Color.green); }
+
+	public void ShowMobLife(int life) { ShowNumber(GameObject.Find("mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY), "+" + life, Color.green); }
+
+	// A gold (80) or piety (11) icon rising over the hero.
+	public void ShowOverBonus(int spriteId)
+	{
+		if (player == null) return;
+		GameObject bonus = Instantiate(GameData.inBoardPrefabs[5], player.transform.position, transform.rotation) as GameObject;
+		bonus.GetComponent<tk2dSprite>().spriteId = spriteId;
+		bonus.transform.DOMove(player.transform.position + new Vector3(0, 48, -10), 0.8f, false);
+		Destroy(bonus, 1f);
+	}
+
+	// A floating number over target that rises and goes.
+	void ShowNumber(GameObject target, string text, Color color)
+	{
+		if (target == null) return;
+		GameObject number = Instantiate(GameData.inBoardPrefabs[4], target.transform.position, transform.rotation) as GameObject;
+		tk2dTextMesh mesh = number.GetComponent<tk2dTextMesh>();
+		mesh.text = text;
+		mesh.color = color;
+		mesh.Commit();
+		number.transform.position = target.transform.position + new Vector3(0, 16, -10);
+		number.transform.DOMove(number.transform.position + new Vector3(0, 48, 0), 0.8f, false);
+		Destroy(number, 1f);
+	}
+
+	public void PoisonMalus() { poisonMalus.SetActive(GlobalData.isPoisoned); UpdatePlayerStats(); }
+
+	public void WeaknessMalus() { weaknessMalus.SetActive(true); UpdatePlayerStats(); }
+
+	public void ShowSavePoint()
+	{
+		savePoint.SetActive(true);
+		savePoint.GetComponent<tk2dTextMesh>().text = "SAVED (" + GlobalData.saveLeft + " left)";
+		savePoint.GetComponent<tk2dTextMesh>().Commit();
+	}
+
+	public void ShowDetectedButton(string message) { ShowTooltip(message); }
+
+	public void ShowDetectedEquip(string message) { ShowTooltip(message); }
+
+	void ShowTooltip(string message)
+	{
+		tooltip.SetActive(true);
+		tooltipTxt.text = message;
+		tooltipTxt.Commit();
+	}
+
+	// The end of the campaign: kills by type, spells, damages dealt and received, walls broken.
+	public void ShowEndDetails()
+	{
+		int kills = 0;
+		for (int i = 0; i < GlobalData.statMobKilled.Length; i++) kills += GlobalData.statMobKilled[i];
+		endDetails.SetActive(true);
+		endDetailsTxt.text = "Level " + GlobalData.PLAYER_LEVEL + "\nMonsters killed: " + kills + "\nSpells: " + (GlobalData.statSpells[0] + GlobalData.statSpells[1] + GlobalData.statSpells[2])
+			+ "\nDamages dealt: " + GlobalData.statTotalDamages + "\nDamages received: " + GlobalData.statTotalReceive + "\nWalls broken: " + GlobalData.statTotalWalls;
+		endDetailsTxt.Commit();
+	}
+
+	public void ReloadDeath()
+	{
+		GlobalData.questionAsk = true;
+		deathPanel.SetActive(true);
+	}
+
+	public void ReloadVictory()
+	{
+		GlobalData.questionAsk = true;
+		victoryPanel.SetActive(true);
+	}
+
+	// The hero's new level: the XP surplus carries over, the next step is 50 % more, life and mana grow.
+	void PlayerLevelUp()
+	{
+		AudioController.Play("Benediction");
+		GlobalData.PLAYER_LEVEL++;
+		GlobalData.PLAYER_XP = GlobalData.PLAYER_XPSURPLUS;
+		GlobalData.PLAYER_XPSURPLUS = 0;
+		GlobalData.PLAYER_XPTOLEVEL = Mathf.CeilToInt(GlobalData.PLAYER_XPTOLEVEL * 1.5f);
+		GlobalData.PLAYER_LIFEMAX += 10 + GlobalData.LifeBonus;
+		GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
+		GlobalData.PLAYER_MANAMAX += 5 + GlobalData.ManaBonus;
+		GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX;
+		GlobalData.PLAYER_ATTACK += 1;
+		GlobalData.PLAYER_DEFENSE += 1;
+		UpdatePlayerStats();
+		UpdateLife();
+	}
+
+	// After the tomb: a moment, then the death panel.
+	IEnumerator TetedeMort()
+	{
+		yield return new WaitForSeconds(2f);
+		ReloadDeath();
+	}
+
+	// The two life bars of the fight.
+	public void UpdateCombatBar()
+	{
+		fightBarPlayer.GetComponent<tk2dSprite>().scale = new Vector3(Mathf.Clamp01(GlobalData.PLAYER_LIFE / GlobalData.PLAYER_LIFEMAX) * 320, 320, 320);
+		float mobMax = GlobalData.MOB_LIFEMAX > 0 ? GlobalData.MOB_LIFEMAX : 1;
+		fightBarMob.GetComponent<tk2dSprite>().scale = new Vector3(Mathf.Clamp01(GlobalData.MOB_LIFE / mobMax) * 320, 320, 320);
+	}
+
+	void UpdateManaBar()
+	{
+		float result = GlobalData.PLAYER_MANAMAX > 0 ? Mathf.Clamp01(GlobalData.PLAYER_MANA / GlobalData.PLAYER_MANAMAX) : 0;
+		manaBar1.GetComponent<tk2dSprite>().scale = new Vector3(result * 320, 320, 320);
+		playerMana.GetComponent<tk2dTextMesh>().text = "MANA : " + Mathf.CeilToInt(GlobalData.PLAYER_MANA) + "/" + Mathf.CeilToInt(GlobalData.PLAYER_MANAMAX);
+		playerMana.GetComponent<tk2dTextMesh>().Commit();
 	}
 }

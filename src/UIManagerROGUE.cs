@@ -1,9 +1,191 @@
 using UnityEngine;
 using DG.Tweening;
 using System;
+using System.Collections;
 
 public partial class UIManagerROGUE : MonoBehaviour
 {
+	public static bool inFight;
+	public static UIManagerROGUE Instance;
+	bool alreadyDead;
+	char[] chArray = { '-' };
+	string detectedBefore = "";
+	float diviseur = 2f;
+	string[] indexValues = new string[8];
+	int[] values = new int[8];
+	int numMob;
+	GameObject detectedStuff, player, playerLifeBar;
+	public GameObject itemSelected, myDad, lifeBar1, XPBar1, manaBar1, playerATT, playerATTBonus, playerATTTotal, playerDEF, playerDEFBonus, playerDEFTotal;
+	public GameObject playerGold, playerHP, playerLevel, playerPiety, playerXP, playerMana, poisonMalus, weaknessMalus, fightBarPlayer, fightBarMob, endDetails;
+	GameObject mobHP, mobHP2, mobAtt, mobAtt2, mobAtt3, mobDef, mobDef2, mobDef3;
+	public tk2dTextMesh txtDaggers, endDetailsTxt;
+	public GameObject wallActivated, iceActivated;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	/// <summary>
+	/// Once, at the end of the board's Start: the hero and his bar, the divisor of the drain (2, or 1 in VOID), all readouts.
+	/// </summary>
+	public void FirstInitUI()
+	{
+		player = GameObject.Find("player");
+		playerLifeBar = GameObject.Find("PlayerLifeBar");
+		diviseur = GlobalData.VOID ? 1f : 2f;
+		alreadyDead = false;
+		inFight = false;
+		detectedBefore = "";
+		UpdatePlayerStats();
+		UpdateLife();
+	}
+
+	/// <summary>
+	/// Every frame: what is under the cursor. A mob fills the MOB_* globals and shows its overlay, once per cell.
+	/// </summary>
+	public void refreshInfo()
+	{
+		int x = GlobalData.boardX, y = GlobalData.boardY;
+		if (x < 0 || y < 0 || x >= GlobalData.COLUMNS || y >= GlobalData.ROWS) return;
+		string here = LevelData.dataObjectsLayer[x, y] + "@" + x + "_" + y;
+		if (here == detectedBefore || inFight) return;
+		detectedBefore = here;
+		indexValues = LevelData.dataObjectsLayer[x, y].Split(chArray);
+		for (int i = 1; i < 8; i++) values[i] = int.Parse(indexValues[i]);
+		numMob = -1;
+		if (indexValues[0] == "MOB" && !LevelData.dataDarksLayer[x, y] && GameManagerROGUE.listMonsters != null)
+			for (int i = 0; i < GameManagerROGUE.listMonsters.Count; i++)
+				if (GameManagerROGUE.listMonsters[i].locX == x && GameManagerROGUE.listMonsters[i].locY == y) numMob = i;
+		if (numMob == -1) {
+			DestroyImmediate(detectedStuff);
+			GlobalData.MobDetected = false;
+			return;
+		}
+		MonsterR m = GameManagerROGUE.listMonsters[numMob];
+		GlobalData.MobDetected = true;
+		GlobalData.MOB_TYPE = m.mobType;
+		GlobalData.MOB_RANK = m.mobRank;
+		GlobalData.MOB_REALRANK = m.realRank;
+		GlobalData.MOB_LEVEL = m.mobLevel;
+		GlobalData.MOB_REALLEVEL = m.mobLevel;
+		GlobalData.MOB_ZONE = m.mobZone;
+		GlobalData.MOB_isBOSS = m.isBoss;
+		GlobalData.MOB_ATTACK_BONUS = 0;
+		GlobalData.MOB_DEFENSE_BONUS = 0;
+		int type = Mathf.Clamp(m.mobType, 0, LevelData.mobHP.GetLength(0) - 1);
+		int level = Mathf.Clamp(m.mobLevel - 1, 0, LevelData.mobHP.GetLength(1) - 1);
+		GlobalData.MOB_LIFEMAX = Mathf.CeilToInt(LevelData.mobHP[type, level] * (1f + (m.mobRank - 1) * 0.1f));
+		GlobalData.MOB_LIFE = m.mobLife == -1 ? GlobalData.MOB_LIFEMAX : m.mobLife;
+		GlobalData.MOB_ATTACK = LevelData.mobATT[type, level];
+		GlobalData.MOB_DEFENSE = LevelData.mobDEF[type, level];
+		ShowDetectedMob();
+	}
+
+	// The fight start: the mob on (x, y) is the one fought, whatever the cursor shows.
+	public void RefreshInfoFight(int x, int y)
+	{
+		GlobalData.boardX = x;
+		GlobalData.boardY = y;
+		detectedBefore = "";
+		refreshInfo();
+	}
+
+	public void ShowMobDamages(int damages) { ShowNumber(GameObject.Find("mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY), "-" + damages, Color.red); }
+
+	public void ShowPlayerDamages(int damages) { ShowNumber(player, "-" + damages, Color.red); }
+
+	public void ShowOverLife(int life) { ShowNumber(player, "+" + life, Color.green); }
+
+	public void ShowMobLife(int life) { ShowNumber(GameObject.Find("mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY), "+" + life, Color.green); }
+
+	// A gold (80) or piety (11) icon rising over the hero.
+	public void ShowOverBonus(int spriteId)
+	{
+		if (player == null) return;
+		GameObject bonus = Instantiate(GameData.inBoardPrefabs[5], player.transform.position, transform.rotation) as GameObject;
+		bonus.GetComponent<tk2dSprite>().spriteId = spriteId;
+		bonus.transform.DOMove(player.transform.position + new Vector3(0, 48, -10), 0.8f, false);
+		Destroy(bonus, 1f);
+	}
+
+	// A floating number over target that rises and goes.
+	void ShowNumber(GameObject target, string text, Color color)
+	{
+		if (target == null) return;
+		GameObject number = Instantiate(GameData.inBoardPrefabs[4], target.transform.position, transform.rotation) as GameObject;
+		tk2dTextMesh mesh = number.GetComponent<tk2dTextMesh>();
+		mesh.text = text;
+		mesh.color = color;
+		mesh.Commit();
+		number.transform.position = target.transform.position + new Vector3(0, 16, -10);
+		number.transform.DOMove(number.transform.position + new Vector3(0, 48, 0), 0.8f, false);
+		Destroy(number, 1f);
+	}
+
+	public void PoisonMalus() { poisonMalus.SetActive(GlobalData.isPoisoned); UpdatePlayerStats(); }
+
+	public void WeaknessMalus() { weaknessMalus.SetActive(true); UpdatePlayerStats(); }
+
+	public void FadePanel() { }
+
+	// The hero's new level: the XP surplus carries over, the next step is 50 % more, life and mana grow.
+	void PlayerLevelUp()
+	{
+		AudioController.Play("Benediction");
+		GlobalData.PLAYER_LEVEL++;
+		GlobalData.PLAYER_XP = GlobalData.PLAYER_XPSURPLUS;
+		GlobalData.PLAYER_XPSURPLUS = 0;
+		GlobalData.PLAYER_XPTOLEVEL = Mathf.CeilToInt(GlobalData.PLAYER_XPTOLEVEL * 1.5f);
+		GlobalData.PLAYER_LIFEMAX += 10 + GlobalData.LifeBonus;
+		GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
+		GlobalData.PLAYER_MANAMAX += 5 + GlobalData.ManaBonus;
+		GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX;
+		GlobalData.PLAYER_ATTACK += 1;
+		GlobalData.PLAYER_DEFENSE += 1;
+		UpdatePlayerStats();
+		UpdateLife();
+	}
+
+	/// <summary>
+	/// The end of the run: its score (100 a floor reached, 10 a hero level, 1 a kill) is kept, the save point
+	/// is gone, and the run ends in the hall of fame.
+	/// </summary>
+	IEnumerator TetedeMort()
+	{
+		yield return new WaitForSeconds(2f);
+		int kills = 0;
+		for (int i = 0; i < GlobalData.statMobKilled.Length; i++) kills += GlobalData.statMobKilled[i];
+		GlobalData.RogueMark = (GlobalData.actualRogueLevel + 1) * 100 + GlobalData.PLAYER_LEVEL * 10 + kills;
+		GlobalData.RogueToMark = true;
+		GlobalData.ExistSavePointROGUE = false;
+		GlobalData.loadbackRogue = false;
+		GlobalData.nextRogueLevel = false;
+		endDetails.SetActive(true);
+		endDetailsTxt.text = GlobalData.RogueName + " - DUNGEON " + (GlobalData.actualRogueLevel + 1) + " - LEVEL " + GlobalData.PLAYER_LEVEL + " - KILLS " + kills + " - SCORE " + GlobalData.RogueMark;
+		endDetailsTxt.Commit();
+		Debug.Log("Rogue run over: " + endDetailsTxt.text);
+		SaveLevel.SavePlayerPrefs();
+		yield return new WaitForSeconds(3f);
+		Application.LoadLevel("HallOfFame");
+	}
+
+	// The two life bars of the fight.
+	public void UpdateCombatBar()
+	{
+		fightBarPlayer.GetComponent<tk2dSprite>().scale = new Vector3(Mathf.Clamp01(GlobalData.PLAYER_LIFE / GlobalData.PLAYER_LIFEMAX) * 320, 320, 320);
+		float mobMax = GlobalData.MOB_LIFEMAX > 0 ? GlobalData.MOB_LIFEMAX : 1;
+		fightBarMob.GetComponent<tk2dSprite>().scale = new Vector3(Mathf.Clamp01(GlobalData.MOB_LIFE / mobMax) * 320, 320, 320);
+	}
+
+	void UpdateManaBar()
+	{
+		float result = GlobalData.PLAYER_MANAMAX > 0 ? Mathf.Clamp01(GlobalData.PLAYER_MANA / GlobalData.PLAYER_MANAMAX) : 0;
+		manaBar1.GetComponent<tk2dSprite>().scale = new Vector3(result * 320, 320, 320);
+		playerMana.GetComponent<tk2dTextMesh>().text = "MANA : " + Mathf.CeilToInt(GlobalData.PLAYER_MANA) + "/" + Mathf.CeilToInt(GlobalData.PLAYER_MANAMAX);
+		playerMana.GetComponent<tk2dTextMesh>().Commit();
+	}
+
 
 	private void ShowDetectedMob()
 	{

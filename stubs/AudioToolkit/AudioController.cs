@@ -21,5 +21,9 @@ public static class AudioController
 		return Play(audioID);
 	}
 
+	public static bool MusicPaused;
+
+	public static void PauseMusic(float fadeOut) { MusicPaused = true; }
+
 	public static void SetCategoryVolume(string name, float volume) { CategoryVolumes[name] = volume; }
 }

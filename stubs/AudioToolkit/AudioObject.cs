@@ -4,4 +4,6 @@ using UnityEngine;
 
 public class AudioObject : MonoBehaviour
 {
+	/// The pitch factor that shifts a sound by the given number of semitones.
+	public static float TransformPitch(float semitones) { return Mathf.Pow(2f, semitones / 12f); }
 }

@@ -12,6 +12,7 @@ namespace DG.Tweening
 		internal TweenCallback onComplete;
 		internal float duration;
 		internal float elapsed;
+		internal int loops = 1;
 		internal Object target;
 
 		internal bool TargetDestroyed { get { return target == null; } }

@@ -6,15 +6,28 @@ using UnityEngine;
 
 public enum GoLoopType { PingPong }
 
-public enum GoShakeType { Vector }
+public enum GoShakeType { Vector, Position }
+
+// Tween handle types that the puzzle board only declares fields of.
+public class AbstractGoTween { }
+
+public class GoTweenChain : AbstractGoTween { }
 
 public class GoTweenConfig
 {
-	internal bool hasLocalPosition, localPositionRelative, hasRotation, rotationRelative, hasShake, shakeLocal;
-	internal Vector3 localPositionEnd, rotationEnd, shakeAmount;
+	internal bool hasPosition, positionRelative, hasLocalPosition, localPositionRelative, hasRotation, rotationRelative, hasShake, shakeLocal;
+	internal Vector3 positionEnd, localPositionEnd, rotationEnd, shakeAmount;
 	internal int shakeFrameMod = 1;
 	internal int iterations = 1;
 	internal GoLoopType loopType;
+
+	public GoTweenConfig position(Vector3 endValue, bool isRelative)
+	{
+		hasPosition = true;
+		positionEnd = endValue;
+		positionRelative = isRelative;
+		return this;
+	}
 
 	public GoTweenConfig localPosition(Vector3 endValue, bool isRelative)
 	{
@@ -40,6 +53,11 @@ public class GoTweenConfig
 		shakeFrameMod = Mathf.Max(1, frameMod);
 		shakeLocal = useLocalProperties;
 		return this;
+	}
+
+	public GoTweenConfig shake(Vector3 shakeMagnitude, GoShakeType shakeType)
+	{
+		return shake(shakeMagnitude, shakeType, 1, false);
 	}
 
 	/// iterations: how many runs, -1 for ever.
@@ -77,7 +95,7 @@ public static class Go
 		readonly Transform target;
 		readonly float duration;
 		readonly GoTweenConfig config;
-		readonly Vector3 startLocalPosition, startEulers, startShakePosition;
+		readonly Vector3 startPosition, startLocalPosition, startEulers, startShakePosition;
 		float elapsed;
 		int iteration, frames;
 
@@ -86,6 +104,7 @@ public static class Go
 			this.target = target;
 			this.duration = Mathf.Max(duration, 0.0001f);
 			this.config = config;
+			startPosition = target.position;
 			startLocalPosition = target.localPosition;
 			startEulers = target.eulerAngles;
 			startShakePosition = config.shakeLocal ? target.localPosition : target.position;
@@ -111,6 +130,8 @@ public static class Go
 
 		void Apply(float t, bool runDone)
 		{
+			if (config.hasPosition)
+				target.position = Vector3.Lerp(startPosition, config.positionRelative ? startPosition + config.positionEnd : config.positionEnd, t);
 			if (config.hasLocalPosition)
 			{
 				Vector3 end = config.localPositionRelative ? startLocalPosition + config.localPositionEnd : config.localPositionEnd;
@@ -134,5 +155,14 @@ public static class Go
 				else target.position = p;
 			}
 		}
+	}
+}
+
+/// GoKit's shortcut on a transform: tweens its world position.
+public static class GoKitTweenExtensions
+{
+	public static void positionTo(this Transform self, float duration, Vector3 endValue, bool isRelative)
+	{
+		Go.to(self, duration, new GoTweenConfig().position(endValue, isRelative));
 	}
 }

@@ -38,6 +38,12 @@ namespace Player
             new SceneDef("DialogRPG", "Dialog", new[] { "Dialog" }),
             new SceneDef("CampaignEditor", "CampaignEditor", new[] { "CampaignEditor" }),
             new SceneDef("Editor", "EditorManager", new[] { "EditorManager", "EditorData" }),
+            new SceneDef("DungeonBoardROGUE", "GAMEMANAGER", new[] { "GameManagerROGUE", "UIManagerROGUE" }, "PlayerLifeBar", "PlayerManaBar", "FondNoir", "AnimatedFlame", "OmbrePlayer", "WallFlame", "IceFlame", "SpellSelected", "LevelName", "LevelDescription", "PlayerFace", "PlayerLevel", "PlayerLevel2", "PlayerLevel3", "DrainLife", "PoisonEfect", "MobCurrentHP", "MobMaxHP", "MobCurrentATT", "MobCurrentDEF", "MobTotalATT", "MobTotalDEF", "MobBonusATT", "MobBonusDEF"),
+            new SceneDef("DungeonBoardCAMPAIGN", "GAMEMANAGER", new[] { "GameManagerCAMPAIGN", "UIManagerCAMPAIGN" }, "PlayerLifeBar", "PlayerManaBar", "FondNoir", "AnimatedFlame", "OmbrePlayer", "WallFlame", "IceFlame", "QuestionPlace", "QuestionRate", "PlayerFace", "PlayerLevel", "PlayerLevel2", "PlayerLevel3", "DrainLife", "PoisonEfect", "MobCurrentHP", "MobMaxHP", "MobCurrentATT", "MobCurrentDEF", "MobTotalATT", "MobTotalDEF", "MobBonusATT", "MobBonusDEF"),
+            new SceneDef("DungeonBoard", "GAMEMANAGER", new[] { "GameManager", "UIManager" },
+                "AnimatedFlame", "FondNoir", "PlayerLifeBar", "PlayerManaBar", "PlayerLevel", "PlayerLevel2", "PlayerLevel3",
+                "OmbrePlayer", "QuestionPlace"),
+            new SceneDef("DungeonBoardRPG", "GAMEMANAGER", new[] { "GameManagerRPG", "UIManagerRPG" }, "OmbrePlayer", "IceFlame", "PlayerLevel", "PlayerLevel2", "PlayerLevel3", "PlayerFace"),
         };
 
         public static SceneDef Find(string name)

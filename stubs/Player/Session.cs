@@ -192,6 +192,8 @@ namespace Player
                 {
                     Array array = (Array)value;
                     if (array.Rank != 1) continue;
+                    // A hidden board layer (hundreds of cells) is the script's own, not scene objects.
+                    if (array.Length > 64 && f.IsDefined(typeof(HideInInspector), false)) continue;
                     for (int i = 0; i < array.Length; i++)
                         if (IsUnset(array.GetValue(i)))
                         {
@@ -211,8 +213,17 @@ namespace Player
 
         // A field points at the scene's object of that name; a field of a game script's type or of Camera at the
         // scene's one of that type; any other field at a blank placeholder of its own, named after the field.
+        const int ArrayLength = 4;
+
         static object Make(System.Type type, string name)
         {
+            // An unset array of scene objects: ArrayLength entries (the most a board's callers index), each made as a field.
+            if (type.IsArray && type.GetArrayRank() == 1 && typeof(UnityEngine.Object).IsAssignableFrom(type.GetElementType()))
+            {
+                Array array = Array.CreateInstance(type.GetElementType(), ArrayLength);
+                for (int i = 0; i < array.Length; i++) array.SetValue(Make(type.GetElementType(), name + "[" + i + "]"), i);
+                return array;
+            }
             GameObject named = GameObject.Find(name);
             if (type == typeof(GameObject)) return named ?? Engine.Placeholder(name);
             if (type == typeof(Transform)) return (named ?? Engine.Placeholder(name)).transform;

@@ -12,6 +12,10 @@ public class tk2dCamera : MonoBehaviour
 
 	// The width the camera was laid out for: the player's one fixed screen.
 	public int nativeResolutionWidth = Screen.width;
+	public int nativeResolutionHeight = Screen.height;
+
+	// The zoom the game sets (1 = native size).
+	public float ZoomFactor = 1f;
 
 	void Awake() { instance = this; }
 }

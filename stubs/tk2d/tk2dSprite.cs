@@ -6,8 +6,18 @@ public class tk2dSprite : MonoBehaviour
 {
 	public int spriteId;
 	public Color color = Color.white;
+	public Vector3 scale = Vector3.one;
+	public tk2dSpriteCollectionData Collection = tk2dSpriteCollectionData.Shared;
 
 	public void SetSprite(int newSpriteId) { spriteId = newSpriteId; }
+
+	public void SetSprite(tk2dSpriteCollectionData newCollection, string spriteName)
+	{
+		Collection = newCollection;
+		spriteId = newCollection.GetSpriteIdByName(spriteName);
+	}
+
+	public int GetSpriteIdByName(string name) { return Collection.GetSpriteIdByName(name); }
 
 	/// Rebuilds the sprite's mesh in 2D Toolkit; the stand-in has none.
 	public void ForceBuild() { }

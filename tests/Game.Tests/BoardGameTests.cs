@@ -1,0 +1,173 @@
+// Job 9: a board game level (DungeonBoardRPG: GameManagerRPG + UIManagerRPG), entered from the map page.
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BoardGameTests
+    {
+        // Splash, Intro, DiceSelect (dice 0 and 1 in the pouches), the map page, then level 1.
+        static Session OnBoard(string data = null)
+        {
+            Session s = Play.Start(data);
+            s.Run("wait 2.2");
+            GlobalData.VOID = false;
+            GlobalData.pageToReload = "Intro";
+            GlobalData.lastLevelLoad[1] = 0;
+            s.RunScript("load DiceSelect", "send DiceChoose 1", "send DiceChoose 2", "send StartRPG", "wait 0.5", "send GoLevel 1", "wait 1.5");
+            Assert.Equal("DungeonBoardRPG", s.Scene);
+            return s;
+        }
+
+        // Screen point of a board cell: the camera keeps the hero's cell at the screen centre.
+        static string At(int x, int y)
+        {
+            return (Screen.width / 2 + (x - GlobalData.PlayerPosX) * 64) + " " + (Screen.height / 2 + (y - GlobalData.PlayerPosY) * 64);
+        }
+
+        static void Click(Session s, int x, int y) { s.Run("click " + At(x, y)); }
+
+        [Fact]
+        public void TheHeroWalksByKeyAndByPathDrinksAPotionAndKillsAMonsterInADiceFight()
+        {
+            Session s = OnBoard();
+            Assert.Equal("1 1", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[1, 1]);
+            Assert.False(LevelData.dataDarksLayer[2, 2]);
+            Assert.True(LevelData.dataDarksLayer[3, 3]);
+
+            s.Run("key Up");
+            s.Run("wait 0.5");
+            Assert.Equal("1 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.False(LevelData.dataDarksLayer[2, 3]);
+
+            // The potion two cells away: the path walks there and the potion is drunk.
+            GlobalData.PLAYER_LIFE = 10;
+            Click(s, 2, 3);
+            s.Run("wait 1");
+            Assert.Equal("2 3", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.True(GlobalData.KnownPotions[1]);
+            Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 3]);
+
+            // Through the gap at (3,5) to see the monster at (2,7), then fight it round by round.
+            Click(s, 3, 4);
+            s.Run("wait 1");
+            s.RunScript("key Up", "wait 0.3", "key Up", "wait 0.3");
+            Assert.Equal("3 6", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.False(LevelData.dataDarksLayer[2, 7]);
+            float lifeBefore = GlobalData.PLAYER_LIFE;
+            Click(s, 2, 7);
+            s.Run("wait 0.5");
+            Assert.True(GameManagerRPG.cantRun);
+            for (int round = 0; round < 30 && GameManagerRPG.cantRun; round++)
+            {
+                s.Run("click " + At(2, 7));
+                s.Run("wait 2.5");
+            }
+            Assert.False(GameManagerRPG.cantRun);
+            Assert.DoesNotContain("MOB", LevelData.dataObjectsLayer[2, 7]);
+            Assert.True(GlobalData.PLAYER_XP > 0);
+        }
+    
+        [Fact]
+        public void TheLoadPointKeyGoesBackToTheSavePointOrElseRestartsTheLevel()
+        {
+            string data = Play.NewData();
+            Session s = OnBoard(data);
+            s.Run("key Up");
+            s.Run("wait 0.5");
+            s.Run("key SavePoint");
+            Assert.True(GlobalData.ExistSavePointRPG);
+            Assert.True(ES2.Exists("savepointRPG.txt?savelocation=playerprefs&tag=Layers"));
+            s.RunScript("key Right", "wait 0.5");
+            Assert.Equal("2 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+
+            s.RunScript("key LoadPoint", "wait 1.5");
+            Assert.Equal("DungeonBoardRPG", s.Scene);
+            Assert.Equal("1 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[1, 1]);
+
+            // No save point: the level starts again from its text.
+            GlobalData.ExistSavePointRPG = false;
+            s.RunScript("key LoadPoint", "wait 1.5");
+            Assert.Equal("1 1", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+        }
+
+        [Fact]
+        public void WithThrownDiceTheFacesAreReadFromTheLandedDiceAndAHeroWithNoLifeLeftDies()
+        {
+            Session s = OnBoard();
+            GlobalData.showdiceroll = true;
+            s.RunScript("key Up", "wait 0.5");
+            Click(s, 2, 3);
+            s.Run("wait 1");
+            Click(s, 3, 4);
+            s.RunScript("wait 1", "key Up", "wait 0.3", "key Up", "wait 0.3");
+            GlobalData.PLAYER_LIFE = 1;
+            GlobalData.PLAYER_DEFENSE = 0;
+            Click(s, 2, 7);
+            Assert.True(GameObject.Find("dice[0]").activeSelf);
+            s.Run("wait 2.5");
+            Quaternion landed = GameObject.Find("dice[0]").transform.rotation;
+            Assert.NotEqual(Quaternion.identity, landed);
+            for (int round = 0; round < 30 && s.Scene == "DungeonBoardRPG"; round++)
+            {
+                s.Run("click " + At(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY));
+                s.Run("wait 2.5");
+            }
+            Assert.True(GlobalData.PLAYER_LIFE <= 0);
+            Assert.Equal("SelectLevelRPG1", s.Scene);
+            Assert.False(GlobalData.ExistSavePointRPG);
+            GlobalData.showdiceroll = false;
+        }
+
+        static void Keys(Session s, string key, int times)
+        {
+            for (int i = 0; i < times; i++) s.RunScript("key " + key, "wait 0.3");
+        }
+
+        [Fact]
+        public void KillingTheChiefWinsTheLevelOpensItOnTheProfileAndGoesBackToTheMap()
+        {
+            string data = Play.NewData();
+            Session s = OnBoard(data);
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 5);
+            Keys(s, "Down", 1);
+            Keys(s, "Right", 7);
+            Keys(s, "Up", 7);
+            Assert.Equal("13 10", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            GlobalData.PLAYER_ATTACK = 500;
+            s.RunScript("key Left", "wait 2.5");
+            Assert.Equal(6, GlobalData.MOB_LEVEL);
+            for (int round = 0; round < 10 && s.Scene == "DungeonBoardRPG" && GameManagerRPG.cantRun; round++)
+                s.RunScript("click " + At(12, 10), "wait 2.5");
+            Assert.Equal(1, GlobalData.LevelReached[1]);
+            s.Run("wait 3");
+            Assert.Equal("SelectLevelRPG1", s.Scene);
+
+            Session again = Play.Start(data);
+            again.Run("wait 2.2");
+            Assert.Equal(1, GlobalData.LevelReached[1]);
+        }
+
+        [Fact]
+        public void ASavePointIsContinuedFromTheMapPageInTheNextRun()
+        {
+            string data = Play.NewData();
+            Session s = OnBoard(data);
+            s.RunScript("key Up", "wait 0.5", "key Right", "wait 0.5", "key SavePoint");
+
+            Session again = Play.Start(data);
+            again.Run("wait 2.2");
+            Assert.True(GlobalData.ExistSavePointRPG);
+            again.RunScript("load DiceSelect", "send DiceChoose 1", "send DiceChoose 2", "send StartRPG", "load SelectLevelRPG4", "send ContinueLevel", "wait 1.5");
+            Assert.Equal("DungeonBoardRPG", again.Scene);
+            Assert.Equal("2 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 2]);
+            Assert.False(LevelData.dataDarksLayer[3, 3]);
+            Assert.True(LevelData.dataDarksLayer[5, 5]);
+        }
+}
+}
