@@ -116,7 +116,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		}
 		if(GlobalData.BonusLifeAfterFight) {
 			plusB=plusB+(Mathf.CeilToInt((GlobalData.PLAYER_LIFEMAX*20f)/100f));
-			GlobalData.PLAYER_LIFE+=plusB;
+			GlobalData.PLAYER_LIFE+=Mathf.CeilToInt((GlobalData.PLAYER_LIFEMAX*20f)/100f);
 			if(GlobalData.PLAYER_LIFE>GlobalData.PLAYER_LIFEMAX) {
 				GlobalData.PLAYER_LIFE=GlobalData.PLAYER_LIFEMAX;
 			}

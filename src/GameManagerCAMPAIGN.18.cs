@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 using DG.Tweening;
 
-// Moves, fire, effects and the dice roll (this class had no piece for them; model: GameManagerCAMPAIGN.7).
+// Moves, fire, effects and the dice roll (this class had no piece for them; model: GameManagerROGUE.7).
 public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 	private void DrawFireWalls(int x, int y, int valueWall) {
@@ -241,21 +241,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		// Snapping is on, so the camera lands on whole-unit positions. The "camera" id lets other
 		// code complete it.
 		camSprite.transform.DOMove(newPosition, time, true).SetId("camera"); 
-	}
-	
-	/// <summary>
-	/// Blocks key input until the tween ends; finiMoveCam2 releases it.
-	/// </summary>
-	private void MoveToPosition2(Vector3 newPosition, float time) {
-		cantHitKey = true;
-		camSprite.transform.DOMove(newPosition, time, true).SetId("camera").OnComplete(finiMoveCam2);
-	}
-	
-	private void finiMoveCam2() {
-		cantHitKey=false;
-	       // Also forces any other running "camera" tween to its end, so none keeps moving after
-	       // input is freed.
-	       DG.Tweening.DOTween.Complete ("camera", false);
 	}
 	
 	private void SingleMovePlayer(Vector3 newPosition, float time) {

@@ -3,7 +3,7 @@ using DG.Tweening;
 using System;
 using Random = UnityEngine.Random;
 
-// The fight: dice throw, start and end of a fight, resolution (models: GameManagerCAMPAIGN.8, GameManagerCAMPAIGN.5).
+// The fight: dice throw, start and end of a fight, resolution (models: GameManagerROGUE.8, GameManagerRPG.5).
 public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
     /// <summary>
@@ -1128,7 +1128,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			barscale.scale = new Vector3(100f,(GlobalData.MOB_LIFE*1f /GlobalData.MOB_LIFEMAX*1f)*100f,100f);
 		}
 
-        // The mob's life readout, and on a kill its rewards (gold, piety, XP, level-up).
+        // The life readouts (the hero's death shows there), and on a kill the mob's rewards.
+        myUI.UpdateLife();
         myUI.UpdateLifeMob();
         if (GlobalData.MOB_LIFE <= 0)
         {

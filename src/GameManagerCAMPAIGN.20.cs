@@ -47,6 +47,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		GlobalData.PLAYER_DEFENSE = 3 + (c == 0 ? 2 : 0);
 		GlobalData.PLAYER_ATTACK_TOTAL = GlobalData.PLAYER_ATTACK;
 		GlobalData.PLAYER_DEFENSE_TOTAL = GlobalData.PLAYER_DEFENSE;
+		GlobalData.PLAYER_LEVEL = 1;
+		GlobalData.PLAYER_XPTOLEVEL = 15;
 		GlobalData.PLAYER_XP = 0;
 		GlobalData.PLAYER_GOLD = 0;
 		GlobalData.PLAYER_PIETY = 0;

@@ -672,7 +672,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 			DestroyImmediate(darksLayer[anow,bnow]);
 			darkToClear--;
 			LevelData.dataDarksLayer[anow,bnow]=false;
-			
+			testValues2(anow,bnow);
 			if((LevelData.dataTilesLayer[anow,bnow]==false && indexValues2[0]!="MOB" && indexValues2[0]!="WALL" && (!((indexValues2[0]=="ITEM") && ((values2[1]>-1) && (values2[1]<6)))) && (!((indexValues2[0]=="ITEM") && ((values2[1]>7) && (values2[1]<16)))) && (!((indexValues2[0]=="ITEM") && ((values2[1]>26) && (values2[1]<34))))))
 			{
 				world.MarkPosition(new GameManagerCAMPAIGN.Point3D(anow, bnow, 0), false);

@@ -629,9 +629,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			}
 			else if (!GlobalData.BonusWalls) {
 				dmgPlayer = Mathf.CeilToInt(LevelData.DamageTiles[(GlobalData.DUNGEON_MINIZONE - 1)] * 0.3f);
-				// In this branch life drops by D minus ceil(0.3 of the DUNGEON_ZONE entry), and
-				// statTotalReceive is not updated.
-				GlobalData.PLAYER_LIFE -= LevelData.DamageTiles[(GlobalData.DUNGEON_MINIZONE - 1)] - Mathf.CeilToInt(LevelData.DamageTiles[(GlobalData.DUNGEON_ZONE - 1)] * 0.3f);
+				GlobalData.PLAYER_LIFE -= dmgPlayer;
+				GlobalData.statTotalReceive += dmgPlayer;
 			}
 			else {
 				dmgPlayer = LevelData.DamageTiles[(GlobalData.DUNGEON_MINIZONE - 1)] / 2;
@@ -645,9 +644,10 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 				FinishMovePlayer(smoothMove);
 			}
 			
-			// The damage is kept in toModifLife between the two calls. The second call shows its
-			// own local dmgPlayer instead.
+			// The damage is kept in toModifLife between the two calls, and in wallDamage for the
+			// second call's popup.
 			toModifLife = dmgPlayer;
+			wallDamage = dmgPlayer;
 			
 			goDestroyWall = true;
 			
@@ -685,7 +685,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			// The hurt feedback is skipped when this wall brought life to 0 or below.
 			if (GlobalData.PLAYER_LIFE > 0 && !GlobalData.WallSpell) {
 				
-				myUI.ShowPlayerDamages(dmgPlayer);
+				myUI.ShowPlayerDamages(wallDamage);
 				
 				AudioObject ouch = AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
 				AnimeHitPlayer = true;

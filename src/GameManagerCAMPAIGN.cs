@@ -209,6 +209,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	int toMoveNumbers, dieDamageNumber, dieEffectNumber, dieRarity;
 	bool isBoss, inFight, attackMe, attackClicked, firstFireDamages, moveToFight, isRolling, inventoryOn, reUpMob, reUpPlayer, modif_healinfight, modif_healinfightMob;
 	bool firstHit = true;
+	int wallDamage;
 	public static bool attackResolved = true;
 	int[] diceFaceUp = new int[4];
 	tk2dSpriteAnimator anim;
@@ -227,7 +228,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	int goAttackX = -1, goAttackY = -1;
 	float toFireDamage = -1f, toPoisonDamage = -1f;
 	int toPoison;
-	bool inMovement, mobAttakeMe;
+	bool mobAttakeMe;
 	public GameObject camSprite, cursor, ClickDice, diceBar, humanHand, monsterHand, playerShadow1, playerShadow2, icoDamageMob, icoEffectMob;
 	public GameObject fondShowDice, fondNoirTotalF, clickDismiss, chest, set1, set2, deadRogue, InventoryObj, LoadingTXT, mainMenuEditor, mainMenuOnline;
 	public GameObject powerActivated, altPowerAnim1, altPowerAnim2, altPowerAnim3, aprotectPoison, aprotectUndead, adivineLight, reUpMobTxt, reUpPlayerTxt;
@@ -550,7 +551,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 			GameData.LoadResources();
 		}
 		else if (GlobalData.nextCampaignLevel) {
-			
+			// A board story enters its map with the board game's hero; with none yet, a new one.
+			if (GlobalData.PLAYER_LIFEMAX <= 0) NewCampaignHero();
 			placeBackMini();
 			placeBackPower();
 			

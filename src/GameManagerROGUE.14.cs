@@ -1,5 +1,6 @@
 using UnityEngine;
 
+// Menu, save point, level-up look and camera (model: GameManagerCAMPAIGN.7, adapted to the rogue run).
 public partial class GameManagerROGUE : MonoBehaviour
 {
 
@@ -38,10 +39,6 @@ public partial class GameManagerROGUE : MonoBehaviour
 				GlobalData.roguedungeonLayersTXT = GlobalData.savepointTXT;
 				GlobalData.ExistSavePointROGUE = true;
 				SaveLevel.SavePlayerPrefs ();
-		}
-		void ReturnToGame ()
-		{
-				GlobalData.questionAsk = false;
 		}
 		void LoadPoint ()
 		{

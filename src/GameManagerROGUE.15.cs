@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using DG.Tweening;
 
 
+// Random mobs and items, water, mob moves (model: GameManagerCAMPAIGN.12).
 public partial class GameManagerROGUE : MonoBehaviour {
 
 	void CalcRandom()
@@ -731,16 +732,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 	}
 
-	void TestWater(int x,int y,int toMove)
-	{
-		// On special tile 3, TestFire gets one step less and fireOffPlayer is called.
-		if (LevelData.dataSpecialTilesLayer[x,y] == 3) {
-			TestFire(toMove-1);		
-			fireOffPlayer();
-		}else{
-			TestFire(toMove);
-		}
-	}
 
 	void TestClickWater(int x,int y,int toMove)
 	{

@@ -1,6 +1,7 @@
 using UnityEngine;
 using DG.Tweening;
 
+// Mob status, armed powers and their reset (model: GameManagerCAMPAIGN.13).
 public partial class GameManagerROGUE : MonoBehaviour
 {
 	/// <summary>
@@ -321,123 +322,6 @@ public partial class GameManagerROGUE : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Selects power powaa (1 to 20) and shows its icon. Any other value leaves the selection
-	/// cleared by ResetPower.
-	/// </summary>
-	private void ShowPower (int powaa)
-	{
-		// The previous selection and every power flag are cleared before the new one is shown.
-		ResetPower ();
-
-		if (!altActivated) 
-		{
-			switch (powaa) {
-			case 1:
-				GlobalData.activePower = 1;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				// numberShowSpell is indexed from zero, so power 1 reads entry 0 and the array
-				// needs at least 20 entries.
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 2:
-				GlobalData.activePower = 2;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 3:
-				GlobalData.activePower = 3;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 4:
-				GlobalData.activePower = 4;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 5:
-				GlobalData.activePower = 5;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 6:
-				GlobalData.activePower = 6;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 7:
-				GlobalData.activePower = 7;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 8:
-				GlobalData.activePower = 8;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 9:
-				GlobalData.activePower = 9;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 10:
-				GlobalData.activePower = 10;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 11:
-				GlobalData.activePower = 11;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 12:
-				GlobalData.activePower = 12;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 13:
-				GlobalData.activePower = 13;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 14:
-				GlobalData.activePower = 14;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 15:
-				GlobalData.activePower = 15;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 16:
-				GlobalData.activePower = 16;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 17:
-				GlobalData.activePower = 17;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 18:
-				GlobalData.activePower = 18;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 19:
-				GlobalData.activePower = 19;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			case 20:
-				GlobalData.activePower = 20;
-				SpellButton.GetComponent<tk2dSprite> ().color = Color.white;
-				SpellSelected.GetComponent<tk2dSprite> ().spriteId = numberShowSpell [GlobalData.activePower - 1];
-				break;
-			}
-		}
-	}
 
 	/// <summary>
 	/// Applies the selected power to cell (powerX, powerY). Outside the alternate mode only powers

@@ -2,6 +2,7 @@ using UnityEngine;
 using DataModel;
 using Pathfinding.Serialization.JsonFx;
 
+// Resets, mob rolls, dice sets, restart, floating numbers (model: GameManagerCAMPAIGN.15).
 public partial class GameManagerROGUE : MonoBehaviour
 {
 	/// <summary>
@@ -712,7 +713,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 	/// digits are split. For example, -23 uses prefab 4 and shows RedNumber2 then RedNumber3 on
 	/// sprites 1 and 2.
 	/// </summary>
-	public void ModifLife (int life, int type)
+	public void DrinkMe (int life, int type)
 	{
 		bool IsAlone = false;
 		bool IsTwo = false;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Security.Cryptography;
 
+// Mob death, heals, face, dice hiding, particles, alt powers, name prompt (model: GameManagerCAMPAIGN.16).
 public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>
@@ -292,8 +293,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		GlobalData.questionAsk=false;
 	}
 
-	void nada() {
-	}
 
 	// The name prompt of a new run is validated: the hero takes the typed name (or keeps the proposed one).
 	void ValidateName() {
@@ -441,7 +440,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	void ShowAfterLife() {
 		AudioController.Play("Heal");
-		ModifLife(plusB,-1);
+		DrinkMe(plusB,-1);
 		myUI.ShowOverLife(plusB);
 	}
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
+// Fight resolution and dice bar (model: GameManagerRPG.5, adapted to 8-field cells).
 public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>

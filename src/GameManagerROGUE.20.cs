@@ -47,6 +47,14 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		cantHitKey = false;
 	}
 
+	// The hero's life changed by life (type: the monster type + 1, -1 for no source, 12 for poison): number and readouts.
+	void ModifLife(int life, int type)
+	{
+		DrinkMe(life, type);
+		myUI.UpdateLifeBar();
+		myUI.UpdateLife();
+	}
+
 	void ModifLife2()
 	{
 		myUI.UpdateLife();

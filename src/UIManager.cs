@@ -20,15 +20,9 @@ public class UIManager : MonoBehaviour
 	public GameObject victoryPanel, deathPanel, fadePanel;
 
 	private GameObject player, playerLifeBar;
-	private bool inFight, alreadyDead;
+	private bool alreadyDead;
 	private int helpPage;
 	private string hovered = string.Empty;
-
-	void Start()
-	{
-		player = GameObject.Find("player");
-		playerLifeBar = GameObject.Find("PlayerLifeBar");
-	}
 
 	public void FirstInitUI()
 	{
@@ -173,7 +167,7 @@ public class UIManager : MonoBehaviour
 
 	public void UpdateMobStats()
 	{
-		inFight = GlobalData.MOB_LIFE > 0;
+		bool inFight = GlobalData.MOB_LIFE > 0;
 		SetText(mobHP, inFight ? GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX : string.Empty);
 		SetText(mobATT, inFight ? "" + GlobalData.MOB_ATTACK_TOTAL : string.Empty);
 		SetText(mobDEF, inFight ? "" + GlobalData.MOB_DEFENSE_TOTAL : string.Empty);
@@ -196,7 +190,6 @@ public class UIManager : MonoBehaviour
 			mob.name = "deadmob";
 			Destroy(mob, 1.0f);
 		}
-		inFight = false;
 		GlobalData.PLAYER_GOLD += 5;
 		GlobalData.PLAYER_PIETY += 5;
 		GlobalData.PLAYER_XP += GlobalData.MOB_LEVEL * 10;

@@ -647,6 +647,11 @@ public partial class UIManagerCAMPAIGN : MonoBehaviour
 		diviseur = GlobalData.VOID ? 1f : 2f;
 		alreadyDead = false;
 		inFight = false;
+		victoryPanel.SetActive(false);
+		deathPanel.SetActive(false);
+		savePoint.SetActive(false);
+		tooltip.SetActive(false);
+		endDetails.SetActive(false);
 		detectedBefore = lastCell = "";
 		UpdatePlayerStats();
 		UpdateLife();

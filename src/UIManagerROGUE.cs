@@ -217,7 +217,7 @@ public partial class UIManagerROGUE : MonoBehaviour
 				{
 					detectedStuff = Instantiate(Resources.Load("Prefabs/GameUI/MobSelectedZone" + zoneFolder + "Type" + (values[1] + 1) + "Mob" + values[5] + "Selected" + altSuffix) as GameObject, itemSelected.transform.position, transform.rotation) as GameObject;
 				}
-				detectedStuff = Instantiate(GameData.showMobPrefabs[31 + values[3]], itemSelected.transform.position, transform.rotation) as GameObject;
+				else detectedStuff = Instantiate(GameData.showMobPrefabs[31 + values[3]], itemSelected.transform.position, transform.rotation) as GameObject;
 				detectedStuff.transform.parent = myDad.transform;
 
 				if(values[1] == 2)

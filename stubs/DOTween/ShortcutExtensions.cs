@@ -32,5 +32,19 @@ namespace DG.Tweening
 			DOTween.Add(tween);
 			return tween;
 		}
+
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+		{
+			MoveTweener tween = new MoveTweener(target, endValue, duration, snapping, true);
+			DOTween.Add(tween);
+			return tween;
+		}
+
+		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		{
+			RotateTweener tween = new RotateTweener(target, endValue, duration);
+			DOTween.Add(tween);
+			return tween;
+		}
 	}
 }

@@ -1,56 +1,251 @@
 // Job 14 (a campaign level: DungeonBoardCAMPAIGN, GameManagerCAMPAIGN + UIManagerCAMPAIGN), driven through the player.
 using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Player;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
     public class CampaignBoardTests
     {
-        readonly ITestOutputHelper log;
-        public CampaignBoardTests(ITestOutputHelper log) { this.log = log; }
-
         [Fact]
-        public void Explore()
+        public void CampaignMapStartsFromDialogAndIsPlayedWithMovesFightLootAndSavePoint()
         {
-            var w = new System.IO.StringWriter(); Session s = new Session(Play.NewData(), null, w); s.Start(); Engine.Output = w;
+            Session s = Play.Start();
             s.Run("wait 2.2");
-            LoadLevelo.LoadOfficialCampaignToTxtAsset("Campaign1");
-            typeof(CampaignEditor).GetMethod("PrepareCampaign", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(CampaignEditor)), null);
-            GlobalData.isOfficial = 1; GlobalData.GameMode = "NORMAL";
+            StartOfficial("NORMAL");
             s.RunScript("load Dialog", "send GoStart", "wait 1.5");
-            log.WriteLine(s.Scene + " hero " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " life " + GlobalData.PLAYER_LIFE + " cols " + GlobalData.COLUMNS + "x" + GlobalData.ROWS);
-            for (int y = GlobalData.ROWS - 1; y >= 0; y--)
-            {
-                string row = "";
-                for (int x = 0; x < GlobalData.COLUMNS; x++)
-                {
-                    string c = LevelData.dataObjectsLayer[x, y];
-                    string k = c.StartsWith("MOB") ? "M" : c.StartsWith("ITEM") ? "I" : c.StartsWith("PLAYER") ? "P" : c.StartsWith("WALL") ? "W" : LevelData.dataTilesLayer[x, y] ? "#" : ".";
-                    if (LevelData.dataDarksLayer[x, y]) k = k.ToLower() == "." ? "~" : k.ToLower();
-                    row += k;
-                }
-                log.WriteLine(row);
-            }
+            Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
+            Assert.Equal("THE MINE ENTRANCE", Text("levelName"));
+            Assert.StartsWith("PLAYER", LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY]);
+            Assert.Equal(5, GameManagerCAMPAIGN.listMonsters.Count);
+            Assert.Equal(60f, GlobalData.PLAYER_LIFE);
+            Assert.Equal("LIFE : 60/60", Text("playerHP"));
+            Assert.Equal(3, GlobalData.saveLeft);
+
+            // A step lifts the darkness around the hero.
+            int x = GlobalData.PlayerPosX + 1, y = GlobalData.PlayerPosY;
+            Assert.True(LevelData.dataDarksLayer[x + 1, y + 1]);
             s.RunScript("key Right", "wait 0.5");
-            log.WriteLine("after Right: hero " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " life " + GlobalData.PLAYER_LIFE + " dark(3,1) " + LevelData.dataDarksLayer[3, 1]);
-            // last mob: only the mob at (2,2) remains
-            foreach (var m in GameManagerCAMPAIGN.listMonsters.ToArray())
-                if (!(m.locX == 2 && m.locY == 2)) { LevelData.dataObjectsLayer[m.locX, m.locY] = "0-0-0-1-0-0-0-0"; GameManagerCAMPAIGN.listMonsters.Remove(m); }
-            for (int round = 0; round < 8 && GameManagerCAMPAIGN.listMonsters.Count > 0; round++)
-                s.RunScript("mouse 128 128", "wait 0.1", "click 128 128", "wait 3");
-            log.WriteLine("last mob dead: cell " + LevelData.dataObjectsLayer[2, 2] + " mobs " + GameManagerCAMPAIGN.listMonsters.Count);
-            s.RunScript("mouse 128 128", "wait 0.1", "click 128 128", "wait 1");
-            log.WriteLine("stepped: hero " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " questionAsk " + GlobalData.questionAsk);
+            Assert.Equal(x, GlobalData.PlayerPosX);
+            Assert.False(LevelData.dataDarksLayer[x + 1, y + 1]);
+
+            // A dice fight with the nearest mob in sight, round after round until it falls.
+            MonsterR mob = Nearest();
+            int rounds = 0;
+            while (GameManagerCAMPAIGN.listMonsters.Contains(mob) && rounds++ < 10)
+            {
+                Click(s, mob.locX, mob.locY);
+                Assert.True(GlobalData.MOB_LIFE < GlobalData.MOB_LIFEMAX);
+                s.Run("wait 3");
+            }
+            Assert.DoesNotContain(mob, GameManagerCAMPAIGN.listMonsters);
+            Assert.Equal(5, GlobalData.PLAYER_XP);
+            Assert.True(GlobalData.PLAYER_GOLD > 0);
+            Assert.Equal(1, GlobalData.statMobKilled[0] + GlobalData.statMobKilled[1] + GlobalData.statMobKilled[2] + GlobalData.statMobKilled[3]);
+
+            // Loot: walking onto a potion puts it in the inventory.
+            int ix = 2, iy = 3;
+            LevelData.dataObjectsLayer[ix, iy] = "ITEM-25-4-0-0-0-0-0";
+            LevelData.dataDarksLayer[ix, iy] = false;
+            s.Run("wait 1");
+            Click(s, ix, iy);
+            s.Run("wait 1");
+            Assert.Equal(ix, GlobalData.PlayerPosX);
+            Assert.Equal(iy, GlobalData.PlayerPosY);
+            Assert.Equal("25-4", GlobalData.lootsInInventoryTXT);
+
+            // The campaign save point, then the load point puts the hero back.
+            s.RunScript("send SavePoint", "wait 4");
+            Assert.Equal(2, GlobalData.saveLeft);
+            Assert.Equal(iy, ES2.Load<int>("savepointCAMPAIGN.txt?savelocation=playerprefs&tag=playerPosY"));
+            s.RunScript("key Down", "wait 1");
+            Assert.Equal(iy - 1, GlobalData.PlayerPosY);
+            s.RunScript("key LoadPoint", "wait 2");
+            Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
+            Assert.Equal(iy, GlobalData.PlayerPosY);
+            Assert.Equal("25-4", GlobalData.lootsInInventoryTXT);
+            Assert.Equal(5, GlobalData.PLAYER_XP);
+        }
+
+        // The last mob leaves the exit; stepping on it wins the map, which goes on through Dialog
+        // (saved first) to the next map with the same hero.
+        [Fact]
+        public void LastMobLeavesTheExitAndTheWonMapGoesOnThroughDialog()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            MonsterR mob = Nearest();
+            foreach (MonsterR m in GameManagerCAMPAIGN.listMonsters.ToArray())
+                if (m != mob) { LevelData.dataObjectsLayer[m.locX, m.locY] = "0-0-0-1-0-0-0-0"; GameManagerCAMPAIGN.listMonsters.Remove(m); }
+            for (int i = 0; i < 10 && GameManagerCAMPAIGN.listMonsters.Count > 0; i++) { Click(s, mob.locX, mob.locY); s.Run("wait 3"); }
+            Assert.Equal("ITEM-27-0-0-0-0-0-0", LevelData.dataObjectsLayer[mob.locX, mob.locY]);
+
+            Click(s, mob.locX, mob.locY);
+            s.Run("wait 1");
+            Assert.True(Active("victoryPanel"));
+            Assert.True(GlobalData.questionAsk);
             s.RunScript("send GoNextMap", "wait 0.5");
-            log.WriteLine("next: scene " + s.Scene + " posi " + GlobalData.campaignPosi + " next " + GlobalData.nextCampaignLevel);
+            Assert.Equal("Dialog", s.Scene);
+            Assert.Equal(1, ES2.Load<int>("savepointCAMPAIGN.txt?savelocation=playerprefs&tag=campaignPosi"));
+            Assert.True(GlobalData.ExistSavePointCAMPAIGN);
+            Assert.Equal("The gate is clear. What lies below?", Text("DialogText"));
+
             s.RunScript("send GoNext", "send GoNext", "send GoNext", "wait 1.5");
-            log.WriteLine("map2: scene " + s.Scene + " posi " + GlobalData.campaignPosi + " name " + GlobalData.DUNGEON_NAME + " xp " + GlobalData.PLAYER_XP + " life " + GlobalData.PLAYER_LIFE + " hero " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " mobs " + GameManagerCAMPAIGN.listMonsters.Count);
-            log.WriteLine(w.ToString()); log.WriteLine("lifemax " + GlobalData.PLAYER_LIFEMAX + " new " + GlobalData.newCampaignGame + " next " + GlobalData.nextCampaignLevel);
-            foreach (var m in GameManagerCAMPAIGN.listMonsters) log.WriteLine("mob " + m.locX + "," + m.locY + " " + LevelData.dataObjectsLayer[m.locX, m.locY] + " state " + m.mobState);
+            Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
+            Assert.Equal(2, GlobalData.campaignPosi);
+            Assert.Equal("THE GUARDIAN HALL", Text("levelName"));
+            Assert.Equal(5, GlobalData.PLAYER_XP);
+            Assert.Equal(60f, GlobalData.PLAYER_LIFEMAX);
+            Assert.Equal(5, GameManagerCAMPAIGN.listMonsters.Count);
+        }
+
+        // Trying from the campaign editor: a won map goes on through Dialog, the last one back to the editor.
+        [Fact]
+        public void TryingFromTheEditorTheLastWonMapLeadsBackToTheEditor()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("EDITOR");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "send GoNextMap", "wait 0.5");
+            Assert.Equal("Dialog", s.Scene);
+            s.RunScript("send GoNext", "send GoNext", "send GoNext", "wait 1.5");
+            Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
+            Assert.Equal(2, GlobalData.campaignPosi);
+            s.RunScript("send GoNextMap", "wait 0.5");
+            Assert.Equal("CampaignEditor", s.Scene);
+        }
+
+        // No save point is left: refused. A save point survives a new run of the player (Continue).
+        [Fact]
+        public void SavePointIsRefusedWhenNoneIsLeftAndIsLoadedBackInANewRun()
+        {
+            string data = Play.NewData();
+            Session s = Play.Start(data);
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            ES2.Delete("savepointCAMPAIGN.txt?savelocation=playerprefs");
+            GlobalData.saveLeft = 0;
+            s.RunScript("send SavePoint", "wait 1");
+            Assert.False(ES2.Exists("savepointCAMPAIGN.txt?savelocation=playerprefs"));
+            Assert.Equal("NotGood", AudioController.Played[AudioController.Played.Count - 1]);
+
+            // Back to the menu saves the point and marks the campaign to continue.
+            GlobalData.PLAYER_GOLD = 42;
+            int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
+            string board = LevelData.dataObjectsLayer[px, py];
+            s.RunScript("send ToMain", "wait 0.5");
+            Assert.Equal("Intro", s.Scene);
+
+            Session again = Play.Start(data);
+            again.RunScript("wait 2.2", "load DungeonBoardCAMPAIGN", "wait 1.5");   // the campaign menu's Continue
+            Assert.True(GlobalData.loadbackCampaign);
+            Assert.Equal(px, GlobalData.PlayerPosX);
+            Assert.Equal(py, GlobalData.PlayerPosY);
+            Assert.Equal(board, LevelData.dataObjectsLayer[px, py]);
+            Assert.Equal(42, GlobalData.PLAYER_GOLD);
+            Assert.Equal(0, GlobalData.saveLeft);
+            Assert.Equal(1, GlobalData.campaignPosi);
+        }
+
+        // Breaking a wall by hand opens the cell and hurts: the zone's wall damage, 30 % of it for class 1.
+        [Fact]
+        public void BreakingAWallOpensTheCellAndCostsLifeByClass()
+        {
+            int[,] cases = { { 0, 2 }, { 1, 1 } };    // class, life lost (DamageTiles of zone 1 is 2)
+            for (int i = 0; i < cases.GetLength(0); i++)
+            {
+                Session s = Play.Start();
+                s.Run("wait 2.2");
+                StartOfficial("NORMAL");
+                GlobalData.PLAYER_CLASSNUM = cases[i, 0];
+                s.RunScript("load Dialog", "send GoStart", "wait 1.5");
+                int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY + 1;
+                LevelData.dataObjectsLayer[x, y] = "0-0-0-1-0-0-0-0";
+                LevelData.dataTilesLayer[x, y] = true;
+                Click(s, x, y);
+                s.Run("wait 1");
+                Assert.False(LevelData.dataTilesLayer[x, y]);
+                Assert.Equal(y, GlobalData.PlayerPosY);
+                Assert.Equal(cases[i, 1], GlobalData.statTotalReceive);   // life also gains the reveal heals
+            }
+        }
+
+        // At no life left the hero dies (tomb, death panel); the load point restarts from the map's checkpoint.
+        [Fact]
+        public void DeadHeroGetsTheDeathPanelAndTheLoadPointBringsTheMapBack()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            MonsterR mob = Nearest();
+            GlobalData.PLAYER_LIFE = 1;
+            mob.mobLife = 500;
+            for (int i = 0; i < 10 && GlobalData.PLAYER_LIFE > 0; i++) { Click(s, mob.locX, mob.locY); s.Run("wait 3"); }
+            Assert.True(GlobalData.PLAYER_LIFE <= 0);
+            s.Run("wait 3");
+            Assert.True(Active("deathPanel"));
+            Assert.True(GlobalData.questionAsk);
+            Assert.Null(GameObject.Find("player"));
+
+            s.RunScript("send LoadPoint", "wait 1.5");
+            Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
+            Assert.Equal(60f, GlobalData.PLAYER_LIFE);
+            Assert.False(GlobalData.questionAsk);
+            Assert.NotNull(GameObject.Find("player"));
+        }
+
+        // As the campaign menu starts the official campaign: its text and the editor's parse.
+        static void StartOfficial(string mode)
+        {
+            LoadLevelo.LoadOfficialCampaignToTxtAsset("Campaign1");
+            typeof(CampaignEditor).GetMethod("PrepareCampaign", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(RuntimeHelpers.GetUninitializedObject(typeof(CampaignEditor)), null);
+            GlobalData.isOfficial = 1;
+            GlobalData.GameMode = mode;
+        }
+
+        // The mouse over a cell (the board's camera sits at the origin: a cell is 64 pixels), then a click.
+        static void Click(Session s, int x, int y)
+        {
+            s.RunScript("mouse " + x * 64 + " " + y * 64, "wait 0.1", "click " + x * 64 + " " + y * 64, "wait 0.3");
+        }
+
+        static MonsterR Nearest()
+        {
+            MonsterR best = null;
+            foreach (MonsterR m in GameManagerCAMPAIGN.listMonsters)
+                if (!LevelData.dataDarksLayer[m.locX, m.locY] && (best == null || Distance(m) < Distance(best))) best = m;
+            Assert.NotNull(best);
+            return best;
+        }
+
+        static int Distance(MonsterR m) { return Math.Abs(m.locX - GlobalData.PlayerPosX) + Math.Abs(m.locY - GlobalData.PlayerPosY); }
+
+        static GameObject Find(string name)
+        {
+            foreach (GameObject g in Engine.Objects())
+                if (g.name == name) return g;
+            throw new Exception("no object " + name);
+        }
+
+        static bool Active(string name) { return Find(name).activeSelf; }
+
+        // The text an object shows (a UI text or a text mesh).
+        static string Text(string name)
+        {
+            foreach (Component c in Find(name).GetComponents<Component>())
+            {
+                if (c is UnityEngine.UI.Text) return ((UnityEngine.UI.Text)c).text;
+                if (c is tk2dTextMesh) return ((tk2dTextMesh)c).text;
+            }
+            throw new Exception(name + " shows no text");
         }
     }
 }

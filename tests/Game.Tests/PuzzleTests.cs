@@ -11,9 +11,9 @@ namespace Game.Tests
 
         // The puzzle's level from the menu, on a profile that has it unlocked (board level 4 reached);
         // Level 1's four help panels are closed.
-        static Session InLevel(int level)
+        static Session InLevel(int level, string data = null)
         {
-            string data = Play.NewData();
+            data = data ?? Play.NewData();
             Play.Start(data);
             ES2.Save(new[] { 1, 4, 1, 1, 0 }, "Guest.txt?savelocation=file&tag=levelreached");
             Session s = Play.Start(data);
@@ -149,7 +149,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void RestartNextLevelAndBackToTheMenu()
+        public void RestartThenVictoryAndTheNextLevel()
         {
             Session s = InLevel(1);
             Keys(s, "Up", "Up", "Right");
@@ -161,14 +161,17 @@ namespace Game.Tests
             Assert.Equal(0, GlobalData.PLAYER_GOLD);
             Assert.Equal("ITEM-5-0-0", LevelData.dataObjectsLayer[2, 3]);
 
+            // The victory (as after a boss) reaches the next level and saves it.
+            s.RunScript("send ToNext", "wait 0.1");
+            Assert.True(GameObject.Find("victoryPanel").activeSelf);
+            Assert.Equal(2, GlobalData.LevelReached[0]);
+            Assert.Equal(2, ES2.LoadArray<int>("Guest.txt?savelocation=file&tag=levelreached")[0]);
+
             s.RunScript("send ToNextLevel", "wait 1.2");
             Assert.Equal("Level 2", GlobalData.levelToLoad);
             Assert.Equal("THE LOCKED HALL", GlobalData.DUNGEON_NAME);
             Assert.Equal("ITEM-12-0-0", LevelData.dataObjectsLayer[3, 3]);
 
-            s.RunScript("send ToMainMenu", "wait 0.5");
-            Assert.Equal("Intro", s.Scene);
-            Assert.True(GlobalData.ExistSavePointPUZZLE);
         }
 
         [Fact]
@@ -231,19 +234,128 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ExploreTmp()
+        public void AnNpcTalksWithoutBeingSteppedOnThenGivesItsRewardAndLeaves()
         {
             Session s = InLevel(1);
-            Keys(s, "Right", "Right", "Right");
-            Keys(s, "Book1");
-            Keys(s, "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right");
-            System.Console.WriteLine("pos " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY);
+            // Through the wall at (4,1), along the bottom row, up the right side to the NPC at (10,7).
+            Keys(s, "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right", "Right");
             Keys(s, "Up", "Up", "Up", "Up", "Up", "Up", "Left");
-            System.Console.WriteLine("pos " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " life " + GlobalData.PLAYER_LIFE);
+            At(11, 7);
             Keys(s, "Left");
-            System.Console.WriteLine("pos " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY + " ask " + GlobalData.questionAsk + " npc " + GameObject.Find("Npc1").activeSelf + " " + GameObject.Find("TextReward1Npc1").GetComponent<UnityEngine.UI.Text>().text);
+            At(11, 7);
+            Assert.True(GlobalData.questionAsk);
+            Assert.Equal("Take some gold", GameObject.Find("TextReward1Npc1").GetComponent<UnityEngine.UI.Text>().text);
+
             s.RunScript("send RewardsNPC1 1", "wait 1.2");
-            System.Console.WriteLine("gold " + GlobalData.PLAYER_GOLD + " ask " + GlobalData.questionAsk + " cell " + LevelData.dataObjectsLayer[10, 7] + " " + (GameObject.Find("item_10_7") != null));
+            Assert.False(GlobalData.questionAsk);
+            Assert.Equal(20, GlobalData.PLAYER_GOLD);
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[10, 7]);
+            Assert.Null(GameObject.Find("item_10_7"));
+            Keys(s, "Left");
+            At(10, 7);
+        }
+
+        [Fact]
+        public void TeleportPadsPairUpAndAPoisonTrapHurtsStepByStep()
+        {
+            Session s = InLevel(2);
+            Keys(s, "Right", "Right", "Up", "Right");
+            s.RunScript("wait 1.2");
+            At(8, 2);
+            Assert.False(LevelData.dataDarksLayer[9, 2]);
+            Assert.Equal("ITEM-17-0-0", LevelData.dataObjectsLayer[4, 2]);
+
+            s.RunScript("send ToRestart", "wait 1.2");
+            Keys(s, "Up", "Up", "Up", "Up");
+            At(1, 5);
+            GlobalData.PLAYER_LIFE = 20;
+            Keys(s, "Up");
+            At(1, 6);
+            Assert.True(GlobalData.isPoisoned);
+            Assert.Equal(GlobalData.NbRoundPoison, GlobalData.POISON_ROUND);
+            // The trap's 3, and +1 for each of the three cells opened beyond it.
+            Assert.Equal(20 - LevelData.DamageTrapsPoison[0] + 3, GlobalData.PLAYER_LIFE);
+            // Each later step costs the poison's power (1 in zone 1) and one round.
+            Keys(s, "Down");
+            Assert.Equal(GlobalData.NbRoundPoison - 1, GlobalData.POISON_ROUND);
+            Assert.Equal(19, GlobalData.PLAYER_LIFE);
+        }
+
+        [Fact]
+        public void ABookPickedUpArmsTheWallSpellForItsMana()
+        {
+            Session s = InLevel(2);
+            Keys(s, "Book1");
+            Assert.False(GlobalData.WallSpell);
+
+            Keys(s, "Up", "Up", "Up", "Right", "Right", "Up", "Up", "Up", "Up", "Left", "Up", "Up");
+            At(2, 10);
+            Assert.Equal(1, GlobalData.spellTaken);
+            Assert.Equal("BOOKS 1", Text("spellText"));
+
+            Keys(s, "Book1");
+            Assert.True(GlobalData.WallSpell);
+            Assert.Equal(15, GlobalData.PLAYER_MANA);
+            Assert.True(GameObject.Find("wallActivated").activeSelf);
+
+            // The armed spell breaks the wall (6,10) at no cost, and the hero stays.
+            Keys(s, "Right", "Right", "Right");
+            At(5, 10);
+            float life = GlobalData.PLAYER_LIFE;
+            Keys(s, "Right");
+            At(5, 10);
+            Assert.False(LevelData.dataTilesLayer[6, 10]);
+            Assert.False(GlobalData.WallSpell);
+            Assert.Equal(life, GlobalData.PLAYER_LIFE);
+        }
+
+        [Fact]
+        public void AFireItemSetsTheFloorAndTheHeroAlightAndTheBurnDiesOutStepByStep()
+        {
+            Session s = InLevel(2);
+            Keys(s, "Up", "Up", "Up", "Right", "Right", "Right");
+            At(4, 4);
+            Keys(s, "Up");
+            At(4, 5);
+            Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[4, 5]);
+            Assert.Equal(2, LevelData.dataSpecialTilesLayer[4, 4]);
+            Assert.True(GameObject.Find("AnimatedFlame").activeSelf);
+            // Four stacks at ignition, one burnt on the step in.
+            Assert.Equal(3, GlobalData.isOnFire);
+
+            // Each step burns one stack for the zone's 2.
+            float life = GlobalData.PLAYER_LIFE;
+            Keys(s, "Down");
+            Assert.Equal(2, GlobalData.isOnFire);
+            Assert.Equal(life - LevelData.DamageFire[0, 1], GlobalData.PLAYER_LIFE);
+            Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[4, 5]);
+            Keys(s, "Left", "Left");
+            Assert.Equal(0, GlobalData.isOnFire);
+            Assert.Null(GameObject.Find("AnimatedFlame"));
+        }
+
+        [Fact]
+        public void LeavingForTheMenuKeepsTheBoardForTheNextRun()
+        {
+            string data = Play.NewData();
+            Session s = InLevel(1, data);
+            Keys(s, "Up", "Up", "Right");
+            s.RunScript("send ToMainMenu", "wait 0.5");
+            Assert.Equal("Intro", s.Scene);
+
+            // The next run of the player: the level page (scene content, not written) opens the board,
+            // which resumes from the save point.
+            s = Play.Start(data);
+            s.RunScript("wait 2.2");
+            Assert.True(GlobalData.ReloadSavePointPUZZLE);
+            s.RunScript("load DungeonBoard", "wait 1.2");
+            At(2, 3);
+            Assert.Equal(80, GlobalData.PLAYER_GOLD);
+            Assert.Equal("80", Text("playerGold"));
+            Assert.False(GlobalData.questionAsk);
+            Assert.False(LevelData.dataDarksLayer[2, 4]);
+            Keys(s, "Up");
+            At(2, 4);
         }
     }
 }

@@ -59,6 +59,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HoveredDiceSetTurnsItsDiceAndPutsThemBackOnLeaving()
+        {
+            Session s = InScene();
+            GameObject set = new GameObject("DiceSet");
+            set.transform.position = new Vector3(300, 200, 0);
+            set.transform.localScale = new Vector3(64, 64, 1);
+            set.AddComponent<BoxCollider>();
+            TurnDice turn = set.AddComponent<TurnDice>();
+            turn.dice1 = new GameObject("Dice1");
+            turn.dice2 = new GameObject("Dice2");
+            turn.dice1.AddComponent<Rigidbody>();
+            turn.dice2.AddComponent<Rigidbody>();
+            turn.dice2.transform.localPosition = new Vector3(40, 0, 0);
+
+            s.Run("mouse 300 200");
+            s.Run("wait 1.1");
+            Assert.NotEqual(Vector3.zero, turn.dice1.transform.localEulerAngles);
+            Assert.True(turn.dice1.GetComponent<Rigidbody>().isKinematic);
+
+            turn.dice2.transform.localPosition = new Vector3(90, 50, 0);
+            s.Run("mouse 800 600");
+            s.Run("wait 0.5");
+            Assert.Equal(new Vector3(40, 0, 0), turn.dice2.transform.localPosition);
+        }
+
+        [Fact]
         public void BackgroundTilesTheScreenIn64PixelSteps()
         {
             Session s = InScene();

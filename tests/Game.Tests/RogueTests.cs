@@ -1,0 +1,201 @@
+// Job 11: a rogue run (DungeonBoardROGUE: GameManagerROGUE + UIManagerROGUE), entered from the menu.
+using System.Collections.Generic;
+using System.Linq;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RogueTests
+    {
+        // Splash, Intro, then a new run from the menu with the hero named.
+        static Session NewRun(string data = null)
+        {
+            Session s = Play.Start(data);
+            s.Run("wait 3");
+            GlobalData.ROGUE_ENABLED = true;
+            s.RunScript("send GoRogue", "wait 2", "type MyNameInput Conan", "send ValidateName", "wait 1");
+            Assert.Equal("DungeonBoardROGUE", s.Scene);
+            return s;
+        }
+
+        static string Pos() { return GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY; }
+
+        static string Cell(int x, int y) { return LevelData.dataObjectsLayer[x, y]; }
+
+        // One key step at a time along the shortest way between walls (each step opens the cells around the hero);
+        // a step onto a mob is a round of fight (a mob on the target is fought until it falls, not walked onto).
+        static void WalkTo(Session s, int tx, int ty)
+        {
+            for (int guard = 0; guard < 100 && s.Scene == "DungeonBoardROGUE" && GlobalData.PLAYER_LIFE > 0; guard++) {
+                int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
+                if (px == tx && py == ty) return;
+                int w = GlobalData.COLUMNS, h = GlobalData.ROWS;
+                int[,] next = new int[w, h];
+                for (int i = 0; i < w; i++) for (int j = 0; j < h; j++) next[i, j] = -1;
+                Queue<int> open = new Queue<int>();
+                open.Enqueue(tx * h + ty);
+                next[tx, ty] = tx * h + ty;
+                int[] dx = { 1, 0, -1, 0 }, dy = { 0, 1, 0, -1 };
+                while (open.Count > 0 && next[px, py] == -1) {
+                    int c = open.Dequeue();
+                    for (int d = 0; d < 4; d++) {
+                        int nx = c / h + dx[d], ny = c % h + dy[d];
+                        if (nx < 0 || ny < 0 || nx >= w || ny >= h || next[nx, ny] != -1 || LevelData.dataTilesLayer[nx, ny]) continue;
+                        next[nx, ny] = c;
+                        open.Enqueue(nx * h + ny);
+                    }
+                }
+                Assert.NotEqual(-1, next[px, py]);
+                int ax = next[px, py] / h, ay = next[px, py] % h;
+                bool mob = Cell(ax, ay).StartsWith("MOB");
+                s.Run("key " + (ax > px ? "Right" : ax < px ? "Left" : ay > py ? "Up" : "Down"));
+                s.Run(mob ? "wait 4" : "wait 0.4");
+                if (mob && ax == tx && ay == ty && !Cell(tx, ty).StartsWith("MOB")) return;
+            }
+        }
+
+        static MonsterR Nearest(bool boss)
+        {
+            return GameManagerROGUE.listMonsters.Where(m => m.isBoss == boss && m.mobType < 6)
+                .OrderBy(m => Mathf.Abs(m.locX - GlobalData.PlayerPosX) + Mathf.Abs(m.locY - GlobalData.PlayerPosY)).First();
+        }
+
+        static void Strong()
+        {
+            GlobalData.PLAYER_ATTACK = 500;
+            GlobalData.PLAYER_LIFEMAX = 5000;
+            GlobalData.PLAYER_LIFE = 5000;
+        }
+
+        [Fact]
+        public void ANewRunIsNamedFightsWithDiceTakesLootAndGoesOnInTheNextSession()
+        {
+            string data = Play.NewData();
+            Session s = NewRun(data);
+            // The run's floors are drawn, the first one is on the board, the hero is named.
+            Assert.Equal(10, GlobalData.levelsRogue.Count);
+            Assert.Equal("Level " + GlobalData.levelsRogue[0], GlobalData.rogueLevelToLoad);
+            Assert.Equal("Conan", GlobalData.RogueName);
+            s.Run("show");
+            Assert.Contains("tk2dTextMesh.text: \"Conan\"", s.Output);
+            Assert.StartsWith("PLAYER-", Cell(GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+            Assert.Contains(GameManagerROGUE.listMonsters, m => m.isBoss);
+
+            // A step opens the dark cells around the hero.
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
+            int sx = LevelData.dataTilesLayer[x + 1, y] ? x : x + 1, sy = sx == x ? y + 1 : y;
+            WalkTo(s, sx, sy);
+            Assert.Equal(sx + " " + sy, Pos());
+            Assert.Equal("0-0-0-1-0-0-0-0", Cell(x, y));
+            for (int i = sx - 1; i <= sx + 1; i++)
+                for (int j = sy - 1; j <= sy + 1; j++) Assert.False(LevelData.dataDarksLayer[i, j]);
+
+            // A dice fight with the nearest mob: it dies, the hero earns gold and experience.
+            Strong();
+            MonsterR mob = Nearest(false);
+            int mobs = GameManagerROGUE.listMonsters.Count;
+            WalkTo(s, mob.locX, mob.locY);
+            s.Run("wait 3");
+            Assert.Equal(mobs - 1, GameManagerROGUE.listMonsters.Count);
+            Assert.True(GlobalData.PLAYER_XP > 0);
+            Assert.True(GlobalData.PLAYER_GOLD > 0);
+            Assert.Equal(1, GlobalData.statMobKilled.Sum());
+
+            // A potion lying on the floor goes to the inventory.
+            int px = -1, py = -1;
+            for (int i = 0; i < GlobalData.COLUMNS && px < 0; i++)
+                for (int j = 0; j < GlobalData.ROWS && px < 0; j++)
+                    if (Cell(i, j).StartsWith("ITEM-25-")) { px = i; py = j; }
+            string potion = Cell(px, py).Split('-')[2];
+            WalkTo(s, px, py);
+            Assert.Equal("25-" + potion, GlobalData.lootsInInventoryTXT);
+
+            // Back to the menu: the run is kept, and the next session goes on from there.
+            string at = Pos();
+            s.RunScript("send ToMain", "wait 1");
+            Assert.Equal("Intro", s.Scene);
+            Assert.True(GlobalData.ExistSavePointROGUE);
+
+            Session again = Play.Start(data);
+            again.RunScript("wait 3", "send ContinueRogue", "wait 2");
+            Assert.Equal("DungeonBoardROGUE", again.Scene);
+            Assert.Equal(at, Pos());
+            Assert.Equal("Conan", GlobalData.RogueName);
+            Assert.Equal("25-" + potion, GlobalData.lootsInInventoryTXT);
+            Assert.Equal(mobs - 1, GameManagerROGUE.listMonsters.Count);
+        }
+
+        [Fact]
+        public void TheBossLeavesTheExitToTheNextFloorWhichKeepsTheHero()
+        {
+            Session s = NewRun();
+            Strong();
+            MonsterR boss = GameManagerROGUE.listMonsters.First(m => m.isBoss);
+            int bx = boss.locX, by = boss.locY;
+            WalkTo(s, bx, by);
+            s.Run("wait 3");
+            Assert.Equal("ITEM-27-0-0-0-0-0-0", Cell(bx, by));
+            int level = GlobalData.PLAYER_LEVEL, xp = GlobalData.PLAYER_XP;
+            float lifeMax = GlobalData.PLAYER_LIFEMAX;
+
+            WalkTo(s, bx, by);
+            s.Run("wait 2");
+            Assert.Equal("DungeonBoardROGUE", s.Scene);
+            Assert.Equal(1, GlobalData.actualRogueLevel);
+            Assert.Equal("Level " + GlobalData.levelsRogue[1], GlobalData.rogueLevelToLoad);
+            Assert.Equal(level, GlobalData.PLAYER_LEVEL);
+            Assert.Equal(xp, GlobalData.PLAYER_XP);
+            Assert.Equal(lifeMax, GlobalData.PLAYER_LIFEMAX);
+            Assert.StartsWith("PLAYER-", Cell(GlobalData.PlayerPosX, GlobalData.PlayerPosY));
+            Assert.NotEmpty(GameManagerROGUE.listMonsters);
+        }
+
+        [Fact]
+        public void DeathEndsTheRunWithItsScoreAndNoSavePoint()
+        {
+            Session s = NewRun();
+            GlobalData.ExistSavePointROGUE = true;
+            MonsterR mob = Nearest(false);
+            int mx = mob.locX, my = mob.locY;
+            // Next to the mob, then a hero with 1 life and nothing to hit or parry with steps on it.
+            WalkTo(s, mx - (mx > GlobalData.PlayerPosX ? 1 : 0), my - (mx > GlobalData.PlayerPosX ? 0 : 1));
+            GlobalData.PLAYER_LIFE = 1;
+            GlobalData.PLAYER_ATTACK = 0;
+            GlobalData.PLAYER_DEFENSE = 0;
+            WalkTo(s, mx, my);
+            s.Run("wait 8");
+            Assert.Equal("HallOfFame", s.Scene);
+            Assert.True(GlobalData.PLAYER_LIFE <= 0);
+            Assert.Equal(100 + 10 * GlobalData.PLAYER_LEVEL + GlobalData.statMobKilled.Sum(), GlobalData.RogueMark);
+            Assert.False(GlobalData.ExistSavePointROGUE);
+        }
+
+        // The screen point of a cell (the board camera shows cell x,y at x*64, y*64), hovered then clicked.
+        static void Click(Session s, int x, int y)
+        {
+            s.RunScript("mouse " + x * 64 + " " + y * 64, "wait 0.1", "click " + x * 64 + " " + y * 64, "wait 1");
+        }
+
+        [Fact]
+        public void AClickWalksThePathToAnOpenCellButNotIntoTheDark()
+        {
+            Session s = NewRun();
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
+            int dx = -1, dy = -1, ox = -1, oy = -1;
+            for (int i = x - 3; i <= x + 3; i++)
+                for (int j = Mathf.Max(2, y - 3); j <= y + 3; j++) {
+                    if (i < 1 || i >= GlobalData.COLUMNS - 1 || j >= GlobalData.ROWS - 1 || LevelData.dataTilesLayer[i, j] || Cell(i, j) != "0-0-0-1-0-0-0-0") continue;
+                    if (LevelData.dataDarksLayer[i, j]) { if (dx < 0) { dx = i; dy = j; } }
+                    else if (ox < 0 && Mathf.Abs(i - x) + Mathf.Abs(j - y) >= 2) { ox = i; oy = j; }
+                }
+            Click(s, dx, dy);
+            Assert.Equal(x + " " + y, Pos());
+            Click(s, ox, oy);
+            Assert.Equal(ox + " " + oy, Pos());
+            Assert.StartsWith("PLAYER-", Cell(ox, oy));
+            Assert.Equal("0-0-0-1-0-0-0-0", Cell(x, y));
+        }
+    }
+}
