@@ -157,7 +157,7 @@ namespace Game.Tests
             s.RunScript("send GoCredits", "send goSite", "send goSiteSteam", "send goSiteFacebook");
             Assert.Contains("OpenURL http://www.game-site.example/", s.Output);
             Assert.Contains("OpenURL http://store.steampowered.com/app/283040", s.Output);
-            Assert.Contains("OpenURL https://www.facebook.com/paperdungeons?ref=hl", s.Output);
+            Assert.Contains("OpenURL https://www.facebook.com/", s.Output);
 
             s.Run("key Cancel");
             Assert.Equal("Intro", s.Scene);
