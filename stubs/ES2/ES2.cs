@@ -2,7 +2,6 @@
 // Keys are "name.txt?tag=x&savelocation=file|playerprefs" (parts in any order, default location file).
 // An entry is one JSON object of tags: in PlayerPrefs under "name.txt", or in the file
 // Application.persistentDataPath/name.txt. A Texture2D is stored by its name.
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;

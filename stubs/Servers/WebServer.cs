@@ -2,7 +2,6 @@
 // WWW stand-in's requests reach (own code, written from the game's calls).
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -36,13 +35,12 @@ namespace Servers
         /// <summary>The server's address, e.g. http://127.0.0.1:41234</summary>
         public readonly string Url;
 
-        /// <summary>Starts on the given loopback port, or on a free one (0).</summary>
-        public WebServer(int port = 0)
+        /// <summary>Starts on a free loopback port.</summary>
+        public WebServer()
         {
             foreach (MethodInfo m in typeof(WebServer).GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 foreach (PageAttribute p in m.GetCustomAttributes<PageAttribute>()) pages[p.Name] = m;
-            if (port == 0) port = FreePort();
-            Url = "http://127.0.0.1:" + port;
+            Url = "http://127.0.0.1:" + FreePort();
             listener.Prefixes.Add(Url + "/");
             listener.Start();
             Task.Run(Serve);   // on the thread pool: no caller's context waits for it

@@ -1,9 +1,7 @@
-// Stand-in for the Unity engine's Application, Screen and Cursor (own code, written from the game's calls).
-using System;
-
+// Stand-in for the Unity engine's Application, RuntimePlatform, Screen, SleepTimeout and Cursor (own code, written from the game's calls).
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsWebPlayer, WindowsEditor, LinuxPlayer }
+    public enum RuntimePlatform { WindowsPlayer, WindowsWebPlayer, WindowsEditor, LinuxPlayer }
 
     public static class Application
     {

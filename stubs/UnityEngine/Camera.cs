@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Camera, Renderer, Collider, Ray, RaycastHit and ParticleSystem (own code, written from the game's calls).
+// Stand-in for the Unity engine's Camera, Renderer, Collider, Ray, RaycastHit, ParticleSystem and the HideInInspector and RequireComponent attributes (own code, written from the game's calls).
 using System;
 
 namespace UnityEngine
@@ -68,7 +68,6 @@ namespace UnityEngine
     /// <summary>A box around the object's position (one unit, or a BoxCollider's size), scaled with it.</summary>
     public class Collider : Component
     {
-        public bool enabled = true;
         internal Vector3 boxSize = Vector3.one;
 
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -123,8 +122,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1, m_Type2;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 }

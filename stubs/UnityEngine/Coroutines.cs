@@ -24,8 +24,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string methodName;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int lastFrame;
@@ -39,10 +37,10 @@ namespace UnityEngine
 
         internal static void Reset() { running.Clear(); }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
-            Coroutine c = new Coroutine { owner = owner, methodName = methodName, root = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             running.Add(c);
             Step(c);
@@ -93,13 +91,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Stop(MonoBehaviour owner, string methodName, IEnumerator routine, Coroutine coroutine)
-        {
-            foreach (Coroutine c in running.ToArray())
-                if (c.owner == owner && (c == coroutine || c.root == routine && routine != null || methodName != null && c.methodName == methodName))
-                    Finish(c);
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             if (ReferenceEquals(owner, null)) return;
@@ -115,7 +106,6 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public double due;
-            public float repeat;
             public long order;
         }
 
@@ -124,19 +114,14 @@ namespace UnityEngine
 
         internal static void Reset() { pending.Clear(); }
 
-        internal static void Add(MonoBehaviour target, string method, float time, float repeat)
+        internal static void Add(MonoBehaviour target, string method, float time)
         {
-            pending.Add(new Entry { target = target, method = method, due = Time.clock + time, repeat = repeat, order = counter++ });
+            pending.Add(new Entry { target = target, method = method, due = Time.clock + time, order = counter++ });
         }
 
-        internal static void Cancel(MonoBehaviour target, string method)
+        internal static void Cancel(MonoBehaviour target)
         {
-            pending.RemoveAll(e => ReferenceEquals(e.target, target) && (method == null || e.method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return pending.Exists(e => ReferenceEquals(e.target, target) && (method == null || e.method == method));
+            pending.RemoveAll(e => ReferenceEquals(e.target, target));
         }
 
         internal static void Run()
@@ -147,7 +132,7 @@ namespace UnityEngine
             {
                 if (!pending.Contains(e)) continue;
                 if (e.target.destroyed) { pending.Remove(e); continue; }
-                if (e.repeat > 0f) e.due += e.repeat; else pending.Remove(e);
+                pending.Remove(e);
                 if (Scene.FindMethod(e.target.GetType(), e.method, 0) == null)
                     Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");
                 else Scene.Invoke(e.target, e.method, null, false);

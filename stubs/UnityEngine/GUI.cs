@@ -87,10 +87,10 @@ namespace UnityEngine
             drawn.Add("Label \"" + text + "\"");
         }
 
-        public static string TextField(Rect position, string text, int maxLength) { return Field(text, maxLength, false); }
-        public static string PasswordField(Rect position, string password, char maskChar, int maxLength) { return Field(password, maxLength, true); }
+        public static string TextField(Rect position, string text, int maxLength) { return Field(text, maxLength, null); }
+        public static string PasswordField(Rect position, string password, char maskChar, int maxLength) { return Field(password, maxLength, maskChar); }
 
-        static string Field(string text, int maxLength, bool password)
+        static string Field(string text, int maxLength, char? mask)
         {
             string name = lastLabel;
             string value;
@@ -99,7 +99,7 @@ namespace UnityEngine
                 typed.Remove(name);
                 text = value.Length > maxLength ? value.Substring(0, maxLength) : value;
             }
-            drawn.Add("Field " + name + " = \"" + (password ? new string('*', text.Length) : text) + "\"");
+            drawn.Add("Field " + name + " = \"" + (mask.HasValue ? new string(mask.Value, text.Length) : text) + "\"");
             return text;
         }
 

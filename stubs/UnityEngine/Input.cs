@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Input, fed by the console player (own code, written from the game's calls).
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -59,8 +58,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string name) { return down.Contains(Canon(name)); }
         public static bool GetButtonUp(string name) { return up.Contains(Canon(name)); }
         public static bool GetKey(string name) { return GetButton(name); }
-        public static bool GetKeyDown(string name) { return GetButtonDown(name); }
-        public static bool GetKeyUp(string name) { return GetButtonUp(name); }
         public static bool GetMouseButton(int button) { return GetButton("mouse " + button); }
         public static bool GetMouseButtonDown(int button) { return GetButtonDown("mouse " + button); }
         public static bool GetMouseButtonUp(int button) { return GetButtonUp("mouse " + button); }

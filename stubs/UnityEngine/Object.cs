@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine's Object base class (own code, written from the game's calls).
-using System;
-
 namespace UnityEngine
 {
     public class Object
@@ -23,11 +21,9 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-        public static Object Instantiate(Object original) { return Scene.Clone(original, null, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.Clone(original, position, rotation, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Scene.Clone(original, null, null, parent); }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Clone(original, null, null, null); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Scene.Clone(original, position, rotation, null); }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Scene.Clone(original, position, rotation); }
+        public static T Instantiate<T>(T original) where T : Object { return (T)Scene.Clone(original, null, null); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Scene.Clone(original, position, rotation); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t)
@@ -36,12 +32,5 @@ namespace UnityEngine
             Scene.ScheduleDestroy(obj, Time.clock + t);
         }
         public static void DestroyImmediate(Object obj) { if (obj != null) Scene.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target as GameObject;
-            if (go == null && target is Component) go = ((Component)target).gameObject;
-            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
-        }
     }
 }

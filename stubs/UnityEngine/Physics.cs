@@ -1,7 +1,7 @@
-// Stand-in for the Unity engine's Rigidbody, AudioSource and Animation (own code, written from the game's calls).
+// Stand-in for the Unity engine's Physics, ForceMode, Rigidbody, AudioSource and Animation (own code, written from the game's calls).
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     /// <summary>The physics settings: gravity is kept (there is no physics world to pull on).</summary>
     public static class Physics
@@ -31,10 +31,9 @@ namespace UnityEngine
         public float pitch = 1f;
     }
 
-    /// <summary>Plays named clips: there is no animation data, so it only records the last one played.</summary>
+    /// <summary>Plays named clips: there is no animation data, so nothing moves.</summary>
     public class Animation : Behaviour
     {
-        internal string playing;
-        public bool Play(string animation) { playing = animation; return true; }
+        public void Play(string animation) { }
     }
 }

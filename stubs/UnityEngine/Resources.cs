@@ -1,8 +1,7 @@
-// Stand-in for the Unity engine's Resources, TextAsset, Texture2D and Material (own code, written from the game's calls).
+// Stand-in for the Unity engine's Resources, TextAsset, Texture, Texture2D, Material and Shader (own code, written from the game's calls).
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -10,12 +9,11 @@ namespace UnityEngine
     {
         readonly byte[] data;
         internal TextAsset(string name, byte[] data) { this.name = name; this.data = data; }
-        public string text { get { return Encoding.UTF8.GetString(data); } }
         public byte[] bytes { get { return (byte[])data.Clone(); } }
     }
 
-    public enum TextureFormat { ARGB32, RGBA32, RGB24 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum TextureFormat { ARGB32, RGBA32 }
+    public enum FilterMode { Point, Bilinear }
 
     public class Texture : Object
     {
@@ -49,7 +47,6 @@ namespace UnityEngine
     {
         public Texture mainTexture;
         public Vector2 mainTextureScale = Vector2.one;
-        public Color color = Color.white;
         public Shader shader;
         internal Material(string name) { this.name = name; mainTexture = new Texture2D(1, 1) { name = name }; }
     }
@@ -66,7 +63,6 @@ namespace UnityEngine
         internal static void Reset() { loaded.Clear(); }
 
         public static Object Load(string path) { return Load(path, null); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         // Text files under <output>/Resources are TextAssets; any other path is missing art: a blank placeholder.
         public static Object Load(string path, Type type)

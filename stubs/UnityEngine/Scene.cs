@@ -38,8 +38,7 @@ namespace UnityEngine
         internal static Component Add(GameObject g, Type type)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (t != null && !HasComponent(g, t) && GameObject.CanAdd(t)) Add(g, t);
+                if (!HasComponent(g, rc.m_Type0) && GameObject.CanAdd(rc.m_Type0)) Add(g, rc.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = g;
             g.components.Add(c);
@@ -100,7 +99,7 @@ namespace UnityEngine
             if (m == null) return;
             object r = Run(b, m, null);
             if (r is System.Collections.IEnumerator && b is MonoBehaviour)
-                Coroutines.Start((MonoBehaviour)b, (System.Collections.IEnumerator)r, message);
+                Coroutines.Start((MonoBehaviour)b, (System.Collections.IEnumerator)r);
         }
 
         static object Run(Component target, MethodInfo m, object[] args)
@@ -132,7 +131,7 @@ namespace UnityEngine
             return Run(target, m, Args(m, value));
         }
 
-        internal static bool Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions options)
+        internal static void Send(GameObject g, string name, object value, bool hasValue, SendMessageOptions options)
         {
             bool any = false;
             if (!g.destroyed)
@@ -146,12 +145,11 @@ namespace UnityEngine
                 }
             if (!any && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
-            return any;
         }
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject;
@@ -167,7 +165,6 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component && !(pair.Key is Transform)) CopyFields((Component)pair.Key, (Component)pair.Value, map);
             root.name = source.name + "(Clone)";
-            if (parent != null) root.transform.SetParent(parent, false);
             if (position.HasValue) root.transform.position = position.Value;
             if (rotation.HasValue) root.transform.rotation = rotation.Value;
             List<GameObject> all = new List<GameObject>();
@@ -273,7 +270,7 @@ namespace UnityEngine
             if (c is MonoBehaviour)
             {
                 Coroutines.StopAll((MonoBehaviour)c);
-                Invokes.Cancel((MonoBehaviour)c, null);
+                Invokes.Cancel((MonoBehaviour)c);
             }
         }
 
@@ -315,7 +312,7 @@ namespace UnityEngine
         internal static void Unload()
         {
             foreach (GameObject g in objects.ToArray())
-                if (!g.destroyed && g.transform.parent == null && !g.keepOnLoad) DestroyNow(g);
+                if (!g.destroyed && g.transform.parent == null) DestroyNow(g);
             pendingDestroys.RemoveAll(p => p.Key.destroyed);
         }
     }

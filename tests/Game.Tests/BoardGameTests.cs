@@ -56,7 +56,6 @@ namespace Game.Tests
             s.RunScript("key Up", "wait 0.3", "key Up", "wait 0.3");
             Assert.Equal("3 6", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
             Assert.False(LevelData.dataDarksLayer[2, 7]);
-            float lifeBefore = GlobalData.PLAYER_LIFE;
             Click(s, 2, 7);
             s.Run("wait 0.5");
             Assert.True(GameManagerRPG.cantRun);
@@ -69,7 +68,7 @@ namespace Game.Tests
             Assert.DoesNotContain("MOB", LevelData.dataObjectsLayer[2, 7]);
             Assert.True(GlobalData.PLAYER_XP > 0);
         }
-    
+
         [Fact]
         public void TheLoadPointKeyGoesBackToTheSavePointOrElseRestartsTheLevel()
         {
@@ -119,7 +118,6 @@ namespace Game.Tests
             Assert.True(GlobalData.PLAYER_LIFE <= 0);
             Assert.Equal("SelectLevelRPG1", s.Scene);
             Assert.False(GlobalData.ExistSavePointRPG);
-            GlobalData.showdiceroll = false;
         }
 
         static void Keys(Session s, string key, int times)
@@ -169,5 +167,5 @@ namespace Game.Tests
             Assert.False(LevelData.dataDarksLayer[3, 3]);
             Assert.True(LevelData.dataDarksLayer[5, 5]);
         }
-}
+    }
 }

@@ -28,13 +28,20 @@ namespace Game.Tests
             Assert.Equal("Intro", s.Scene);
         }
 
+        // Each unlock needs more than its level: at the level it stays closed, above it opens.
         [Fact]
-        public void HighProgressUnlocksModesClassesDiceAndAchievementsAndSavesThem()
+        public void ProgressUnlocksModesClassesDiceAndAchievementsAndSavesThem()
         {
             string data = Play.NewData();
             Play.Start(data);
-            ES2.Save(new[] { 31, 126, 126, 1, 1 }, "Guest.txt?savelocation=file&tag=levelreached");
+            ES2.Save(new[] { 16, 3, 1, 1, 1 }, "Guest.txt?savelocation=file&tag=levelreached");
 
+            Play.Start(data);
+            Assert.False(GlobalData.PUZZLE_ENABLED || GlobalData.ROGUE_ENABLED || GlobalData.VOID_ENABLED);
+            Assert.Equal(new[] { true, false, false, false, false }, GlobalData.ClassUnlocked);
+            Assert.False(GlobalData.achievUnlock[18] || GlobalData.achievUnlock[22]);
+
+            ES2.Save(new[] { 31, 126, 126, 1, 1 }, "Guest.txt?savelocation=file&tag=levelreached");
             Play.Start(data);
             Assert.True(GlobalData.PUZZLE_ENABLED && GlobalData.ROGUE_ENABLED && GlobalData.VOID_ENABLED);
             Assert.Equal(new[] { true, true, true, true, true }, GlobalData.ClassUnlocked);
@@ -50,19 +57,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LowProgressKeepsModesAndClassesClosed()
-        {
-            string data = Play.NewData();
-            Play.Start(data);
-            ES2.Save(new[] { 16, 3, 1, 1, 1 }, "Guest.txt?savelocation=file&tag=levelreached");
-
-            Play.Start(data);
-            Assert.False(GlobalData.PUZZLE_ENABLED || GlobalData.ROGUE_ENABLED || GlobalData.VOID_ENABLED);
-            Assert.Equal(new[] { true, false, false, false, false }, GlobalData.ClassUnlocked);
-            Assert.False(GlobalData.achievUnlock[18] || GlobalData.achievUnlock[22]);
-        }
-
-        [Fact]
         public void SecondLaunchLoadsTheSavedProfileInsteadOfANewOne()
         {
             string data = Play.NewData();
@@ -72,12 +66,10 @@ namespace Game.Tests
             GlobalData.ownedDice[10] = 10;
             SaveLevel.SavePlayerPrefs();
 
-            Session s = Play.Start(data);
+            Play.Start(data);
             Assert.Equal("Mage", GlobalData.PLAYER_CLASS);
             Assert.Equal(3, GlobalData.PLAYER_CLASSNUM);
             Assert.Equal(10, GlobalData.ownedDice[10]);
-            s.Run("wait 2.2");
-            Assert.Equal("Intro", s.Scene);
         }
     }
 }

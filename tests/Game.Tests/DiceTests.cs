@@ -154,8 +154,9 @@ namespace Game.Tests
             Assert.Equal(1, GlobalData.lastLevelLoad[1]);
         }
 
+        // Page 1's own GoLevel (Continue from a real save point: BoardGameTests).
         [Fact]
-        public void ContinueReloadsTheSavedBoardLevelAndPageOneRecordsItsLevelInTheBoardSlot()
+        public void PageOneRecordsItsLevelInTheBoardSlotAndCancelGoesBackToIntro()
         {
             Session s = AtDice();
             s.RunScript("send DiceChoose 1", "send DiceChoose 2", "send StartRPG");
@@ -166,13 +167,6 @@ namespace Game.Tests
             Assert.Equal(2, GlobalData.lastLevelLoad[1]);   // the board slot, not the puzzle one
             Assert.Equal(0, GlobalData.lastLevelLoad[0]);
             Assert.Equal("THE SUNKEN VAULT", GlobalData.DUNGEON_NAME);
-
-            GlobalData.ExistSavePointRPG = true;
-            s.Run("load SelectLevelRPG4");
-            s.Run("send ContinueLevel");
-            Assert.Equal("DungeonBoardRPG", s.Scene);
-            Assert.True(GlobalData.ReloadSavePointRPG);
-            Assert.Equal("Level 2", GlobalData.levelToLoad);
 
             s.RunScript("load SelectLevelRPG4", "key Cancel");
             Assert.Equal("Intro", s.Scene);

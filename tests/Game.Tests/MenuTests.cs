@@ -85,14 +85,10 @@ namespace Game.Tests
             Assert.Equal("Intro", s.Scene);
             Assert.Equal(refusals + 4, AudioController.Played.Count(p => p == "NotGood"));
 
-            // Unlocked rogue, but no saved run to continue.
+            // Unlocked rogue, but no saved run to continue (a saved run goes on: RogueTests).
             s = AtIntro(new[] { 1, 5, 1, 1, 1 });
             s.Run("send ContinueRogue");
             Assert.Equal("Intro", s.Scene);
-            GlobalData.ExistSavePointROGUE = true;
-            s.Run("send ContinueRogue");
-            Assert.Equal("DungeonBoardROGUE", s.Scene);
-            Assert.True(GlobalData.loadbackRogue && !GlobalData.newRogueGame);
 
             s = AtIntro(new[] { 1, 126, 1, 1, 1 });
             s.Run("send GoVoid");
@@ -178,19 +174,24 @@ namespace Game.Tests
             s.RunScript("send GoCoop", "wait 0.1", "send Connect");
             Assert.Equal("Cannot connect...", Text("txtAlertMulti"));
 
-            s.Run("send LaunchHost");
-            Assert.Equal("Server started", Text("txtAlertMulti"));
-            s.Run("wait 2.9");
-            Assert.Equal("", Text("channelTXT"));
-            s.Run("wait 0.1");
-            Assert.Equal("127.0.0.1:5127", Text("channelTXT"));
+            try
+            {
+                s.Run("send LaunchHost");
+                Assert.Equal("Server started", Text("txtAlertMulti"));
+                // The list is read 3 s after the launch (Invoke): still empty just before, shown just after.
+                s.Run("wait 2.9");
+                Assert.Equal("", Text("channelTXT"));
+                s.Run("wait 0.2");
+                Assert.Equal("127.0.0.1:5127", Text("channelTXT"));
 
-            s.RunScript("send ConnectClient", "send Connect");
-            Assert.Equal("Connecting...", Text("txtAlertMulti"));
-            Assert.Contains(Environment.NewLine + "ok" + Environment.NewLine, s.Output);
+                s.RunScript("send ConnectClient", "send Connect");
+                Assert.Equal("Connecting...", Text("txtAlertMulti"));
+                Assert.Contains(Environment.NewLine + "ok" + Environment.NewLine, s.Output);
 
-            s.Run("send GoChannel");
-            Assert.Equal("Example Chat", s.Scene);
+                s.Run("send GoChannel");
+                Assert.Equal("Example Chat", s.Scene);
+            }
+            finally { TNServerInstance.Stop(); }   // frees the fixed port for the next test or run
         }
 
         [Fact]
@@ -201,8 +202,12 @@ namespace Game.Tests
             Assert.Contains("Unable to connect", s.Output);
             Assert.Equal("Cannot connect...", Text("txtAlertMulti"));
 
-            s.RunScript("send LaunchHost", "type multiClientIPInput 127.0.0.1:5127", "send LaunchJoin");
-            Assert.Equal("Example Chat", s.Scene);
+            try
+            {
+                s.RunScript("send LaunchHost", "type multiClientIPInput 127.0.0.1:5127", "send LaunchJoin");
+                Assert.Equal("Example Chat", s.Scene);
+            }
+            finally { TNServerInstance.Stop(); }
         }
 
         // ---- Job 6: Steam name ----

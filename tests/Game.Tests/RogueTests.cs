@@ -28,7 +28,8 @@ namespace Game.Tests
         // a step onto a mob is a round of fight (a mob on the target is fought until it falls, not walked onto).
         static void WalkTo(Session s, int tx, int ty)
         {
-            for (int guard = 0; guard < 100 && s.Scene == "DungeonBoardROGUE" && GlobalData.PLAYER_LIFE > 0; guard++) {
+            for (int guard = 0; guard < 100 && s.Scene == "DungeonBoardROGUE" && GlobalData.PLAYER_LIFE > 0; guard++)
+            {
                 int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
                 if (px == tx && py == ty) return;
                 int w = GlobalData.COLUMNS, h = GlobalData.ROWS;
@@ -38,9 +39,11 @@ namespace Game.Tests
                 open.Enqueue(tx * h + ty);
                 next[tx, ty] = tx * h + ty;
                 int[] dx = { 1, 0, -1, 0 }, dy = { 0, 1, 0, -1 };
-                while (open.Count > 0 && next[px, py] == -1) {
+                while (open.Count > 0 && next[px, py] == -1)
+                {
                     int c = open.Dequeue();
-                    for (int d = 0; d < 4; d++) {
+                    for (int d = 0; d < 4; d++)
+                    {
                         int nx = c / h + dx[d], ny = c % h + dy[d];
                         if (nx < 0 || ny < 0 || nx >= w || ny >= h || next[nx, ny] != -1 || LevelData.dataTilesLayer[nx, ny]) continue;
                         next[nx, ny] = c;
@@ -185,11 +188,13 @@ namespace Game.Tests
             int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
             int dx = -1, dy = -1, ox = -1, oy = -1;
             for (int i = x - 3; i <= x + 3; i++)
-                for (int j = Mathf.Max(2, y - 3); j <= y + 3; j++) {
+                for (int j = Mathf.Max(2, y - 3); j <= y + 3; j++)
+                {
                     if (i < 1 || i >= GlobalData.COLUMNS - 1 || j >= GlobalData.ROWS - 1 || LevelData.dataTilesLayer[i, j] || Cell(i, j) != "0-0-0-1-0-0-0-0") continue;
                     if (LevelData.dataDarksLayer[i, j]) { if (dx < 0) { dx = i; dy = j; } }
                     else if (ox < 0 && Mathf.Abs(i - x) + Mathf.Abs(j - y) >= 2) { ox = i; oy = j; }
                 }
+            Assert.True(dx >= 0 && ox >= 0);
             Click(s, dx, dy);
             Assert.Equal(x + " " + y, Pos());
             Click(s, ox, oy);

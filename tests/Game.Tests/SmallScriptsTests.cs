@@ -47,8 +47,9 @@ namespace Game.Tests
             tk2dSprite sprite = button.AddComponent<tk2dSprite>();
             button.AddComponent<BouncingButton>();
 
+            // Read early in the punch (4 swings in 0.4 s: it passes through rest every 0.1 s).
             s.Run("mouse 300 200");
-            s.Run("wait 0.1");
+            s.Run("wait 0.04");
             Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), sprite.color);
             Assert.NotEqual(200f, button.transform.position.y);
 

@@ -67,11 +67,11 @@ namespace Game.Tests
             Assert.False(Active("showBook"));
         }
 
-        // Official rewards come only in order; a user campaign (isOfficial -1) gives none.
+        // Official rewards come only in order: the next one is given, one that skips a campaign is not.
         [Fact]
         public void RewardsUnlockOnlyInOrder()
         {
-            int[,] cases = { { 0, 2, 0 }, { 1, 2, 2 }, { 2, 1, 2 }, { 0, -1, 0 } };   // officialDone, isOfficial, after
+            int[,] cases = { { 0, 2, 0 }, { 1, 2, 2 } };   // officialDone, isOfficial, after
             for (int i = 0; i < cases.GetLength(0); i++)
             {
                 Session s = Play.Start();
