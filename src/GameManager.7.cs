@@ -877,12 +877,10 @@ public partial class GameManager : MonoBehaviour {
     static readonly int[] wallPieceOffset = { -1, 3, 0, 11, 2, 8, 13, 7, 1, 12, 10, 6, 9, 4, 5, 14 };
 
     /// <summary>
-    /// One wall piece for the 2x2 window at (x, y) of the special tiles equal to valueWall. The
-    /// plain floor (0) has no wall piece.
+    /// One wall piece for the 2x2 window at (x, y) of the special tiles equal to valueWall.
     /// </summary>
     private GameObject DrawWallPiece(int x, int y, int valueWall)
     {
-        if (valueWall == 0) return null;
         int pattern = 0;
         if (LevelData.dataSpecialTilesLayer[x, y] == valueWall) pattern |= 1;
         if (LevelData.dataSpecialTilesLayer[x + 1, y] == valueWall) pattern |= 2;

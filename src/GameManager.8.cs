@@ -1162,7 +1162,30 @@ public partial class GameManager : MonoBehaviour {
 	void RewardsNPC2(int numi) { GiveNpcReward(2, numi == 1 ? ContentReward1Npc2 : ContentReward2Npc2, 0, false); }
 	void RewardsNPC3(int numi) { GiveNpcReward(3, numi == 1 ? ContentReward1Npc3 : ContentReward2Npc3, AskCost(numi == 1 ? TextAsk1Npc3 : TextAsk2Npc3), false); }
 	void RewardsNPC4(int numi) { GiveNpcReward(4, numi == 1 ? ContentReward1Npc4 : ContentReward2Npc4, AskCost(numi == 1 ? TextAsk1Npc4 : TextAsk2Npc4), true); }
-	void RewardsNPC5(int numi) { GiveNpcReward(5, numi == 1 ? ContentReward1Npc5 : ContentReward2Npc5, 0, false); }
+	// NPC5's asks are monster levels: a level above 0 calls a monster of that level instead of the reward.
+	void RewardsNPC5(int numi) {
+		int level;
+		int.TryParse(numi == 1 ? npc5Level1 : npc5Level2, out level);
+		if (level <= 0) {
+			GiveNpcReward(5, numi == 1 ? ContentReward1Npc5 : ContentReward2Npc5, 0, false);
+			return;
+		}
+		GiveNpcReward(5, "EMPTY-0", 0, false);
+		AudioController.Play("Debuff");
+		CreateMonster(level);
+	}
+
+	// The monster takes the NPC's cell; the puzzle's mob types have no names, so it is of type 0.
+	void CreateMonster(int level) {
+		GameObject[] prefabs = level >= GlobalData.BOSSLEVEL ? LevelData.mobsBossPrefabs : LevelData.mobsPrefabs;
+		GameObject mob = Instantiate(prefabs[1], transform.position, transform.rotation) as GameObject;
+		mob.transform.position = new Vector3(npcx * 64, npcy * 64, GlobalData.calcZ(npcx, npcy));
+		mob.name = "mob_" + npcx + "_" + npcy;
+		objectsLayer[npcx, npcy] = mob;
+		LevelData.dataObjectsLayer[npcx, npcy] = "MOB-0-" + level + "-1";
+		world.MarkPosition(new Point3D(npcx, npcy, 0), true);
+		AudioController.Play("Roar");
+	}
 
 	int AskCost(UnityEngine.UI.Text ask) {
 		int cost;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using DG.Tweening;
 
 // Input, path, cell reading, epics, loots and the end of a map (no piece of this class had them;
 // models: GameManager.3/.5/.6, GameManagerRPG.13).
@@ -179,6 +180,12 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			ClickCell(GlobalData.boardX, GlobalData.boardY);
 			StartCoroutine(WaitForButtonUp());
 		}
+		else if (Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) Zoom(1);
+		else if (Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) Zoom(-1);
+		else if (Input.GetButton("PanRight") && !cantHitKey) Pan(-64, 0);
+		else if (Input.GetButton("PanLeft") && !cantHitKey) Pan(64, 0);
+		else if (Input.GetButton("PanUp") && !cantHitKey) Pan(0, -64);
+		else if (Input.GetButton("PanDown") && !cantHitKey) Pan(0, 64);
 		else if (Input.GetButton("Up") && !cantHitKey) StepTo(0, 1, "Up");
 		else if (Input.GetButton("Down") && !cantHitKey) StepTo(0, -1, "Down");
 		else if (Input.GetButton("Right") && !cantHitKey) StepTo(1, 0, "Right");
@@ -196,6 +203,29 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			StartCoroutine(WaitForKeyUp("Cancel"));
 		}
 		moreThanOne = false;
+	}
+
+	// Zoom states -2..2 (model: GameManager.KeysTest): camera zoom factor and board tile ratio per state.
+	static readonly float[] zoomFactors = { 2f, 1.5f, 1f, 0.75f, 0.5f }, zoomRatios = { 128, 96, 64, 48, 32 };
+
+	void Zoom(int step)
+	{
+		int z = GlobalData.zoomState + step;
+		if (z < -2 || z > 2) return;
+		TCAM.ZoomFactor = zoomFactors[z + 2];
+		GlobalData.zoomState = z;
+		CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
+		StartCoroutine(WaitForCamera());
+		ChangeRatio(zoomRatios[z + 2]);
+	}
+
+	// The camera's base moves one cell; keys wait until the camera is there.
+	void Pan(float dx, float dy)
+	{
+		GlobalData.BasePosX += dx;
+		GlobalData.BasePosY += dy;
+		cantHitKey = true;
+		camSprite.transform.DOMove(new Vector3(GlobalData.BasePosX, GlobalData.BasePosY, -500f), smoothMove, true).SetId("camera").OnComplete(() => cantHitKey = false);
 	}
 
 	void StepTo(int dx, int dy, string key)
@@ -219,13 +249,18 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		testValues(x, y);
 		GlobalData.PlayerToMove = toMoveNumbers;
 
-		if (GlobalData.activePower != 0 && !dark) {
+		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye)) {
 			if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 			else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 			else GoActivePower(x, y);
 		}
 		else if (inFight) {
 			if (x == GlobalData.MOB_LOCX && y == GlobalData.MOB_LOCY) { attackClicked = true; StartAttack(x, y); }
+		}
+		else if (indexValues[0] == "MOB" && values[1] != 11 && !dark && found && InRange(x, y)) {
+			attackClicked = true;
+			moreThanOne = false;
+			StartAttack(x, y);
 		}
 		else if (indexValues[0] == "MOB" && values[1] != 11 && !dark && found) {
 			attackClicked = true;
@@ -263,6 +298,30 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		}
 	}
 
+	// A mob in line with the hero, within the class range and with open floor between, is hit from here.
+	bool InRange(int x, int y)
+	{
+		int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY, d = Mathf.Abs(x - px) + Mathf.Abs(y - py);
+		if ((x != px && y != py) || d < 2 || d > LevelData.playerRange[GlobalData.PLAYER_CLASSNUM] + 1) return false;
+		MobPath(x, y);
+		for (int i = 0; i < aMobX.Count; i++)
+			if (LevelData.dataDarksLayer[aMobX[i], aMobY[i]] || LevelData.dataTilesLayer[aMobX[i], aMobY[i]] || LevelData.dataObjectsLayer[aMobX[i], aMobY[i]] != "0-0-0-1-0-0-0-0") return false;
+		return true;
+	}
+
+	// The cells the mob in fight still has to cross, in line, to stand next to the hero.
+	void MobPath(int mx, int my)
+	{
+		aMobX.Clear();
+		aMobY.Clear();
+		int dx = System.Math.Sign(GlobalData.PlayerPosX - mx), dy = System.Math.Sign(GlobalData.PlayerPosY - my);
+		if ((dx == 0) == (dy == 0)) return;
+		for (int x = mx + dx, y = my + dy; x != GlobalData.PlayerPosX || y != GlobalData.PlayerPosY; x += dx, y += dy) {
+			aMobX.Add(x);
+			aMobY.Add(y);
+		}
+	}
+
 	// Walks the path's first steps cells (index 1 on), as one tween when there are several.
 	void WalkPath(int steps)
 	{
@@ -278,12 +337,16 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 	{
 		int type = values[1];
 		bool full = GlobalData.InventoryFull;
+		if (type >= 28 && type <= 32) { WalkPath(toMoveNumbers - 1); OpenNpc(type - 27, values[2]); return; }
 		if (type >= 24 && type <= 26 && !full) {
 			AudioController.Play("Coins");
 			InventoryCAMPAIGN.Instance.loots.Add(type + "-" + values[2]);
 			InventoryCAMPAIGN.Instance.ReplaceItems();
 			InventoryCAMPAIGN.Instance.ConvertInventoryToText();
 		}
+		// A teleporter (17-22) sends the hero to its pair (17 <-> 18 ...) once the move ends (model: GameManager.5).
+		bool[] pairs = { teleport1B, teleport1A, teleport2B, teleport2A, teleport3B, teleport3A };
+		if (type >= 17 && type <= 22 && pairs[type - 17]) toGoTeleport = (type - 17) ^ 1;
 		WalkPath(toMoveNumbers);
 		if (!(type >= 6 && type <= 10) && !(type >= 17 && type <= 23) && !(type >= 24 && type <= 26 && full)) {
 			Destroy(objectsLayer[x, y]);
@@ -291,6 +354,28 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		}
 		if (type == 27) WinMap();
 		else MoveMonsters();
+	}
+
+	// An NPC (items 28-32) speaks: its panel opens with the text of its entry (model: GameManager.FillUpNpc1,
+	// without the rewards); CancelNPC closes it and the NPC stays.
+	void OpenNpc(int npc, int entry)
+	{
+		string[][] contents = { GlobalData.npc1Content, GlobalData.npc2Content, GlobalData.npc3Content, GlobalData.npc4Content, GlobalData.npc5Content };
+		GameObject[] texts = { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT };
+		AudioController.Play("Read");
+		GlobalData.questionAsk = true;
+		(new[] { Npc1, Npc2, Npc3, Npc4, Npc5 })[npc - 1].SetActive(true);
+		texts[npc - 1].SetActive(true);
+		tk2dTextMesh txt = texts[npc - 1].GetComponent<tk2dTextMesh>();
+		if (txt != null) { txt.text = contents[npc - 1][entry - 1].Split('#')[0]; txt.Commit(); }
+	}
+
+	void CancelNPC(int npc)
+	{
+		GlobalData.questionAsk = false;
+		(new[] { Npc1, Npc2, Npc3, Npc4, Npc5 })[npc - 1].SetActive(false);
+		(new[] { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT })[npc - 1].SetActive(false);
+		AudioController.Play("SubClick");
 	}
 
 	// ------ END OF A MAP

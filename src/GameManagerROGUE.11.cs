@@ -587,6 +587,22 @@ public partial class GameManagerROGUE : MonoBehaviour
 		}
 	}
 
+	// The chest of the dice-set panel (model: GameManagerRPG.ChooseDiceChest): the run is kept as a save
+	// point and the dice screen opens; its Back reloads the run from there.
+	void ChooseDiceChest()
+	{
+		if (inFight) { AudioController.Play("NotGood"); return; }
+		AudioController.Play("Click");
+		GlobalData.questionAsk = false;
+		GlobalData.pageToReload = "DungeonBoardRogue";
+		SavePoint();
+		GlobalData.MOB_LIFE = 0;
+		GlobalData.newRogueGame = false;
+		GlobalData.nextRogueLevel = false;
+		GlobalData.loadbackRogue = true;
+		Application.LoadLevel("DiceSelect");
+	}
+
 	/// <summary>
 	/// A value of 2 selects the second set (index 1); any other value selects the first.
 	/// setDiceChosen and diceChosen are assigned before InitDicePlayer and SavePlayerPrefs, so both

@@ -150,6 +150,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 		LevelData.mobHP = new int[10, GlobalData.BOSSLEVEL];
 		LevelData.mobATT = new int[10, GlobalData.BOSSLEVEL];
 		LevelData.mobDEF = new int[10, GlobalData.BOSSLEVEL];
+		LevelData.InitMobsData();
 		GlobalData.MOB_ATTACK = 1;
 		GlobalData.MOB_ATTACK_TOTAL = 1;
 		GlobalData.MOB_ATTACK_BONUS = 0;

@@ -16,9 +16,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
         modifplayer = modif_PlayerDamages;
         modifmob = modif_MobDamages;
-        // checkPath fills aMobX/aMobY, so mobAdvance is the number of tiles the monster must still
+        // MobPath fills aMobX/aMobY, so mobAdvance is the number of tiles the monster must still
         // walk; zero means it is adjacent and fights.
-        checkPath();
+        MobPath(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY);
         mobAdvance = aMobX.Count;
         
         if((attackClicked)&(mobAdvance != 0))
@@ -26,14 +26,18 @@ public partial class GameManagerROGUE : MonoBehaviour {
             activeMob.transform.position = new Vector3(aMobX[0] * 64f, aMobY[0] * 64f,GlobalData.calcZ(aMobX[0],aMobY[0]));
 			// The monster's old tile is cleared before its new tile is written, so the grid never
 			// holds two copies of the same monster.
+			string mobRecord = LevelData.dataObjectsLayer[movex, movey];
 			LevelData.dataObjectsLayer[movex, movey] = "0-0-0-1-0-0-0-0";
             listMonsters[numMob].locX = aMobX[0];
             listMonsters[numMob].locY = aMobY[0];
-			LevelData.dataObjectsLayer[aMobX[0], aMobY[0]] = "MOB-" + values[1] + "-" + values[2] + "-" + values[3] + "-" + values[4] + "-" + values[5] + "-" + values[6] + "-" + values[7];
+			LevelData.dataObjectsLayer[aMobX[0], aMobY[0]] = mobRecord;
+			objectsLayer[aMobX[0], aMobY[0]] = objectsLayer[movex, movey];
+			objectsLayer[movex, movey] = null;
             multiScript2[0].name = "mob_" + aMobX[0] + "_" + aMobY[0];
             // Unmarks the old monster cell in the pathfinding world before MOB_LOCX/Y move to the
             // new tile.
             world.MarkPosition(new Point3D(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY, 0),false);
+            world.MarkPosition(new Point3D(aMobX[0], aMobY[0], 0), true);
             GlobalData.MOB_LOCX = aMobX[0];
 			GlobalData.MOB_LOCY = aMobY[0];
             // Each step consumes the head of both path lists together, so they keep equal length.

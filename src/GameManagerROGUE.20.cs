@@ -175,13 +175,18 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		testValues(x, y);
 		GlobalData.PlayerToMove = toMoveNumbers;
 
-		if (GlobalData.activePower != 0 && !dark) {
+		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye)) {
 			if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 			else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 			else GoActivePower(x, y);
 		}
 		else if (inFight) {
 			if (!finishingFight && x == GlobalData.MOB_LOCX && y == GlobalData.MOB_LOCY) { attackClicked = true; StartAttack(x, y); }
+		}
+		else if (indexValues[0] == "MOB" && values[1] != 11 && !dark && found && InRange(x, y)) {
+			attackClicked = true;
+			moreThanOne = false;
+			StartAttack(x, y);
 		}
 		else if (indexValues[0] == "MOB" && values[1] != 11 && !dark && found) {
 			attackClicked = true;
@@ -215,6 +220,30 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 	}
 
+	// A mob in line with the hero, within the class range and with open floor between, is hit from here.
+	bool InRange(int x, int y)
+	{
+		int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY, d = Mathf.Abs(x - px) + Mathf.Abs(y - py);
+		if ((x != px && y != py) || d < 2 || d > LevelData.playerRange[GlobalData.PLAYER_CLASSNUM] + 1) return false;
+		MobPath(x, y);
+		for (int i = 0; i < aMobX.Count; i++)
+			if (LevelData.dataDarksLayer[aMobX[i], aMobY[i]] || LevelData.dataTilesLayer[aMobX[i], aMobY[i]] || LevelData.dataObjectsLayer[aMobX[i], aMobY[i]] != "0-0-0-1-0-0-0-0") return false;
+		return true;
+	}
+
+	// The cells the mob in fight still has to cross, in line, to stand next to the hero.
+	void MobPath(int mx, int my)
+	{
+		aMobX.Clear();
+		aMobY.Clear();
+		int dx = System.Math.Sign(GlobalData.PlayerPosX - mx), dy = System.Math.Sign(GlobalData.PlayerPosY - my);
+		if ((dx == 0) == (dy == 0)) return;
+		for (int x = mx + dx, y = my + dy; x != GlobalData.PlayerPosX || y != GlobalData.PlayerPosY; x += dx, y += dy) {
+			aMobX.Add(x);
+			aMobY.Add(y);
+		}
+	}
+
 	// Walks the path's first steps cells (index 1 on), as one tween when there are several.
 	void WalkPath(int steps)
 	{
@@ -230,12 +259,16 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	{
 		int type = values[1];
 		bool full = GlobalData.InventoryFull;
+		if (type >= 28 && type <= 32) { WalkPath(toMoveNumbers - 1); OpenNpc(type - 27, values[2]); return; }
 		if (type >= 24 && type <= 26 && !full) {
 			AudioController.Play("Coins");
 			InventoryROGUE.Instance.loots.Add(type + "-" + values[2]);
 			InventoryROGUE.Instance.ReplaceItems();
 			InventoryROGUE.Instance.ConvertInventoryToText();
 		}
+		// A teleporter (17-22) sends the hero to its pair (17 <-> 18 ...) once the move ends (model: GameManager.5).
+		bool[] pairs = { teleport1B, teleport1A, teleport2B, teleport2A, teleport3B, teleport3A };
+		if (type >= 17 && type <= 22 && pairs[type - 17]) toGoTeleport = (type - 17) ^ 1;
 		WalkPath(toMoveNumbers);
 		if (!(type >= 6 && type <= 10) && !(type >= 17 && type <= 23) && !(type >= 24 && type <= 26 && full)) {
 			Destroy(objectsLayer[x, y]);
@@ -243,6 +276,28 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		if (type == 27) GoNextFloor();
 		else MoveMonsters();
+	}
+
+	// An NPC (items 28-32) speaks: its panel opens with the text of its entry (model: GameManager.FillUpNpc1,
+	// without the rewards); CancelNPC closes it and the NPC stays.
+	void OpenNpc(int npc, int entry)
+	{
+		string[][] contents = { GlobalData.npc1Content, GlobalData.npc2Content, GlobalData.npc3Content, GlobalData.npc4Content, GlobalData.npc5Content };
+		GameObject[] texts = { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT };
+		AudioController.Play("Read");
+		GlobalData.questionAsk = true;
+		(new[] { Npc1, Npc2, Npc3, Npc4, Npc5 })[npc - 1].SetActive(true);
+		texts[npc - 1].SetActive(true);
+		tk2dTextMesh txt = texts[npc - 1].GetComponent<tk2dTextMesh>();
+		if (txt != null) { txt.text = contents[npc - 1][entry - 1].Split('#')[0]; txt.Commit(); }
+	}
+
+	void CancelNPC(int npc)
+	{
+		GlobalData.questionAsk = false;
+		(new[] { Npc1, Npc2, Npc3, Npc4, Npc5 })[npc - 1].SetActive(false);
+		(new[] { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT })[npc - 1].SetActive(false);
+		AudioController.Play("SubClick");
 	}
 
 	// ------ NEXT FLOOR

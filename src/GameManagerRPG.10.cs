@@ -1179,7 +1179,8 @@ public partial class GameManagerRPG : MonoBehaviour
 	void fireOffPlayer()
 	{
 		GlobalData.isOnFire = 0;
-		if (animatedFlame != null) Destroy(animatedFlame);
+		animatedFlame.SetActive(false);
+		effectDragonFire.SetActive(false);
 		flameOn = false;
 		AudioController.Play("FireOff");
 	}
@@ -1234,7 +1235,6 @@ public partial class GameManagerRPG : MonoBehaviour
 		GlobalData.ExistSavePointRPG = true;
 		SaveLevel.SavePlayerPrefs();
 		AudioController.Play("Click");
-		Debug.Log("Save point");
 	}
 
 	// Back to the save point, or the level from its start when there is none.

@@ -1294,6 +1294,27 @@ public partial class GameManagerRPG : MonoBehaviour
 			else FillUpNpc5(movex, movey);
 			return;
 		}
+		if ((code >= 6 && code <= 10) || code == 33)
+		{
+			// A trap stays where it is and hurts the hero who steps on it.
+			movePosition(movex, movey);
+			AudioController.Play("Ouch" + GlobalData.PLAYER_GENDER);
+			GlobalData.PLAYER_LIFE -= LevelData.DamageTraps[GlobalData.DUNGEON_ZONE - 1];
+			myUI.ShowPlayerDamages(LevelData.DamageTraps[GlobalData.DUNGEON_ZONE - 1]);
+			ModifLife(-LevelData.DamageTraps[GlobalData.DUNGEON_ZONE - 1], -1);
+			return;
+		}
+		if (code >= 17 && code <= 22)
+		{
+			// Teleports come in pairs (17-18, 19-20, 21-22): the hero steps on one and comes out of
+			// the other, when both are on the board.
+			movePosition(movex, movey);
+			int other = (code - 17) ^ 1;
+			bool[] placed = { teleport1A, teleport1B, teleport2A, teleport2B, teleport3A, teleport3B };
+			if (placed[other]) GoTeleport(other);
+			return;
+		}
+		if (code < 24 || code > 26) return;
 		GameObject taken = objectsLayer[movex, movey];
 		objectsLayer[movex, movey] = null;
 		for (int i = listItems.Count - 1; i >= 0; i--)
@@ -1306,32 +1327,28 @@ public partial class GameManagerRPG : MonoBehaviour
 			Inventory.Instance.loots.Add("24-" + id);
 			GlobalData.PLAYER_ATTACK_BONUS_EQUIP += Inventory.equip[id].type == 1 ? Inventory.equip[id].rarity : 0;
 			GlobalData.PLAYER_DEFENSE_BONUS_EQUIP += Inventory.equip[id].type == 2 ? Inventory.equip[id].rarity : 0;
-			Debug.Log("Took equipment " + id);
 		}
 		else if (code == 25)
 		{
 			GlobalData.KnownPotions[id - 1] = true;
 			DrinkPotion(id);
-			Debug.Log("Drank potion " + id);
-		}
-		else if (code == 26)
-		{
-			GlobalData.KnownScrolls[id - 1] = true;
-			ReadScroll(id);
-			Debug.Log("Read scroll " + id);
-		}
-		else if (code == 9)
-		{
-			ModifLife(-LevelData.DamageTraps[GlobalData.DUNGEON_ZONE - 1], -1);
 		}
 		else
 		{
-			AudioController.Play("Coins");
-			GlobalData.PLAYER_GOLD += 5 * (code + 1);
+			GlobalData.KnownScrolls[id - 1] = true;
+			ReadScroll(id);
 		}
 		if (taken != null) Destroy(taken);
 		movePosition(movex, movey);
 		myUI.UpdatePlayerStats();
+	}
+
+	// The hero comes out of teleport slot num (teleportCoord row).
+	void GoTeleport(int num)
+	{
+		AudioController.Play("Teleport");
+		PlaceEffect(10);
+		moveDirectPosition(teleportCoord[num, 0], teleportCoord[num, 1]);
 	}
 
 	// An NPC reward "KIND-n": GOLD, PIETY, LIFE, MANA, ITEM (equipment), POTION or SCROLL; EMPTY-0 is nothing.

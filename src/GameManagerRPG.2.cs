@@ -687,6 +687,7 @@ public partial class GameManagerRPG : MonoBehaviour
             int col2 = col + 1;
             int row1 = row - 1;
             int row2 = row + 1;
+            player = objectsLayer[col, row];
             InitLevelPlayer();
             ombre = GameObject.Find("OmbrePlayer").GetComponent<tk2dSprite>();
 
@@ -696,6 +697,7 @@ public partial class GameManagerRPG : MonoBehaviour
             DestroyImmediate(darksLayer[col, row]);
             darkToClear--;
             LevelData.dataDarksLayer[col, row] = false;
+            testValues2(col, row);
             if (LevelData.dataTilesLayer[col, row] == false && 
                 indexValues2[0] != "MOB" && 
                 indexValues2[0] != "WALL" &&

@@ -583,13 +583,14 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (GlobalData.WallSpell && LevelData.dataTilesLayer[x, y]) { DestroyItem(x, y); return; }
 			if (GlobalData.IceSpell)
 			{
-				if (fireLayer[x, y] != null) stopFire(x, y);
+				if (LevelData.dataSpecialTilesLayer[x, y] == 2) stopFire(x, y);
 				else if (indexValues[0] == "MOB") StartAttack(x, y);
 				return;
 			}
 			if (indexValues[0] == "MOB" && !LevelData.dataDarksLayer[x, y])
 			{
 				if (GlobalData.POWER_WizardEye || GlobalData.POWER_Teleport) { ResetPower(); return; }
+				if (GlobalData.PowerSpell) { GoActivePower(x, y); return; }
 				attackClicked = Mathf.Abs(x - GlobalData.PlayerPosX) + Mathf.Abs(y - GlobalData.PlayerPosY) > 1;
 				StartAttack(x, y);
 				return;
@@ -633,37 +634,278 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (indexValues[0] == "ITEM")
 			{
 				takeItem(px[i], py[i]);
+				if (GlobalData.PlayerPosX == px[i] && GlobalData.PlayerPosY == py[i])
+				{
+					StepEffects(px[i], py[i]);
+					TestMobStatus();
+				}
 				break;
 			}
 			if (!world.PositionIsFree(px[i], py[i]) || GlobalData.PLAYER_LIFE <= 0) break;
 			movePosition(px[i], py[i]);
+			StepEffects(px[i], py[i]);
+			TestMobStatus();
 			yield return new WaitForSeconds(smoothMove);
 		}
 		inMovement = false;
 		oldPos = "";
+		if (GlobalData.PLAYER_LIFE > 0) MoveMonsters();
+	}
+
+	// What a step costs: fire on a special tile 2, water on a special tile 3 puts it out, and the
+	// fire and poison on the hero burn one step each.
+	void StepEffects(int x, int y)
+	{
+		playerdamages = 0;
+		if (LevelData.dataSpecialTilesLayer[x, y] == 2) putOnFirePlayer();
+		else if (LevelData.dataSpecialTilesLayer[x, y] == 3) fireOffPlayer();
+		else TestFire(1);
+		TestPoison(1);
+		if (playerdamages > 0)
+		{
+			myUI.ShowPlayerDamages(playerdamages);
+			ModifLife(-playerdamages, -1);
+		}
+		playerdamages = 0;
+	}
+
+	void putOnFirePlayer()
+	{
+		animatedFlame.SetActive(true);
+		GlobalData.isOnFire = 4;
+		effectDragonFire.SetActive(true);
+		effectDragonFireTxt.text = string.Empty + LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1, 1];
+		effectDragonFireTxt.Commit();
+		AudioController.Play("FireOn");
+		flameOn = true;
+		playerdamages += LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1, 0];
+		GlobalData.PLAYER_LIFE -= LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1, 0];
+	}
+
+	// Fire burns up to force of its remaining stacks at the zone's per-stack damage.
+	void TestFire(int force)
+	{
+		if (GlobalData.isOnFire == 0) return;
+		int burn = LevelData.DamageFire[GlobalData.DUNGEON_ZONE - 1, 1] * Mathf.Min(force, GlobalData.isOnFire);
+		playerdamages += burn;
+		GlobalData.PLAYER_LIFE -= burn;
+		GlobalData.isOnFire -= Mathf.Min(force, GlobalData.isOnFire);
+		if (GlobalData.isOnFire == 0) fireOffPlayer();
+	}
+
+	// Poison costs POISON_POWER a step until POISON_ROUND runs out.
+	void TestPoison(int steps)
+	{
+		if (!GlobalData.isPoisoned || GlobalData.ResistPoison) return;
+		int rounds = Mathf.Min(steps, GlobalData.POISON_ROUND);
+		playerdamages += GlobalData.POISON_POWER * rounds;
+		GlobalData.PLAYER_LIFE -= GlobalData.POISON_POWER * rounds;
+		GlobalData.POISON_ROUND -= steps;
+		if (GlobalData.POISON_ROUND <= 0)
+		{
+			GlobalData.POISON_ROUND = 0;
+			GlobalData.isPoisoned = false;
+			GlobalData.POISON_FORCE = 0;
+			GlobalData.POISON_POWER = 0;
+			ColorRarityPlayer();
+		}
+	}
+
+	// The monster on (mx,my) sees the hero along its row or column over empty, lit, open cells;
+	// dx/dy give the step toward the hero.
+	bool MobSees(int mx, int my, out int dx, out int dy)
+	{
+		dx = 0;
+		dy = 0;
+		if (my == GlobalData.PlayerPosY && mx != GlobalData.PlayerPosX) dx = GlobalData.PlayerPosX > mx ? 1 : -1;
+		else if (mx == GlobalData.PlayerPosX && my != GlobalData.PlayerPosY) dy = GlobalData.PlayerPosY > my ? 1 : -1;
+		else return false;
+		for (int x = mx + dx, y = my + dy; x != GlobalData.PlayerPosX || y != GlobalData.PlayerPosY; x += dx, y += dy)
+			if (LevelData.dataObjectsLayer[x, y] != "0-0-0-1" || LevelData.dataDarksLayer[x, y] || LevelData.dataTilesLayer[x, y]) return false;
+		return true;
+	}
+
+	void PlayStatus(Monster m, string state)
+	{
+		if (m.mobStatus != null) m.mobStatus.GetComponent<tk2dSpriteAnimator>().Play(state);
+	}
+
+	// Each lit monster goes one state a step: 0 asleep wakes beside the hero, 1 awake turns alert
+	// on sight, 2 alert starts hunting on sight, 3 hunting walks toward the hero or attacks beside
+	// it; out of sight the rounds run down (awake and alert back to sleep, hunting back to alert).
+	private void TestMobStatus()
+	{
+		if (cantRun || GlobalData.POWER_Vanish) return;
+		int dx, dy;
+		foreach (Monster m in listMonsters)
+		{
+			if (LevelData.dataDarksLayer[m.locX, m.locY]) continue;
+			switch (m.mobState)
+			{
+				case 0:
+					if (Mathf.Abs(m.locX - GlobalData.PlayerPosX) + Mathf.Abs(m.locY - GlobalData.PlayerPosY) == 1 && (m.mobType < 6 || m.mobType == 8 || m.mobType == 9))
+					{
+						m.mobState = 1;
+						m.mobRound = GlobalData.NbRoundAwake;
+						PlayStatus(m, "Awake");
+					}
+					break;
+				case 1:
+				case 2:
+					if (MobSees(m.locX, m.locY, out dx, out dy))
+					{
+						m.mobState++;
+						m.mobRound = m.mobState == 2 ? GlobalData.NbRoundAlert : GlobalData.NbRoundHunt;
+						PlayStatus(m, m.mobState == 2 ? "Alert" : "Hunt");
+					}
+					else if (GlobalData.DRAGON == 0 && --m.mobRound == 0)
+					{
+						m.mobState = 0;
+						PlayStatus(m, "Sleeping");
+					}
+					break;
+				case 3:
+					if (MobSees(m.locX, m.locY, out dx, out dy))
+					{
+						if (m.locX + dx == GlobalData.PlayerPosX && m.locY + dy == GlobalData.PlayerPosY)
+						{
+							m.mobAttack = true;
+							m.mobRound = 0;
+						}
+						else if (m.mobType < 6 || m.mobType >= 8)
+						{
+							LevelData.dataObjectsLayer[m.locX + dx, m.locY + dy] = LevelData.dataObjectsLayer[m.locX, m.locY];
+							LevelData.dataObjectsLayer[m.locX, m.locY] = "0-0-0-1";
+							world.MarkPosition(new Point3D(m.locX, m.locY, 0), false);
+							world.MarkPosition(new Point3D(m.locX + dx, m.locY + dy, 0), true);
+							objectsLayer[m.locX + dx, m.locY + dy] = m.mob;
+							objectsLayer[m.locX, m.locY] = null;
+							m.locX += dx;
+							m.locY += dy;
+							m.mob.transform.position = new Vector3(m.locX * 64, m.locY * 64, m.mob.transform.position.z);
+							m.mob.name = "mob_" + m.locX + "_" + m.locY;
+							AudioController.Play("MoveMob");
+							m.mobAttack = false;
+						}
+					}
+					else
+					{
+						if (--m.mobRound == 0)
+						{
+							m.mobState = 2;
+							m.mobRound = GlobalData.NbRoundAlert;
+							PlayStatus(m, "Alert");
+						}
+						m.mobAttack = false;
+					}
+					break;
+			}
+		}
+	}
+
+	// The armed power acts on the clicked monster.
+	void GoActivePower(int powerX, int powerY)
+	{
+		switch (altActivated ? GlobalData.activeAltPower : GlobalData.activePower)
+		{
+			case 1: if (!altActivated) ResolveSleep(powerX, powerY); break;
+			case 4: if (!altActivated) ResolveRepulse(powerX, powerY); break;
+			case 6: ResolveShieldRush(powerX, powerY); break;
+			case 10: ResolveTumble(powerX, powerY); break;
+			case 12: ResolveReincarnate(powerX, powerY); break;
+		}
+	}
+
+	int MobAt(int x, int y)
+	{
+		for (int i = 0; i < listMonsters.Count; i++)
+			if (listMonsters[i].locX == x && listMonsters[i].locY == y) numMob = i;
+		return numMob;
+	}
+
+	// Power 1: the monster falls asleep.
+	void ResolveSleep(int mobAtX, int mobAtY)
+	{
+		AudioController.Play("PowerSpell");
+		Monster m = listMonsters[MobAt(mobAtX, mobAtY)];
+		m.mobState = 0;
+		m.mobRound = 0;
+		m.mobAttack = false;
+		PlayStatus(m, "Sleeping");
+		ResetPower();
+	}
+
+	// Power 4: a monster in clear sight is pushed up to three cells straight away from the hero.
+	void ResolveRepulse(int mobAtX, int mobAtY)
+	{
+		Monster m = listMonsters[MobAt(mobAtX, mobAtY)];
+		int dx, dy;
+		if (!MobSees(m.locX, m.locY, out dx, out dy))
+		{
+			AudioController.Play("NotGood");
+			return;
+		}
+		for (int push = 1; push <= 3; push++)
+		{
+			int nx = m.locX - dx, ny = m.locY - dy;
+			if (LevelData.dataObjectsLayer[nx, ny] != "0-0-0-1" || LevelData.dataTilesLayer[nx, ny]) break;
+			LevelData.dataObjectsLayer[nx, ny] = LevelData.dataObjectsLayer[m.locX, m.locY];
+			LevelData.dataObjectsLayer[m.locX, m.locY] = "0-0-0-1";
+			world.MarkPosition(new Point3D(m.locX, m.locY, 0), false);
+			world.MarkPosition(new Point3D(nx, ny, 0), true);
+			objectsLayer[nx, ny] = m.mob;
+			objectsLayer[m.locX, m.locY] = null;
+			m.locX = nx;
+			m.locY = ny;
+			m.mob.transform.position = new Vector3(nx * 64, ny * 64, m.mob.transform.position.z);
+			m.mob.name = "mob_" + nx + "_" + ny;
+			AudioController.Play("MoveMob");
+			m.mobAttack = false;
+		}
+		AudioController.Play("PowerSpell");
+		ResetPower();
+	}
+
+	// A hunting monster beside the hero attacks it: the fight starts on the monster's cell.
+	void MoveMonsters()
+	{
+		int attackNum = -1;
+		for (int i = 0; i < listMonsters.Count; i++)
+			if (listMonsters[i].mobState == 3 && listMonsters[i].mobAttack) attackNum = i;
+		if (attackNum == -1 || inFight) return;
+		attackClicked = false;
+		AudioController.Play("MoveMob");
+		firstHit = true;
+		StartAttack(listMonsters[attackNum].locX, listMonsters[attackNum].locY);
 	}
 
 	// One step of the player: the old cell empties, the new one holds the player, the fog opens.
 	void movePosition(int x, int y)
 	{
 		AudioController.Play("Footsteps");
-		LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
-		GlobalData.PlayerPosX = x;
-		GlobalData.PlayerPosY = y;
-		LevelData.dataObjectsLayer[x, y] = "PLAYER-0-1-0";
+		SetPlayerCell(x, y);
 		if (playerHolder != null) playerHolder.transform.positionTo(smoothMove, new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) - 1), false);
 		testQuadDark();
 		CenterCamera(x, y);
 		myUI.UpdatePlayerStats();
 	}
 
+	// The hero's cell holds "PLAYER-0-1-0", except a trap or a teleport, which stays under the hero.
+	void SetPlayerCell(int x, int y)
+	{
+		if (LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY].StartsWith("PLAYER"))
+			LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
+		GlobalData.PlayerPosX = x;
+		GlobalData.PlayerPosY = y;
+		testValues2(x, y);
+		if (!(indexValues2[0] == "ITEM" && ((values2[1] >= 6 && values2[1] <= 10) || (values2[1] >= 17 && values2[1] <= 22) || values2[1] == 33)))
+			LevelData.dataObjectsLayer[x, y] = "PLAYER-0-1-0";
+	}
+
 	// An instant move (teleport): same cell bookkeeping, and the camera follows.
 	void moveDirectPosition(int x, int y)
 	{
-		LevelData.dataObjectsLayer[GlobalData.PlayerPosX, GlobalData.PlayerPosY] = "0-0-0-1";
-		GlobalData.PlayerPosX = x;
-		GlobalData.PlayerPosY = y;
-		LevelData.dataObjectsLayer[x, y] = "PLAYER-0-1-0";
+		SetPlayerCell(x, y);
 		if (playerHolder != null) playerHolder.transform.position = new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) - 1);
 		testQuadDark();
 		CenterCamera(x, y);

@@ -863,6 +863,15 @@ public partial class GameManagerRPG : MonoBehaviour {
 			firstHit = true;
 			return;
 		}
+		playerdamages = 0;
+		TestPoison(1);
+		TestFire(1);
+		if (playerdamages > 0)
+		{
+			myUI.ShowPlayerDamages(playerdamages);
+			ModifLife(-playerdamages, -1);
+			if (GlobalData.PLAYER_LIFE <= 0) return;
+		}
 		finishingFight = false;
 		cantRun = true;
 		GlobalData.boardX = movex;

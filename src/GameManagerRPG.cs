@@ -69,7 +69,7 @@ public partial class GameManagerRPG : MonoBehaviour
     List<Item> listItems = new List<Item>();
     List<int> lootcommonToFind = new List<int>(), lootuncoToFind = new List<int>(), lootrareToFind = new List<int>();
 
-    GameObject player, playerHolder, activeMob, mobLifeBar, hitPlayer, animatedFlame, reward, actualDetail2;
+    GameObject player, playerHolder, activeMob, mobLifeBar, hitPlayer, reward, actualDetail2;
     public GameObject gameM;
     tk2dSprite ombre;
     tk2dSpriteAnimator anim;
@@ -88,7 +88,7 @@ public partial class GameManagerRPG : MonoBehaviour
 
     public GameObject cursor, CursorParticle, camSprite, LoadingTXT, fondNoirTotal, fondNoirTotalF, fondShowDice, clickDismiss, ClickDice, diceBar, humanHand, monsterHand;
     public GameObject playerShadow1, playerShadow2, mobShadow1, mobShadow2, fightdetailspot, fightdetailspot2, reUpMobTxt, reUpPlayerTxt, holderLifeM, holderLifeP;
-    public GameObject effectDragonFire, mobFigure, powerActivated, altPowerAnim1, altPowerAnim2, altPowerAnim3, aprotectPoison, aprotectUndead, adivineLight;
+    public GameObject animatedFlame, effectDragonFire, mobFigure, powerActivated, altPowerAnim1, altPowerAnim2, altPowerAnim3, aprotectPoison, aprotectUndead, adivineLight;
     public GameObject SpellButton, SpellSelected, chest, set1, set2, InventoryObj, UIHOLD, EQUIPEHOLD, myInfo;
     public GameObject Npc1, Npc2, Npc3, Npc4, Npc5, Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT;
     public GameObject Reward1Npc1, Reward2Npc1, Reward1Npc2, Reward2Npc2, Reward1Npc3, Reward2Npc3, Reward1Npc4, Reward2Npc4, Reward1Npc5, Reward2Npc5;
@@ -341,6 +341,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		gameM = gameObject;
 		Inventory.Instance = InventoryObj.GetComponent<Inventory>();
 		GlobalData.DUNGEON_MODE = 2;
+		GlobalData.NbRoundPoison = GlobalData.PLAYER_CLASSNUM == 4 ? 6 : 12;
 		dontGo = Screen.width - Mathf.RoundToInt(Screen.width / 640f * 145f);
 		dontGo2 = Screen.height - Mathf.RoundToInt(Screen.height / 480f * 45f);
 		dontGo3 = Mathf.RoundToInt(Screen.height / 480f * 45f);
@@ -362,6 +363,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		if (GlobalData.ReloadSavePointRPG)
 		{
 			LoadLevelo.LoadPoint();
+			Inventory.Instance.ConvertTextToInventory();
 			GlobalData.ReloadSavePointRPG = false;
 		}
 		else
@@ -392,8 +394,8 @@ public partial class GameManagerRPG : MonoBehaviour
 		InitDamagedMobBar();
 		ChooseDiceSet(GlobalData.setDiceChosen + 1);
 		myUI.FirstInitUI();
+		animatedFlame.SetActive(GlobalData.isOnFire != 0);
 		CenterCamera(GlobalData.PlayerPosX, GlobalData.PlayerPosY);
-		Debug.Log("Board " + GlobalData.levelToLoad + ": " + listMonsters.Count + " monsters, hero at " + GlobalData.PlayerPosX + "," + GlobalData.PlayerPosY);
 		Invoke("CanGO", 1f);
 	}
 
@@ -453,36 +455,38 @@ public partial class GameManagerRPG : MonoBehaviour
 			}
 	}
 
-	// Special wall pieces on a wall cell (pass 1), and the walls shut for the path finder (pass 3).
+	// The special tiles of value 1 (pass 1) and 3 (pass 3, water) get their pieces (sets 15 and 45);
+	// pass 3 also shuts the walls for the path finder.
 	void DrawWalls(int x, int y, int pass)
 	{
-		if (!LevelData.dataTilesLayer[x, y]) return;
-		if (pass == 1 && LevelData.dataSpecialTilesLayer[x, y] > 0 && LevelData.dataSpecialTilesLayer[x, y] < 3 && tilesLayer[x, y] == null)
+		if (LevelData.dataSpecialTilesLayer[x, y] == pass)
 		{
-			tilesLayer[x, y] = Instantiate(LevelData.levelPrefabs[15 + (LevelData.dataSpecialTilesLayer[x, y] - 1) * 15], transform.position, transform.rotation) as GameObject;
-			tilesLayer[x, y].name = "tile_" + x + "_" + y;
-			tilesLayer[x, y].transform.position = new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) + 2);
-			tilesLayer[x, y].tag = "tile";
+			GameObject piece = Instantiate(LevelData.levelPrefabs[pass * 15], transform.position, transform.rotation) as GameObject;
+			piece.name = "special_" + x + "_" + y;
+			piece.transform.position = new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) + 2);
 		}
-		if (pass == 3) world.MarkPosition(new Point3D(x, y, 0), true);
+		if (pass == 3 && LevelData.dataTilesLayer[x, y]) world.MarkPosition(new Point3D(x, y, 0), true);
 	}
 
-	// Special tile 3 is a fire wall: a flame object in fireLayer.
-	void DrawFireWalls(int x, int y, int pass)
+	// Special tile 2 is fire (set 30): a flame object in fireLayer; walking on it sets the hero on fire.
+	void DrawFireWalls(int x, int y, int valueWall)
 	{
-		if (LevelData.dataSpecialTilesLayer[x, y] != 3 || fireLayer[x, y] != null) return;
-		fireLayer[x, y] = Instantiate(LevelData.levelPrefabs[45], transform.position, transform.rotation) as GameObject;
+		if (LevelData.dataSpecialTilesLayer[x, y] != valueWall || fireLayer[x, y] != null) return;
+		fireLayer[x, y] = Instantiate(LevelData.levelPrefabs[valueWall * 15], transform.position, transform.rotation) as GameObject;
 		fireLayer[x, y].name = "fire_" + x + "_" + y;
 		fireLayer[x, y].transform.position = new Vector3(x * 64, y * 64, GlobalData.calcZ(x, y) - 1);
 	}
 
-	// After a fire is put out, the cell and its neighbours are drawn again as plain cells.
-	void DrawQuadWalls(int x, int y, int pass)
+	// After a fire is put out, the fire pieces of the 2x2 block around it are drawn again.
+	void DrawQuadWalls(int x, int y, int valueWall)
 	{
 		LevelData.dataSpecialTilesLayer[x, y] = 0;
-		if (fireLayer[x, y] != null) Destroy(fireLayer[x, y]);
-		for (int i = x - 1; i <= x; i++)
-			for (int j = y - 1; j <= y; j++)
-				if (i >= 0 && j >= 0) DrawWalls(i, j, pass);
+		for (int i = Mathf.Max(x - 1, 0); i <= x; i++)
+			for (int j = Mathf.Max(y - 1, 0); j <= y; j++)
+			{
+				if (fireLayer[i, j] != null) Destroy(fireLayer[i, j]);
+				fireLayer[i, j] = null;
+				DrawFireWalls(i, j, valueWall);
+			}
 	}
 }

@@ -374,7 +374,7 @@ public static class GlobalData {
 	public static int NbRoundAlert = 4;   // turns before an alerted monster calms down
 	public static int NbRoundHunt = 5;    // turns a hunting monster keeps chasing without sight
 
-	public enum DRAW_MODE { WALLS, CONDUCTOR, FIRE_WALLS }
+	public enum DRAW_MODE { WALLS = 1, FIRE_WALLS = 2, CONDUCTOR = 3 }
 
 	static string[] Blank(int n) {
 		return Repeat("", n);

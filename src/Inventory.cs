@@ -43,6 +43,13 @@ public class Inventory : MonoBehaviour
 
 	void Awake() { Instance = this; }
 
+	public void ConvertTextToInventory()
+	{
+		loots.Clear();
+		foreach (string l in GlobalData.lootsInInventoryTXT.Split('#'))
+			if (l != "") loots.Add(l);
+	}
+
 	public void ConvertInventoryToText()
 	{
 		GlobalData.lootsInInventoryTXT = string.Join("#", loots.ToArray());

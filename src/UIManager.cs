@@ -5,7 +5,7 @@ using DG.Tweening;
 /// <summary>
 /// The puzzle board's HUD and dialogs (scene DungeonBoard, beside GameManager): life, mana and XP
 /// bars, stats with their bonus, gold and piety, keys, the carried spells, chicken and mana
-/// charms, bought items and blessings, number pop-ups, the shop, temple, lever and help panels,
+/// charms, bought items and blessings, number pop-ups, the shop, temple, info-sign and help panels,
 /// and the victory and death screens.
 /// </summary>
 public class UIManager : MonoBehaviour
@@ -281,10 +281,17 @@ public class UIManager : MonoBehaviour
 		return dialog;
 	}
 
+	// The info sign num (ITEM-23, read as the help is): its panel is "INFO" + num, which the panel's
+	// ToCancel2(num) closes, showing the hidden UI again.
 	public void ShowPanel(int num)
 	{
 		GlobalData.questionAsk = true;
-		Dialog("LeverPanel", "PANEL " + num);
+		GameManager game = GetComponent<GameManager>();
+		game.UIHOLD.SetActive(false);
+		game.camSprite.GetComponent<UnityStandardAssets.ImageEffects.BlurOptimized>().enabled = true;
+		GameObject panel = Instantiate(Resources.Load("Prefabs/GameUI/InfoPanel" + num) as GameObject, transform.position, transform.rotation) as GameObject;
+		panel.name = "INFO" + num;
+		SetText(panel.GetComponent<tk2dTextMesh>(), "INFO " + num);
 	}
 
 	public void ShowTemple() { Dialog("Temple", "TEMPLE"); }

@@ -205,7 +205,6 @@ public class UIManagerRPG : MonoBehaviour
 		AudioController.Play("Victory");
 		victoryPanel.SetActive(true);
 		Put(popBonus, "VICTORY");
-		Debug.Log("Level " + GlobalData.numberLevelToLoad + " won");
 		Invoke("GoOn", 3f);
 	}
 
@@ -220,7 +219,6 @@ public class UIManagerRPG : MonoBehaviour
 	{
 		deathPanel.SetActive(true);
 		Put(popBonus, "YOU DIED");
-		Debug.Log("The hero died on level " + GlobalData.numberLevelToLoad);
 		GlobalData.ExistSavePointRPG = false;
 		SaveLevel.SavePlayerPrefs();
 		yield return new WaitForSeconds(3f);

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class BoardGameTests
+    public class BoardGameTests : PlayTest
     {
         // Splash, Intro, DiceSelect (dice 0 and 1 in the pouches), the map page, then level 1.
         static Session OnBoard(string data = null)
@@ -155,6 +155,7 @@ namespace Game.Tests
         {
             string data = Play.NewData();
             Session s = OnBoard(data);
+            Inventory.Instance.loots.Add("24-3");
             s.RunScript("key Up", "wait 0.5", "key Right", "wait 0.5", "key SavePoint");
 
             Session again = Play.Start(data);
@@ -166,6 +167,88 @@ namespace Game.Tests
             Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 2]);
             Assert.False(LevelData.dataDarksLayer[3, 3]);
             Assert.True(LevelData.dataDarksLayer[5, 5]);
+            Assert.Equal(new[] { "24-3" }, Inventory.Instance.loots);
+        }
+        // The goblin at (8,2) sleeps until the hero stands beside it, then turns alert and hunting when
+        // it sees the hero along its row, walks toward the hero, and attacks from beside it.
+        [Fact]
+        public void ASleepingMonsterWakesBesideTheHeroHuntsItAndAttacksOnItsOwn()
+        {
+            Session s = OnBoard();
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 5);
+            Keys(s, "Down", 2);
+            Assert.Equal("6 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Keys(s, "Right", 1);
+            Keys(s, "Left", 1);
+            Keys(s, "Right", 1);
+            Assert.False(GameManagerRPG.cantRun);
+            Keys(s, "Left", 1);
+            Assert.StartsWith("MOB-0-2", LevelData.dataObjectsLayer[7, 2]);
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[8, 2]);
+            Keys(s, "Up", 1);
+            Keys(s, "Right", 1);
+            Assert.Equal("7 3", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.True(GameManagerRPG.cantRun);
+            Assert.Equal("7 2", GlobalData.MOB_LOCX + " " + GlobalData.MOB_LOCY);
+        }
+
+        // Fire tile (3,1) sets the hero on fire; each step burns until the water at (4,2); poison
+        // costs its power a step for its rounds; teleport 17 at (4,3) leads to its pair 18 at (14,9).
+        [Fact]
+        public void StepsBurnAndPoisonTheHeroWaterPutsTheFireOutAndATeleportLeadsToItsPair()
+        {
+            Session s = OnBoard();
+            LevelData.HealTiles[0] = 0;
+            GlobalData.PLAYER_LIFEMAX = GlobalData.PLAYER_LIFE = 100;
+            GlobalData.isPoisoned = true;
+            GlobalData.POISON_POWER = 1;
+            GlobalData.POISON_ROUND = 3;
+            Keys(s, "Right", 2);
+            Assert.Equal(4, GlobalData.isOnFire);
+            Assert.Equal(100 - 2 - 4, GlobalData.PLAYER_LIFE);
+            Keys(s, "Right", 1);
+            Assert.Equal(3, GlobalData.isOnFire);
+            Assert.Equal(94 - 2 - 1, GlobalData.PLAYER_LIFE);
+            Assert.False(GlobalData.isPoisoned);
+            Keys(s, "Up", 1);
+            Assert.Equal(0, GlobalData.isOnFire);
+            Assert.Equal(91, GlobalData.PLAYER_LIFE);
+
+            Keys(s, "Up", 1);
+            Assert.Equal("14 9", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal("ITEM-17-0-0", LevelData.dataObjectsLayer[4, 3]);
+            Assert.Equal("ITEM-18-0-0", LevelData.dataObjectsLayer[14, 9]);
+            Assert.False(LevelData.dataDarksLayer[13, 8]);
+        }
+        // Power 1 puts the clicked monster to sleep; power 4 pushes a monster in sight up to three
+        // cells away from the hero.
+        [Fact]
+        public void ArmedPowersPutTheClickedMonsterToSleepAndPushItAway()
+        {
+            Session s = OnBoard();
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 5);
+            Keys(s, "Down", 2);
+            Keys(s, "Right", 1);
+            Keys(s, "Left", 1);
+            GameManagerRPG.Monster goblin = GameManagerRPG.listMonsters.Find(m => m.locX == 8 && m.locY == 2);
+            Assert.Equal(2, goblin.mobState);
+
+            GlobalData.activePower = 1;
+            s.Run("send LaunchSpell");
+            Click(s, 8, 2);
+            s.Run("wait 0.3");
+            Assert.Equal(0, goblin.mobState);
+            Assert.False(GlobalData.PowerSpell);
+
+            GlobalData.activePower = 4;
+            s.Run("send LaunchSpell");
+            Click(s, 8, 2);
+            s.Run("wait 0.3");
+            Assert.Equal("11 2", goblin.locX + " " + goblin.locY);
+            Assert.Equal("MOB-0-2-1", LevelData.dataObjectsLayer[11, 2]);
+            Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[8, 2]);
         }
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class BootTests
+    public class BootTests : PlayTest
     {
         [Fact]
         public void FirstLaunchMakesTheGuestProfileAndReachesIntro()

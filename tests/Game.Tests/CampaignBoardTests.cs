@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class CampaignBoardTests
+    public class CampaignBoardTests : PlayTest
     {
         [Fact]
         public void CampaignMapStartsFromDialogAndIsPlayedWithMovesFightLootAndSavePoint()
@@ -199,6 +199,55 @@ namespace Game.Tests
             Assert.Equal(60f, GlobalData.PLAYER_LIFE);
             Assert.False(GlobalData.questionAsk);
             Assert.NotNull(GameObject.Find("player"));
+        }
+
+        // An archer (range 2) hits a mob in line from afar: each round the mob comes one cell closer
+        // and cannot hit back; next to the hero the blows are exchanged.
+        [Fact]
+        public void AnArcherHitsAMobInLineFromAfarWhileItComesCloser()
+        {
+            Session s = Play.Start();
+            s.RunScript("wait 2.2", "load SelectLevelRPG4", "send Dialog 1", "wait 1", "send GoNext");
+            GlobalData.PLAYER_CLASSNUM = 1;
+            s.RunScript("send GoNext", "wait 1.5", "key Right", "wait 0.5", "key Right", "wait 0.5", "key Right", "wait 0.5", "key Up", "wait 0.5");
+            MonsterR mob = Nearest();
+            Assert.Equal(GlobalData.PlayerPosY, mob.locY);
+            Assert.Equal(2, Distance(mob));
+            float life = GlobalData.PLAYER_LIFE;
+            int from = mob.locX;
+            Click(s, mob.locX, mob.locY);
+            s.Run("wait 3");
+            Assert.Equal(from + 1, mob.locX);
+            Assert.StartsWith("MOB-", LevelData.dataObjectsLayer[from + 1, mob.locY]);
+            Assert.Equal(8, LevelData.dataObjectsLayer[from + 1, mob.locY].Split('-').Length);
+            Assert.Equal("0-0-0-1-0-0-0-0", LevelData.dataObjectsLayer[from, mob.locY]);
+            Assert.True(GlobalData.MOB_LIFE < GlobalData.MOB_LIFEMAX);
+            Assert.Equal(life, GlobalData.PLAYER_LIFE);
+
+            Click(s, mob.locX, mob.locY);
+            s.Run("wait 3");
+            Assert.Equal(from + 1, mob.locX);
+            Assert.True(GlobalData.PLAYER_LIFE < life);
+        }
+
+        // The zoom keys step through the five zooms (and stop at the ends); a pan key moves the camera one cell.
+        [Fact]
+        public void ZoomKeysStepThroughTheFiveZoomsAndPanKeysMoveTheCamera()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5");
+            for (int i = 0; i < 4; i++) s.RunScript("key ZoomMinus", "wait 0.5");
+            Assert.Equal(2, GlobalData.zoomState);
+            Assert.Equal(0.5f, Find("TCAM").GetComponent<tk2dCamera>().ZoomFactor);
+            for (int i = 0; i < 5; i++) s.RunScript("key ZoomPlus", "wait 0.5");
+            Assert.Equal(-2, GlobalData.zoomState);
+            Assert.Equal(2f, Find("TCAM").GetComponent<tk2dCamera>().ZoomFactor);
+            float x = GlobalData.BasePosX;
+            s.RunScript("key PanRight", "wait 0.5");
+            Assert.Equal(x - 64, GlobalData.BasePosX);
+            Assert.Equal(x - 64, Find("camSprite").transform.position.x);
         }
 
         // As the campaign menu starts the official campaign: its text and the editor's parse.

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class DiceTests
+    public class DiceTests : PlayTest
     {
         const string Profile = "Guest.txt?savelocation=file&tag=";
 

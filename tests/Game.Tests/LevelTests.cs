@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class LevelTests
+    public class LevelTests : PlayTest
     {
         static int Sprite(string name) { return GameObject.Find(name).GetComponent<tk2dSprite>().spriteId; }
 

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class MenuTests
+    public class MenuTests : PlayTest
     {
         // Splash, then Intro; the profile's progress decides what Splash unlocks.
         static Session AtIntro(int[] levelReached = null)

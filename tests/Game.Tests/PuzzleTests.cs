@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class PuzzleTests
+    public class PuzzleTests : PlayTest
     {
         static string Text(string name) { return GameObject.Find(name).GetComponent<tk2dTextMesh>().text; }
 
@@ -94,6 +94,8 @@ namespace Game.Tests
         public void BorderWallsBlockAnInnerWallIsBrokenAtACost()
         {
             Session s = InLevel(2);
+            // The walls pass draws the water (special tile 3) at (13,1)-(14,1) with the conductor's pieces.
+            Assert.NotNull(GameObject.Find("wall3_13_1"));
             Keys(s, "Left", "Down");
             At(1, 1);
             Assert.Equal(40, GlobalData.PLAYER_LIFE);
@@ -253,6 +255,35 @@ namespace Game.Tests
             Assert.Null(GameObject.Find("item_10_7"));
             Keys(s, "Left");
             At(10, 7);
+        }
+
+        [Fact]
+        public void AnInfoSignOpensItsPanelAndNpc5CallsAMonsterOfTheLevelItAsks()
+        {
+            Session s = InLevel(1);
+            Keys(s, "Up", "Up", "Up", "Right", "Right", "Right", "Right", "Up", "Up", "Up", "Up");
+            At(5, 8);
+            Assert.True(GlobalData.questionAsk);
+            Assert.Equal("INFO 1", Text("INFO1"));
+            Assert.False(GameManager.Instance.UIHOLD.activeSelf);
+            s.RunScript("send ToCancel2 1", "wait 0.1");
+            Assert.Null(GameObject.Find("INFO1"));
+            Assert.True(GameManager.Instance.UIHOLD.activeSelf);
+            Assert.Equal("ITEM-23-1-0", LevelData.dataObjectsLayer[5, 8]);
+
+            // NPC5 at (2,8): its first choice asks a level-2 monster, which takes the NPC's cell.
+            Keys(s, "Left", "Left", "Left");
+            At(3, 8);
+            Assert.Equal("Fight my pet", GameObject.Find("TextReward1Npc5").GetComponent<UnityEngine.UI.Text>().text);
+            s.RunScript("send RewardsNPC5 1", "wait 1.2");
+            Assert.False(GlobalData.questionAsk);
+            Assert.Equal("MOB-0-2-1", LevelData.dataObjectsLayer[2, 8]);
+            Assert.NotNull(GameObject.Find("mob_2_8"));
+            Assert.Equal(0, GlobalData.PLAYER_GOLD);
+            Keys(s, "Left");
+            At(3, 8);
+            Assert.Equal(2, GlobalData.MOB_LEVEL);
+            Assert.Equal(LevelData.mobHP[0, 1], GlobalData.MOB_LIFEMAX);
         }
 
         [Fact]

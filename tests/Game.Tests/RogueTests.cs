@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class RogueTests
+    public class RogueTests : PlayTest
     {
         // Splash, Intro, then a new run from the menu with the hero named.
         static Session NewRun(string data = null)
@@ -149,7 +149,7 @@ namespace Game.Tests
             Assert.Equal(1, GlobalData.actualRogueLevel);
             Assert.Equal("Level " + GlobalData.levelsRogue[1], GlobalData.rogueLevelToLoad);
             Assert.Equal(level, GlobalData.PLAYER_LEVEL);
-            Assert.Equal(xp, GlobalData.PLAYER_XP);
+            Assert.True(GlobalData.PLAYER_XP >= xp);   // a hunter met on the way may have fallen too
             Assert.Equal(lifeMax, GlobalData.PLAYER_LIFEMAX);
             Assert.StartsWith("PLAYER-", Cell(GlobalData.PlayerPosX, GlobalData.PlayerPosY));
             Assert.NotEmpty(GameManagerROGUE.listMonsters);
@@ -173,6 +173,57 @@ namespace Game.Tests
             Assert.True(GlobalData.PLAYER_LIFE <= 0);
             Assert.Equal(100 + 10 * GlobalData.PLAYER_LEVEL + GlobalData.statMobKilled.Sum(), GlobalData.RogueMark);
             Assert.False(GlobalData.ExistSavePointROGUE);
+        }
+
+        // A class power armed from its icon resolves on the next clicked mob instead of starting a fight:
+        // the warrior's shield rush (power 2) is spent and pushes the mob back.
+        [Fact]
+        public void AnArmedClassPowerResolvesOnTheClickedMob()
+        {
+            Session s = NewRun();
+            MonsterR mob = Nearest(false);
+            int mx = mob.locX, my = mob.locY;
+            WalkTo(s, mx - (mx > GlobalData.PlayerPosX ? 1 : 0), my - (mx > GlobalData.PlayerPosX ? 0 : 1));
+            Assert.Equal(100, GlobalData.AltPower[1]);
+            s.RunScript("send AltPower 2", "wait 0.2");
+            Assert.True(GlobalData.PowerSpell);
+            Click(s, mx, my);
+            Assert.False(GlobalData.PowerSpell);
+            Assert.Equal(0, GlobalData.AltPower[1]);
+            Assert.Equal(1, GlobalData.achievNumi[8]);
+            Assert.NotEqual(mx + " " + my, mob.locX + " " + mob.locY);
+            Assert.StartsWith("MOB-", Cell(mob.locX, mob.locY));
+            Assert.False(Cell(mx, my).StartsWith("MOB-"));
+        }
+
+        // The chest of the dice-set panel keeps the run and opens the dice screen, whose Back returns to it;
+        // an NPC stepped at opens its panel (the hero stays) until it is closed.
+        [Fact]
+        public void TheDiceChestReturnsToTheSameRunAndAnNpcTalksInsteadOfBeingWalkedOn()
+        {
+            Session s = NewRun();
+            s.Run("key Up");
+            s.Run("wait 0.5");
+            string at = Pos();
+            s.RunScript("send ChooseDice", "wait 0.2", "send ChooseDiceChest", "wait 0.5");
+            Assert.Equal("DiceSelect", s.Scene);
+            Assert.Equal("DungeonBoardRogue", GlobalData.pageToReload);
+            s.RunScript("send Back", "wait 1.5");
+            Assert.Equal("DungeonBoardROGUE", s.Scene);
+            Assert.Equal(at, Pos());
+            Assert.Equal("Conan", GlobalData.RogueName);
+
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
+            int nx = LevelData.dataTilesLayer[x + 1, y] ? x : x + 1, ny = nx == x ? y + 1 : y;
+            LevelData.dataObjectsLayer[nx, ny] = "ITEM-28-1-0-0-0-0-0";
+            LevelData.dataDarksLayer[nx, ny] = false;
+            s.RunScript("key " + (nx > x ? "Right" : "Up"), "wait 0.5", "show");
+            Assert.Equal(at, Pos());
+            Assert.True(GlobalData.questionAsk);
+            Assert.Contains("tk2dTextMesh.text: \"" + GlobalData.npc1Content[0].Split('#')[0] + "\"", s.Output);
+            s.RunScript("send CancelNPC 1", "wait 0.2");
+            Assert.False(GlobalData.questionAsk);
+            Assert.Equal("ITEM-28-1-0-0-0-0-0", Cell(nx, ny));
         }
 
         // The screen point of a cell (the board camera shows cell x,y at x*64, y*64), hovered then clicked.

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class SmallScriptsTests
+    public class SmallScriptsTests : PlayTest
     {
         static Session InScene()
         {

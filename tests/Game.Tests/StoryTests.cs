@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    public class StoryTests
+    public class StoryTests : PlayTest
     {
         // ---- Job 13: the story screens of a campaign ----
 
