@@ -148,7 +148,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 		public int Width, Height;
 		public World(int width, int height, int depth) { Width = width; Height = height; blocked = new bool[width, height]; }
 		public void MarkPosition(Point3D p, bool isBlocked) { blocked[p.X, p.Y] = isBlocked; }
-		public bool IsBlocked(int x, int y) { return x < 0 || y < 0 || x >= Width || y >= Height || blocked[x, y]; }
 		// Plain A* over the 4 neighbours; the end cell may be blocked (a mob, an item, a wall to break). Returns start..end, or null.
 		public List<Vector2> FindPath(int sx, int sy, int ex, int ey) {
 			int[,] g = new int[Width, Height]; int[,] from = new int[Width, Height];
