@@ -55,6 +55,8 @@ public partial class EditorManager : MonoBehaviour {
 					LevelData.dataObjectsLayer[i, j] = "0-0-0-1";
 				}
 			}
+			// The editor's one zoom (a board may have left its own zoomState, e.g. the puzzle's -1).
+			GlobalData.zoomState = 0;
 			CenterCamera(GlobalData.COLUMNS / 2, GlobalData.ROWS / 2);
 		}
 

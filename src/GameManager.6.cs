@@ -1125,6 +1125,7 @@ PlaceEffect(9);
 AudioController.Play("Heal");
 ModifLife(heal);
 myUI.UpdatePlayerStats();
+myUI.ShowCounters();
 }
 
 void UseMana()
@@ -1134,5 +1135,6 @@ GlobalData.PLAYER_MANA = GlobalData.PLAYER_MANAMAX;
 AudioController.Play("Heal");
 DrinkMe(Mathf.CeilToInt(GlobalData.PLAYER_MANAMAX), 1);
 myUI.UpdatePlayerStats();
+myUI.ShowCounters();
 }
 }

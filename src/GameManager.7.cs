@@ -913,7 +913,8 @@ public partial class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Item 33: the floor around the cell catches fire (special tile 2) and the hero burns.
+    /// Item 33: the floor around the cell catches fire (special tile 2, a "WALL-2-0-0" that sets
+    /// the hero alight when stepped on), drawn as a reload draws it, and the hero burns.
     /// </summary>
     private void CreateFire(int x, int y)
     {
@@ -924,17 +925,19 @@ public partial class GameManager : MonoBehaviour {
                 if (i < 1 || j < 1 || i > GlobalData.COLUMNS - 2 || j > GlobalData.ROWS - 2) continue;
                 if (LevelData.dataTilesLayer[i, j] || LevelData.dataObjectsLayer[i, j] != "0-0-0-1") continue;
                 LevelData.dataSpecialTilesLayer[i, j] = 2;
+                LevelData.dataObjectsLayer[i, j] = "WALL-2-0-0";
+                world.MarkPosition(new Point3D(i, j, 0), true);
             }
         }
         LevelData.dataSpecialTilesLayer[x, y] = 2;
-        for (int i = x - 1; i < x + 1; i++)
+        for (int i = Mathf.Max(x - 2, 0); i <= Mathf.Min(x + 1, GlobalData.COLUMNS - 2); i++)
         {
-            for (int j = y - 1; j < y + 1; j++)
+            for (int j = Mathf.Max(y - 2, 0); j <= Mathf.Min(y + 1, GlobalData.ROWS - 2); j++)
             {
                 Destroy(fireLayer[i, j]);
+                DrawFireWalls(i, j, 2);
             }
         }
-        DrawQuadWalls(x, y, 2);
         putOnFirePlayer();
     }
 }

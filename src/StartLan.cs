@@ -109,6 +109,7 @@ public class StartLan : MonoBehaviour
 	{
 
 		string client_ip = multiClientIPInput.Text;
+		GlobalData.MultiLastJoin = client_ip;
 
 		TNManager.Connect(client_ip);
 

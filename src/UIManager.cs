@@ -259,7 +259,7 @@ public class UIManager : MonoBehaviour
 		ShowCounters();
 	}
 
-	void ShowCounters()
+	public void ShowCounters()
 	{
 		SetText(spellText, "BOOKS " + GlobalData.spellTaken);
 		SetText(chickenText, "x" + GlobalData.chikenTaken);

@@ -112,8 +112,9 @@ namespace Player
                     Input.MoveMouse(Number(args, 0), Number(args, 1));
                     Engine.Frame();
                     break;
-                case "click":
+                case "click":   // the mouse moves a frame before the press, as a hand does
                     Input.MoveMouse(Number(args, 0), Number(args, 1));
+                    Engine.Frame();
                     Input.Press("Fire1");
                     Engine.Frame();
                     Engine.Frame();

@@ -48,7 +48,7 @@ public static class TNServerInstance
 		Announce("REMOVE");
 		listener.Stop();
 		listener = null;
-		udp.Close();
+		if (udp != null) udp.Close();
 		udp = null;
 		lock (clients)
 		{

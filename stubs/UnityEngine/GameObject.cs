@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
-        internal bool placeholder;   // missing art or a scene object: carries any component asked of it
+        internal bool placeholder;   // missing art or a scene object: carries any component asked of it but a Camera
         internal const int PlaceholderParts = 9;
         internal bool asset;         // a prefab from Resources: not in the scene
         readonly Transform transformValue;
@@ -64,7 +64,8 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            if (placeholder && !destroyed && CanAdd(type)) return AddComponent(type);
+            // Any component but a Camera: a Camera is only where the scene has one (its main camera, a tk2dCamera).
+            if (placeholder && !destroyed && CanAdd(type) && !typeof(Camera).IsAssignableFrom(type)) return AddComponent(type);
             return null;
         }
 

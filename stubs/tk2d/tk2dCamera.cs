@@ -2,6 +2,7 @@
 // game's calls). Instance is the camera that woke last and is still alive.
 using UnityEngine;
 
+[RequireComponent(typeof(Camera))]
 public class tk2dCamera : MonoBehaviour
 {
 	static tk2dCamera instance;

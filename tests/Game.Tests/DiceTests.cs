@@ -68,6 +68,14 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ADieDoesNotGreyWithTheMouseAwayFromIt()
+        {
+            Session s = AtDice();
+            s.RunScript("mouse 0 0", "wait 0.1");
+            Assert.Equal(Color.white, GameObject.Find("DiceChoose0").GetComponent<tk2dSprite>().color);
+        }
+
+        [Fact]
         public void WithBothPouchesFullADieIsOnlyPreviewedUntilAddSetOrSwitchSet()
         {
             Session s = AtDice();

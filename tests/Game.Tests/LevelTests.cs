@@ -75,6 +75,18 @@ namespace Game.Tests
             Assert.False(GlobalData.questionAsk);
         }
 
+        [Fact]
+        public void TheEditorOpensCentredAfterAPuzzleLevel()
+        {
+            string data = Play.NewData();
+            Play.Start(data);
+            ES2.Save(new[] { 1, 4, 1, 1, 0 }, "Guest.txt?savelocation=file&tag=levelreached");
+            Session s = Play.Start(data);
+            s.RunScript("wait 2.2", "send GoPuzzle", "wait 1.2", "send ToMainMenu", "wait 0.5", "send GoEditor", "wait 0.2");
+            Assert.Equal("Editor", s.Scene);
+            Assert.Equal(new Vector3(-128, 128, -10), GameObject.Find("TCAM").transform.position);
+        }
+
         // ---- The level text over the shipped levels ----
 
         static List<KeyValuePair<string, string>> ShippedLevels()

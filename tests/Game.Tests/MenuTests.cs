@@ -195,12 +195,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LanJoinGoesToTheTypedAddress()
+        public void LanJoinGoesToTheTypedAddressWhichTheLobbyKeeps()
         {
             Session s = AtIntro();
             s.RunScript("send GoCoop", "wait 0.1", "type multiClientIPInput 127.0.0.1:5999", "send LaunchJoin", "send TestConnect");
             Assert.Contains("Unable to connect", s.Output);
             Assert.Equal("Cannot connect...", Text("txtAlertMulti"));
+            s.RunScript("send BackMain", "send GoCoop", "wait 0.1");
+            Assert.Equal("127.0.0.1:5999", GameObject.Find("multiClientIPInput").GetComponent<tk2dUITextInput>().Text);
 
             try
             {

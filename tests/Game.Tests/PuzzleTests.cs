@@ -139,14 +139,14 @@ namespace Game.Tests
         public void AClickWalksTheTracedPathButNotIntoTheDark()
         {
             Session s = InLevel(2);
-            // Cell (x, y) is at screen (64x, 64y); the cursor is placed a frame before the click.
-            s.RunScript("mouse 128 128", "wait 0.1", "click 128 128", "wait 0.6");
+            // Cell (x, y) is at screen (64x, 64y).
+            s.RunScript("click 128 128", "wait 0.6");
             At(2, 2);
             Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 2]);
             Assert.Equal("0-0-0-1", LevelData.dataObjectsLayer[1, 1]);
 
             Assert.True(LevelData.dataDarksLayer[2, 5]);
-            s.RunScript("mouse 128 320", "wait 0.1", "click 128 320", "wait 0.6");
+            s.RunScript("click 128 320", "wait 0.6");
             At(2, 2);
         }
 
@@ -199,6 +199,21 @@ namespace Game.Tests
             Assert.True(GlobalData.PLAYER_LIFE <= 0);
             Assert.Null(GameObject.Find("player"));
             Assert.True(GameObject.Find("deathPanel").activeSelf);
+        }
+
+        [Fact]
+        public void AChickenEatenAndACharmBrokenCountDownOnTheHud()
+        {
+            Session s = InLevel(2);
+            GlobalData.PLAYER_GOLD = 100;
+            Keys(s, "Right", "Right", "Right", "Right");
+            s.RunScript("send BuyChicken", "send BuyMana", "wait 0.1");
+            Assert.Equal("x1", Text("chickenText"));
+            Assert.Equal("x1", Text("manaCharmText"));
+            Keys(s, "EatChicken", "BreakCharm");
+            Assert.Equal(0, GlobalData.chikenTaken + GlobalData.manaTaken);
+            Assert.Equal("x0", Text("chickenText"));
+            Assert.Equal("x0", Text("manaCharmText"));
         }
 
         [Fact]
@@ -340,27 +355,37 @@ namespace Game.Tests
             Assert.Equal(life, GlobalData.PLAYER_LIFE);
         }
 
+        static int FirePieces() { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("tile"), g => g.name.StartsWith("wall2_")).Length; }
+
         [Fact]
-        public void AFireItemSetsTheFloorAndTheHeroAlightAndTheBurnDiesOutStepByStep()
+        public void AFireItemSetsTheFloorAroundAndTheHeroAlightAndTheBurnDiesOutStepByStep()
         {
             Session s = InLevel(2);
             Keys(s, "Up", "Up", "Up", "Right", "Right", "Right");
             At(4, 4);
             Keys(s, "Up");
             At(4, 5);
+            // The nine cells around (4,5) burn, drawn with the 16 pieces that a reload draws.
             Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[4, 5]);
+            Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[5, 5]);
             Assert.Equal(2, LevelData.dataSpecialTilesLayer[4, 4]);
+            Assert.Equal(16, FirePieces());
             Assert.True(GameObject.Find("AnimatedFlame").activeSelf);
             // Four stacks at ignition, one burnt on the step in.
             Assert.Equal(3, GlobalData.isOnFire);
 
-            // Each step burns one stack for the zone's 2.
-            float life = GlobalData.PLAYER_LIFE;
-            Keys(s, "Down");
+            // A burning neighbour sets the hero alight again; off the fire, each step burns one
+            // stack for the zone's 2.
+            Keys(s, "Right");
+            At(5, 5);
+            Assert.Equal(4, GlobalData.isOnFire);
+            Keys(s, "Down", "Down", "Left");
+            At(4, 3);
             Assert.Equal(2, GlobalData.isOnFire);
+            float life = GlobalData.PLAYER_LIFE;
+            Keys(s, "Right");
             Assert.Equal(life - LevelData.DamageFire[0, 1], GlobalData.PLAYER_LIFE);
-            Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[4, 5]);
-            Keys(s, "Left", "Left");
+            Keys(s, "Left");
             Assert.Equal(0, GlobalData.isOnFire);
             Assert.Null(GameObject.Find("AnimatedFlame"));
         }
