@@ -10,6 +10,12 @@ public static class GameData {
 	public static GameObject[] showMobPrefabs = new GameObject[37];
 	public static GameObject[] gamePrefabs = new GameObject[29];
 
+	// Filled on first use, whichever branch a board's Start takes (a continued save calls no
+	// LoadResources of its own).
+	static GameData () {
+		LoadResources();
+	}
+
 	public static void LoadResources () {
 		// Effects played on the hero or a monster.
 		effectsPrefabs[0] = Resources.Load("Prefabs/Effects/WallSpell") as GameObject;

@@ -55,7 +55,8 @@ public class IntroManager : MonoBehaviour {
 		Application.LoadLevel("DiceSelect");
 	}
 
-	// Puzzle: the last level played, or the first one.
+	// Puzzle: the last level played, or the first one; a kept save point (ReloadSavePointPUZZLE,
+	// as the profile loaded it) is continued by the board.
 	void GoPuzzle(){
 		if (!GlobalData.PUZZLE_ENABLED) { Locked(); return; }
 		AudioController.Play("Click");
@@ -69,7 +70,6 @@ public class IntroManager : MonoBehaviour {
 		LoadLevelo.LoadGameLevelToTxtAsset(GlobalData.levelToLoad);
 		LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer,
 			LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-		GlobalData.ReloadSavePointPUZZLE = false;
 		Application.LoadLevel("DungeonBoard");
 	}
 

@@ -634,6 +634,7 @@ public class LoadLevelo {
 		// The layout tag here is "Layers" with a capital L, unlike the lowercase "layers" in level
 		// files.
 		GlobalData.dungeonLayersTXT = ES2.Load<string>(memo+".txt?savelocation=playerprefs&tag=Layers");
+		GlobalData.savepointTXT = GlobalData.dungeonLayersTXT;
 		// The layout string is parsed into the four LevelData layer arrays passed in. The dark and
 		// full layers are then loaded separately because they are not part of that string.
 		LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer, LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
@@ -1348,6 +1349,11 @@ public class LoadLevelo {
 		
 		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=KnownScrollsRogue")) {
 			GlobalData.KnownScrollsRogue = ES2.LoadArray<bool>(memo+".txt?savelocation=playerprefs&tag=KnownScrollsRogue");
+		}
+		
+		// The kills so far count in the score at the end of the run.
+		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=statMobKilled")) {
+			GlobalData.statMobKilled = ES2.LoadArray<int>(memo+".txt?savelocation=playerprefs&tag=statMobKilled");
 		}
 		
 		

@@ -51,7 +51,7 @@ namespace Player
 
         static Servers.WebServer ownServer;
 
-        // A fresh one each session (its accounts and maps are kept in memory).
+        // A fresh one each session (its accounts and maps are kept in the data folder, so a later session knows them).
         static void StartOwnServer()
         {
             if (ownServer != null) ownServer.Dispose();

@@ -22,7 +22,7 @@ namespace Servers
     /// <summary>
     /// Each page is a method of this partial class, string Page(NameValueCollection query), marked
     /// [Page("name.php")]; one file per server (Accounts.cs, ...). The reply body is the method's
-    /// return value. State is kept in memory and pages run one at a time.
+    /// return value. State is kept under the data folder (Engine.DataPath); pages run one at a time.
     /// </summary>
     public sealed partial class WebServer : IDisposable
     {
