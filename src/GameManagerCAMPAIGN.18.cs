@@ -417,6 +417,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			flameOn = true;
 			myUI.ShowPlayerDamages(firedamages);
 			GlobalData.statTotalReceive += firedamages;
+			GlobalData.PLAYER_LIFE -= firedamages;
 			ModifLife(-firedamages, -1);
 	}
 

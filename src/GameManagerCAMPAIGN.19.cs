@@ -292,7 +292,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             holderLifeM.SetActive(false);
             holderLifeP.SetActive(false);
 
-            modif_plusheal = 0;
             modif_healinfight = false;
             modif_healinfightMob = false;
 
@@ -348,8 +347,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
                 if (GlobalData.POWER_Vanish)
                     ResetPower();
-
-                mobAttakeMe = true;
 
                 modif_FirstStrike = false;
                 modif_PlayerDamages = 0;
@@ -454,7 +451,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
                         }
 
-                        toPoison = 0;
                         toReplace.Clear();
                         toReplaceX.Clear();
                         toReplaceY.Clear();
@@ -1235,28 +1231,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
         icoEffectPlayer.GetComponent<tk2dSprite>().spriteId = numberShowEffect[GameRPGData.effectDice[GameRPGData.playerDice[GlobalData.diceChosen].dieEffect, diceFaceUp[1] - 1]];
         icoDamageMob.GetComponent<tk2dSprite>().spriteId = numberShowDamage[GameRPGData.damageDice[GameRPGData.mobDice[mobDiceChosen].dieDamage, diceFaceUp[2] - 1] - 1];
         icoEffectMob.GetComponent<tk2dSprite>().spriteId = numberShowEffect[GameRPGData.effectDice[GameRPGData.mobDice[mobDiceChosen].dieEffect, diceFaceUp[3] - 1]];
-    }
-
-    /// <summary>
-    /// Ignored while a question is pending. A click either starts the next round of a live fight or
-    /// dismisses the dice after the fight ends.
-    /// </summary>
-    void InvisibleClick()
-    {
-        if (!GlobalData.questionAsk)
-        {
-
-            if (attackResolved && cantRun && (GlobalData.MOB_LIFE > 0) && !finishingFight)
-            {
-                StartAttack(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY);
-            }
-            else if (GlobalData.clickdicebar && finishingFight && inFight)
-            {
-                AudioController.Play("Slide");
-                RemoveDice();
-            }
-
-        }
     }
 
     void ClickDismiss()

@@ -32,7 +32,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		nothurt = true;
 		toModifLife = -1; toPlaySound = -1; toGoTeleport = -1; goPlaceEffect = -1;
 		hitPlayerName = "hitPlayer";
-		InventoryObj.GetComponent<InventoryCAMPAIGN>();
+		InventoryCAMPAIGN.Instance = InventoryObj.GetComponent<InventoryCAMPAIGN>();
 	}
 
 	// A new campaign's hero at level 1. No source gives the starting stats: plain values by class
@@ -331,7 +331,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 	/// <summary>
 	/// Walks onto an item: loot (24 equipment, 25 potion, 26 scroll) goes to the inventory unless it is
-	/// full; the exit teleporter (27) ends the map.
+	/// full; a trap (8-10, 33) strikes; the exit teleporter (27) ends the map.
 	/// </summary>
 	void TakeItem(int x, int y)
 	{
@@ -347,6 +347,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		// A teleporter (17-22) sends the hero to its pair (17 <-> 18 ...) once the move ends (model: GameManager.5).
 		bool[] pairs = { teleport1B, teleport1A, teleport2B, teleport2A, teleport3B, teleport3A };
 		if (type >= 17 && type <= 22 && pairs[type - 17]) toGoTeleport = (type - 17) ^ 1;
+		if ((type >= 8 && type <= 10) || type == 33) StepOnTrap(type);
 		WalkPath(toMoveNumbers);
 		if (!(type >= 6 && type <= 10) && !(type >= 17 && type <= 23) && !(type >= 24 && type <= 26 && full)) {
 			Destroy(objectsLayer[x, y]);
@@ -354,6 +355,54 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		}
 		if (type == 27) WinMap();
 		else MoveMonsters();
+	}
+
+	// A scene button (an inventory slot, 0-11): the carried piece is worn or read (InventoryCAMPAIGN),
+	// then the hero's look and the mini-power icons show it.
+	void UseLoot(int slot)
+	{
+		InventoryCAMPAIGN.Instance.UseLoot(slot);
+		ShowUpgradePlayer();
+		ReplaceActivePowers();
+	}
+
+	// A trap (model: GameManager.takeItem): the spike trap (8) weakens, the fire trap (9) hurts, the
+	// spiked ball (10) poisons and the hidden trap (33) sets the hero on fire. The trap's sound
+	// (soundList 2-4), its effect and the life lost show when the move ends (CheckHitPlayer).
+	void StepOnTrap(int type)
+	{
+		AnimeHitPlayer = true;
+		if (type == 8) {
+			GlobalData.WEAKNESS_FORCE++;
+			GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
+			float ini = GlobalData.PLAYER_ATTACK + GlobalData.PLAYER_ATTACK_BONUS_EQUIP;
+			GlobalData.PLAYER_ATTACK_TOTAL = ini + ini * (GlobalData.PLAYER_ATTACK_BONUS * 10f) / 100f;
+			myUI.WeaknessMalus();
+			goPlaceEffect = 12;
+			toPlaySound = 2;
+		} else if (type == 9) {
+			toModifLife = LevelData.DamageTraps[GlobalData.DUNGEON_MINIZONE - 1];
+			GlobalData.PLAYER_LIFE -= toModifLife;
+			goPlaceEffect = 11;
+			toPlaySound = 3;
+		} else if (type == 10) {
+			// A stronger poison than the hero's hurts; any poison renews the rounds and adds force.
+			int newPow = LevelData.DamagePoison[(GlobalData.DUNGEON_ZONE - 1) * 3];
+			if (newPow > GlobalData.POISON_POWER) {
+				GlobalData.POISON_POWER = newPow;
+				toModifLife = LevelData.DamageTrapsPoison[GlobalData.DUNGEON_ZONE - 1];
+				GlobalData.PLAYER_LIFE -= toModifLife;
+			}
+			GlobalData.isPoisoned = true;
+			GlobalData.POISON_FORCE++;
+			GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+			myUI.PoisonMalus();
+			goPlaceEffect = 13;
+			toPlaySound = 4;
+		} else {
+			putOnFirePlayer();
+		}
+		initFace();
 	}
 
 	// An NPC (items 28-32) speaks: its panel opens with the text of its entry (model: GameManager.FillUpNpc1,
@@ -407,8 +456,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 	/// <summary>
 	/// The missing "next level" link: keep the hero, inventory and save point, then Dialog shows the
-	/// story between maps and starts the next one (Dialog.StartLevel). When trying from the editor
-	/// the last map leads back to it.
+	/// story between maps and starts the next one (Dialog.StartLevel); after the last map it shows the
+	/// final dialog and the ending (and, when trying, leads back to the editor: Dialog.GoBackEditor).
 	/// </summary>
 	void GoNextMap()
 	{
@@ -423,8 +472,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		GlobalData.ExistSavePointCAMPAIGN = true;
 		SaveLevel.SavePlayerPrefs();
 		LoadingTXT.SetActive(true);
-		if (GlobalData.GameMode == "EDITOR" && GlobalData.campaignPosi >= GlobalData.campaignLenght) ToEditor();
-		else Application.LoadLevel("Dialog");
+		Application.LoadLevel("Dialog");
 	}
 
 	// ------ FIRE

@@ -147,6 +147,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 		void ReturnToGame ()
 		{
 				GlobalData.questionAsk = false;
+				myUI.savePoint.SetActive (false);
 		
 		}
 		

@@ -223,11 +223,9 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	List<int> lootcommonToFind = new List<int>();
 	List<int> lootuncoToFind = new List<int>();
 	List<int> lootrareToFind = new List<int>();
-	int UIRatio, UIRatio2, resolveX, resolveY, originPointX, originPointY;
+	int UIRatio = 128, UIRatio2 = 256, resolveX, resolveY, originPointX, originPointY;
 	int goAttackX = -1, goAttackY = -1;
 	float toFireDamage = -1f, toPoisonDamage = -1f;
-	int toPoison;
-	bool mobAttakeMe;
 	public GameObject camSprite, cursor, ClickDice, diceBar, humanHand, monsterHand, playerShadow1, playerShadow2, icoDamageMob, icoEffectMob;
 	public GameObject fondShowDice, fondNoirTotalF, clickDismiss, chest, set1, set2, deadRogue, InventoryObj, LoadingTXT, mainMenuEditor, mainMenuOnline;
 	public GameObject powerActivated, altPowerAnim1, altPowerAnim2, altPowerAnim3, aprotectPoison, aprotectUndead, adivineLight, reUpMobTxt, reUpPlayerTxt;
@@ -276,7 +274,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 	int[] numberShowEffect = new int[51];
 	Vector3[] force = new Vector3[4];
 	bool firstDamage;
-	int test, modif_plusheal;
+	int test;
 	tk2dSprite[] multiScript2;
 	public GameObject effectDragonFire, holderLifeM, holderLifeP, icoDamagePlayer, icoEffectPlayer;
 	public GameObject damageMob1, damageMob2, damageMob3, damagePlayer1, damagePlayer2, damagePlayer3;

@@ -755,7 +755,7 @@ public partial class UIManagerCAMPAIGN : MonoBehaviour
 	public void ShowSavePoint()
 	{
 		savePoint.SetActive(true);
-		savePoint.GetComponent<tk2dTextMesh>().text = "SAVED (" + GlobalData.saveLeft + " left)";
+		savePoint.GetComponent<tk2dTextMesh>().text = "SAVED (" + (GlobalData.saveLeft - 1) + " left)";
 		savePoint.GetComponent<tk2dTextMesh>().Commit();
 	}
 
@@ -809,6 +809,7 @@ public partial class UIManagerCAMPAIGN : MonoBehaviour
 		GlobalData.PLAYER_DEFENSE += 1;
 		UpdatePlayerStats();
 		UpdateLife();
+		GameManagerCAMPAIGN.Instance.SendMessage("InitLevelPlayer");
 	}
 
 	// After the tomb: a moment, then the death panel.

@@ -104,7 +104,8 @@ namespace Game.Tests
             Assert.Equal(5, GameManagerCAMPAIGN.listMonsters.Count);
         }
 
-        // Trying from the campaign editor: a won map goes on through Dialog, the last one back to the editor.
+        // Trying from the campaign editor: a won map goes on through Dialog, the last one to the final
+        // dialog, the ending and the victory, then back to the editor.
         [Fact]
         public void TryingFromTheEditorTheLastWonMapLeadsBackToTheEditor()
         {
@@ -117,10 +118,72 @@ namespace Game.Tests
             Assert.Equal("DungeonBoardCAMPAIGN", s.Scene);
             Assert.Equal(2, GlobalData.campaignPosi);
             s.RunScript("send GoNextMap", "wait 0.5");
+            Assert.Equal("Dialog", s.Scene);
+            Assert.Equal("You did it. The valley is safe again.", Text("DialogText"));
+            s.RunScript("send GoNext", "send GoNext");
+            Assert.Equal("The guardian is dead and the mines are quiet.", Text("BigText"));
+            s.Run("send GoStart");
+            Assert.Equal("Victory", AudioController.Played[AudioController.Played.Count - 1]);
+            s.RunScript("send GoBackEditor", "wait 0.5");
             Assert.Equal("CampaignEditor", s.Scene);
         }
 
-        // No save point is left: refused. A save point survives a new run of the player (Continue).
+        // Traps strike as the hero steps on them, one key step each: the fire trap (9) hurts, the
+        // spiked ball (10) poisons, the spike trap (8) weakens, the hidden trap (33) sets on fire.
+        [Fact]
+        public void TrapsHurtPoisonWeakenAndBurnTheHero()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            // The first map's hero stands at (1, 1): traps on (2..4, 1) and (4, 2), in the level's object layer.
+            string[] level = GlobalData.campaignLevels[0].Split('$'), rows = level[17].Split(';');
+            string[] row1 = rows[1].Split(','), row2 = rows[2].Split(',');
+            row1[2] = "ITEM-9-0-0-0-0-0-0"; row1[3] = "ITEM-10-0-0-0-0-0-0"; row1[4] = "ITEM-8-0-0-0-0-0-0"; row2[4] = "ITEM-33-0-0-0-0-0-0";
+            rows[1] = string.Join(",", row1); rows[2] = string.Join(",", row2); level[17] = string.Join(";", rows);
+            GlobalData.campaignLevels[0] = string.Join("$", level);
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5");
+            Assert.False(Find("item_4_2").activeSelf);
+            s.RunScript("key Right", "wait 0.5");
+            Assert.True(GlobalData.PLAYER_LIFE < 60f);
+            s.RunScript("key Right", "wait 0.5");
+            Assert.True(GlobalData.isPoisoned);
+            s.RunScript("key Right", "wait 0.5");
+            Assert.Equal(1, GlobalData.WEAKNESS_FORCE);
+            Assert.True(GlobalData.PLAYER_ATTACK_TOTAL < GlobalData.PLAYER_ATTACK);
+            s.RunScript("key Up", "wait 0.5");
+            Assert.Equal(2, GlobalData.PlayerPosY);
+            Assert.Equal(4, GlobalData.isOnFire);
+            foreach (string sound in new[] { "MagicTrap", "NaturalTrap", "DivineTrap", "FireOn" }) Assert.Contains(sound, AudioController.Played);
+        }
+
+        // A carried weapon is worn from the inventory panel (its power is charged), then a kill that
+        // reaches the next level shows it on the level badge.
+        [Fact]
+        public void AWornWeaponFiresItsPowerAndALevelUpShowsOnTheBadge()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            InventoryCAMPAIGN.Instance.loots.AddRange(new[] { "25-4", "24-1" });
+            s.Run("send UseLoot 1");
+            Assert.Equal(1, GlobalData.weaponEquiped);
+            Assert.Equal("25-4", GlobalData.lootsInInventoryTXT);
+            Assert.True(Active("miniPower[0]"));
+            s.Run("send UseWeapon");
+            Assert.True(GlobalData.POWER_Vaccine);
+            Assert.Equal(0, GlobalData.weaponCharge);
+
+            GlobalData.PLAYER_XPTOLEVEL = 5;
+            MonsterR mob = Nearest();
+            for (int i = 0; i < 10 && GameManagerCAMPAIGN.listMonsters.Contains(mob); i++) { Click(s, mob.locX, mob.locY); s.Run("wait 3"); }
+            Assert.Equal(2, GlobalData.PLAYER_LEVEL);
+            tk2dSprite badge = Find("PlayerLevel").GetComponent<tk2dSprite>();
+            Assert.Equal(badge.GetSpriteIdByName("GreenNumber2"), badge.spriteId);
+        }
+
+        // The last save point spent shows none left, and the panel goes; with none left: refused. A save point survives a new run of the player (Continue).
         [Fact]
         public void SavePointIsRefusedWhenNoneIsLeftAndIsLoadedBackInANewRun()
         {
@@ -129,8 +192,12 @@ namespace Game.Tests
             s.Run("wait 2.2");
             StartOfficial("NORMAL");
             s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            GlobalData.saveLeft = 1;
+            s.Run("send SavePoint");
+            Assert.Equal("SAVED (0 left)", Text("savePoint"));
+            s.Run("wait 1.5");
+            Assert.False(Active("savePoint"));
             ES2.Delete("savepointCAMPAIGN.txt?savelocation=playerprefs");
-            GlobalData.saveLeft = 0;
             s.RunScript("send SavePoint", "wait 1");
             Assert.False(ES2.Exists("savepointCAMPAIGN.txt?savelocation=playerprefs"));
             Assert.Equal("NotGood", AudioController.Played[AudioController.Played.Count - 1]);
