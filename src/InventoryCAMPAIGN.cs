@@ -16,9 +16,11 @@ public class InventoryCAMPAIGN : Inventory
 
 	// A carried piece pressed in the panel: equipment (24) is worn in its slot (the piece worn there
 	// goes back to the panel), a scroll (26) is read (GameManagerCAMPAIGN.LaunchSpell2); potions
-	// have no handler. No source gives a piece's mini-power: piece n fires power n % 20 + 1.
+	// have no handler; an empty slot does nothing. No source gives a piece's mini-power: piece n
+	// fires power n % 20 + 1.
 	public void UseLoot(int slot)
 	{
+		if (slot >= loots.Count) return;
 		string[] loot = loots[slot].Split('-');
 		int n = int.Parse(loot[1]), worn = -1;
 		if (loot[0] == "26") {

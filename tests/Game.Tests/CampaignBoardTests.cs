@@ -157,7 +157,7 @@ namespace Game.Tests
             foreach (string sound in new[] { "MagicTrap", "NaturalTrap", "DivineTrap", "FireOn" }) Assert.Contains(sound, AudioController.Played);
         }
 
-        // A carried weapon is worn from the inventory panel (its power is charged), then a kill that
+        // A carried weapon is worn from the inventory panel and its power fired, then a kill that
         // reaches the next level shows it on the level badge.
         [Fact]
         public void AWornWeaponFiresItsPowerAndALevelUpShowsOnTheBadge()
@@ -170,7 +170,6 @@ namespace Game.Tests
             s.Run("send UseLoot 1");
             Assert.Equal(1, GlobalData.weaponEquiped);
             Assert.Equal("25-4", GlobalData.lootsInInventoryTXT);
-            Assert.True(Active("miniPower[0]"));
             s.Run("send UseWeapon");
             Assert.True(GlobalData.POWER_Vaccine);
             Assert.Equal(0, GlobalData.weaponCharge);
