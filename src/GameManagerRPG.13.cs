@@ -1276,8 +1276,9 @@ public partial class GameManagerRPG : MonoBehaviour
 		Destroy(temp,1f);
 	}
 
-	// The player steps onto an item cell: equipment goes to the inventory, a potion is drunk, a
-	// scroll is read, a trap hurts, an NPC opens its panel.
+	// The player steps onto an item cell: loot (equipment, potion, scroll) goes to the inventory,
+	// a pickup (book, chicken, mana charm, attack or defence boost, chest of gold, key) is taken, a
+	// door opens with its key, a trap hurts, an NPC opens its panel.
 	void takeItem(int movex, int movey)
 	{
 		DestroyTagObjects("path");
@@ -1285,6 +1286,12 @@ public partial class GameManagerRPG : MonoBehaviour
 		int code = values[1], id = values[2];
 		if (code >= 28 && code <= 32)
 		{
+			// The hero stays beside the NPC while its panel is open.
+			AudioController.Play("Read");
+			GlobalData.questionAsk = true;
+			(new[] { Npc1, Npc2, Npc3, Npc4, Npc5 })[code - 28].SetActive(true);
+			(new[] { Npc1TXT, Npc2TXT, Npc3TXT, Npc4TXT, Npc5TXT })[code - 28].SetActive(true);
+			UIHOLD.SetActive(false);
 			npcx = movex;
 			npcy = movey;
 			if (code == 28) FillUpNpc1(movex, movey);
@@ -1314,33 +1321,41 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (placed[other]) GoTeleport(other);
 			return;
 		}
-		if (code < 24 || code > 26) return;
+		if ((code == 11 || code == 13 || code == 15) && GlobalData.doorsKey[(code - 11) / 2] == 0)
+		{
+			AudioController.Play("DoorClosed");
+			return;
+		}
+		if (code == 23 || code > 26) return;
 		GameObject taken = objectsLayer[movex, movey];
 		objectsLayer[movex, movey] = null;
 		for (int i = listItems.Count - 1; i >= 0; i--)
 			if (listItems[i].locX == movex && listItems[i].locY == movey) listItems.RemoveAt(i);
 		LevelData.dataObjectsLayer[movex, movey] = "0-0-0-1";
 		world.MarkPosition(new Point3D(movex, movey, 0), false);
-		if (code == 24)
-		{
-			AudioController.Play("PickItem");
-			Inventory.Instance.loots.Add("24-" + id);
-			GlobalData.PLAYER_ATTACK_BONUS_EQUIP += Inventory.equip[id].type == 1 ? Inventory.equip[id].rarity : 0;
-			GlobalData.PLAYER_DEFENSE_BONUS_EQUIP += Inventory.equip[id].type == 2 ? Inventory.equip[id].rarity : 0;
-		}
-		else if (code == 25)
-		{
-			GlobalData.KnownPotions[id - 1] = true;
-			DrinkPotion(id);
-		}
-		else
-		{
-			GlobalData.KnownScrolls[id - 1] = true;
-			ReadScroll(id);
-		}
+		AudioController.Play("PickItem");
+		if (code >= 24) Inventory.Instance.loots.Add(code + "-" + id);
+		else TakePickup(code);
 		if (taken != null) Destroy(taken);
 		movePosition(movex, movey);
 		myUI.UpdatePlayerStats();
+	}
+
+	// As the puzzle's pickups: books, chickens and mana charms are counted, a boost adds 10 %,
+	// the chest holds 80 gold, a key opens its door (11-12, 13-14, 15-16).
+	void TakePickup(int code)
+	{
+		switch (code)
+		{
+			case 0: GlobalData.spellTaken++; break;
+			case 1: GlobalData.chikenTaken++; break;
+			case 2: GlobalData.manaTaken++; break;
+			case 3: GlobalData.PLAYER_ATTACK_BONUS++; myUI.TakeAttackBoost(); break;
+			case 4: GlobalData.PLAYER_DEFENSE_BONUS++; myUI.TakeDefenseBoost(); break;
+			case 5: GlobalData.PLAYER_GOLD += 80; myUI.ShowOverBonus(80); break;
+			case 11: case 13: case 15: GlobalData.doorsKey[(code - 11) / 2]--; AudioController.Play("OpenDoor"); break;
+			case 12: case 14: case 16: GlobalData.doorsKey[(code - 12) / 2]++; break;
+		}
 	}
 
 	// The hero comes out of teleport slot num (teleportCoord row).

@@ -1065,7 +1065,8 @@ public partial class GameManagerRPG : MonoBehaviour {
 
 	void ModifLifeMob(int dmg)
 	{
-		if (numMob < listMonsters.Count) listMonsters[numMob].mobLife = GlobalData.MOB_LIFE;
+		foreach (Monster m in listMonsters)
+			if (m.locX == GlobalData.MOB_LOCX && m.locY == GlobalData.MOB_LOCY) m.mobLife = GlobalData.MOB_LIFE;
 		myUI.UpdateMobStats();
 		myUI.UpdateLifeMob();
 	}

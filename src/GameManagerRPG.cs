@@ -360,7 +360,8 @@ public partial class GameManagerRPG : MonoBehaviour
 		AudioController.PlayMusic("MusicLevel");
 
 		ZeroAll();
-		if (GlobalData.ReloadSavePointRPG)
+		bool reload = GlobalData.ReloadSavePointRPG;
+		if (reload)
 		{
 			LoadLevelo.LoadPoint();
 			Inventory.Instance.ConvertTextToInventory();
@@ -385,6 +386,8 @@ public partial class GameManagerRPG : MonoBehaviour
 		InitTiles();
 		InitDarks();
 		InitObjects();
+		if (reload) ReplaceSomeEpic();
+		else AddSomeEpic();
 		OpenRevealed();
 		ReInitLoots();
 		ReplaceCurses();
@@ -392,6 +395,8 @@ public partial class GameManagerRPG : MonoBehaviour
 		placeBackPower();
 		retraceWizardEye();
 		InitDamagedMobBar();
+		initDiceSet1();
+		initDiceSet2();
 		ChooseDiceSet(GlobalData.setDiceChosen + 1);
 		myUI.FirstInitUI();
 		animatedFlame.SetActive(GlobalData.isOnFire != 0);
@@ -418,6 +423,11 @@ public partial class GameManagerRPG : MonoBehaviour
 		GlobalData.PLAYER_DEFENSE = 2 + level + (GlobalData.PLAYER_CLASSNUM == 0 ? 2 : 0);
 		GlobalData.PLAYER_ATTACK_BONUS = 0;
 		GlobalData.PLAYER_DEFENSE_BONUS = 0;
+		GlobalData.PLAYER_ATTACK_BONUS_EQUIP = 0;
+		GlobalData.PLAYER_DEFENSE_BONUS_EQUIP = 0;
+		GlobalData.weaponEquiped = GlobalData.armorEquiped = GlobalData.accessoryEquiped = -1;
+		GlobalData.weaponPower = GlobalData.armorPower = GlobalData.accessoryPower = -1;
+		GlobalData.weaponCharge = GlobalData.armorCharge = GlobalData.accessoryCharge = 3;
 		GlobalData.POISON_FORCE = 0;
 		GlobalData.WEAKNESS_FORCE = 0;
 		GlobalData.isPoisoned = false;

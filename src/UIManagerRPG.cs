@@ -151,6 +151,9 @@ public class UIManagerRPG : MonoBehaviour
 		Put(mobHP, GlobalData.MOB_LIFE + "/" + GlobalData.MOB_LIFEMAX);
 		if (GlobalData.MOB_LIFE > 0) return;
 		AudioController.Play("MobDeath" + GlobalData.MOB_TYPE);
+		GameObject curObj = GameObject.Find("mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY);
+		if (curObj != null) curObj.AddComponent<ZoomIcon1>();
+		Destroy(curObj, 1.0f);
 		inFight = false;
 		GlobalData.PLAYER_GOLD = GlobalData.PLAYER_CLASSNUM == 4 ? GlobalData.PLAYER_GOLD + 10 : GlobalData.PLAYER_GOLD + 5;
 		if (GlobalData.GOLDPOUCH) GlobalData.PLAYER_GOLD += 10;
@@ -197,7 +200,7 @@ public class UIManagerRPG : MonoBehaviour
 		if (won) return;
 		won = true;
 		int mode = GlobalData.VOID ? 2 : 1;
-		if (GlobalData.LevelReached[mode] < GlobalData.numberLevelToLoad) GlobalData.LevelReached[mode] = GlobalData.numberLevelToLoad;
+		if (GlobalData.LevelReached[mode] < GlobalData.numberLevelToLoad + 1) GlobalData.LevelReached[mode] = GlobalData.numberLevelToLoad + 1;
 		GlobalData.ExistSavePointRPG = false;
 		GlobalData.ReloadSavePointRPG = false;
 		GlobalData.questionAsk = true;
@@ -211,7 +214,14 @@ public class UIManagerRPG : MonoBehaviour
 	void GoOn()
 	{
 		GlobalData.questionAsk = false;
-		Application.LoadLevel(GlobalData.numberLevelToLoad < 40 || GlobalData.isLiteVersion ? "SelectLevelRPG1" : "SelectLevelRPG4");
+		Application.LoadLevel(MapPage());
+	}
+
+	// The map page of the level, by DiceManager's rule.
+	static string MapPage()
+	{
+		int l = GlobalData.numberLevelToLoad;
+		return l < 32 || GlobalData.isLiteVersion ? "SelectLevelRPG1" : l < 63 ? "SelectLevelRPG2" : l < 94 ? "SelectLevelRPG3" : "SelectLevelRPG4";
 	}
 
 	// The hero is dead: the death panel, then back to the map page.
@@ -223,6 +233,6 @@ public class UIManagerRPG : MonoBehaviour
 		SaveLevel.SavePlayerPrefs();
 		yield return new WaitForSeconds(3f);
 		GlobalData.questionAsk = false;
-		Application.LoadLevel("SelectLevelRPG1");
+		Application.LoadLevel(MapPage());
 	}
 }

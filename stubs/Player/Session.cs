@@ -266,6 +266,15 @@ namespace Player
                 if (value == null) root.SendMessage(method, SendMessageOptions.DontRequireReceiver);
                 else root.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
             }
+            // A button whose target is another object of the scene (the board's inventory panel).
+            if (!any)
+                foreach (GameObject g in Engine.Objects())
+                    if (Array.Exists(g.GetComponents<MonoBehaviour>(), m => HasMethod(m.GetType(), method)))
+                    {
+                        any = true;
+                        if (value == null) g.SendMessage(method, SendMessageOptions.DontRequireReceiver);
+                        else g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+                    }
             if (!any) output.WriteLine("No script of scene " + Scene + " has a method " + method);
         }
 

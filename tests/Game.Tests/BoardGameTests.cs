@@ -28,8 +28,10 @@ namespace Game.Tests
 
         static void Click(Session s, int x, int y) { s.Run("click " + At(x, y)); }
 
+        // The potion is carried, then drunk from the inventory; a poison potion is thrown at the monster;
+        // the killed monster leaves the board and no other monster's life changes.
         [Fact]
-        public void TheHeroWalksByKeyAndByPathDrinksAPotionAndKillsAMonsterInADiceFight()
+        public void TheHeroWalksCarriesAndDrinksAPotionThrowsOneAndKillsAMonsterInADiceFight()
         {
             Session s = OnBoard();
             Assert.Equal("1 1", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
@@ -42,13 +44,17 @@ namespace Game.Tests
             Assert.Equal("1 2", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
             Assert.False(LevelData.dataDarksLayer[2, 3]);
 
-            // The potion two cells away: the path walks there and the potion is drunk.
+            // The potion two cells away: the path walks there and the potion is carried.
             GlobalData.PLAYER_LIFE = 10;
             Click(s, 2, 3);
             s.Run("wait 1");
             Assert.Equal("2 3", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
-            Assert.True(GlobalData.KnownPotions[1]);
             Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[2, 3]);
+            Assert.Equal(new[] { "25-2" }, Inventory.Instance.loots);
+            s.Run("send UseLoot 0");
+            Assert.Equal(GlobalData.PLAYER_LIFEMAX, GlobalData.PLAYER_LIFE);
+            Assert.True(GlobalData.KnownPotions[1]);
+            Assert.Empty(Inventory.Instance.loots);
 
             // Through the gap at (3,5) to see the monster at (2,7), then fight it round by round.
             Click(s, 3, 4);
@@ -59,6 +65,11 @@ namespace Game.Tests
             Click(s, 2, 7);
             s.Run("wait 0.5");
             Assert.True(GameManagerRPG.cantRun);
+            s.Run("wait 2.5");
+            Inventory.Instance.loots.Add("25-1");
+            int life = GlobalData.MOB_LIFE;
+            s.Run("send ThrowLoot 0");
+            Assert.Equal(life - LevelData.DamageTraps[0], GlobalData.MOB_LIFE);
             for (int round = 0; round < 30 && GameManagerRPG.cantRun; round++)
             {
                 s.Run("click " + At(2, 7));
@@ -67,6 +78,8 @@ namespace Game.Tests
             Assert.False(GameManagerRPG.cantRun);
             Assert.DoesNotContain("MOB", LevelData.dataObjectsLayer[2, 7]);
             Assert.True(GlobalData.PLAYER_XP > 0);
+            Assert.Null(GameObject.Find("mob_2_7"));
+            Assert.All(GameManagerRPG.listMonsters, m => Assert.Equal(-1, m.mobLife));
         }
 
         [Fact]
@@ -141,13 +154,13 @@ namespace Game.Tests
             Assert.Equal(6, GlobalData.MOB_LEVEL);
             for (int round = 0; round < 10 && s.Scene == "DungeonBoardRPG" && GameManagerRPG.cantRun; round++)
                 s.RunScript("click " + At(12, 10), "wait 2.5");
-            Assert.Equal(1, GlobalData.LevelReached[1]);
+            Assert.Equal(2, GlobalData.LevelReached[1]);
             s.Run("wait 3");
             Assert.Equal("SelectLevelRPG1", s.Scene);
 
             Session again = Play.Start(data);
             again.Run("wait 2.2");
-            Assert.Equal(1, GlobalData.LevelReached[1]);
+            Assert.Equal(2, GlobalData.LevelReached[1]);
         }
 
         [Fact]
@@ -156,6 +169,7 @@ namespace Game.Tests
             string data = Play.NewData();
             Session s = OnBoard(data);
             Inventory.Instance.loots.Add("24-3");
+            GameManagerRPG.listMonsters.Find(m => m.locX == 8 && m.locY == 2).mobRarity = 3;
             s.RunScript("key Up", "wait 0.5", "key Right", "wait 0.5", "key SavePoint");
 
             Session again = Play.Start(data);
@@ -168,6 +182,52 @@ namespace Game.Tests
             Assert.False(LevelData.dataDarksLayer[3, 3]);
             Assert.True(LevelData.dataDarksLayer[5, 5]);
             Assert.Equal(new[] { "24-3" }, Inventory.Instance.loots);
+            // The epic monster is epic again, and the dice-set panel names both sets.
+            Assert.Equal(3, GameManagerRPG.listMonsters.Find(m => m.locX == 8 && m.locY == 2).mobRarity);
+            Assert.Equal("# 0 # 1", GameManagerRPG.Instance.DiceSetNum1.text + " " + GameManagerRPG.Instance.DiceSetNum2.text);
+        }
+
+        // The NPC's panel opens and the hero stays beside it; its reward, a blade, is carried, worn
+        // and its power cast; the shop identifies a carried scroll and the temple lifts a curse.
+        [Fact]
+        public void AnNpcPanelOpensItsBladeIsWornAndItsPowerCastAndTheShopAndTempleServeTheInventory()
+        {
+            Session s = OnBoard();
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 5);
+            Keys(s, "Up", 2);
+            Assert.True(GameManagerRPG.Instance.Npc1.activeSelf && GameManagerRPG.Instance.Npc1TXT.activeSelf);
+            Assert.Equal("6 5", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            s.RunScript("send RewardsNPC1 1", "wait 1.2", "key Up", "wait 0.3", "send UseLoot 0");
+            Assert.Equal("0 9 1", GlobalData.weaponEquiped + " " + GlobalData.weaponPower + " " + GlobalData.PLAYER_ATTACK_BONUS_EQUIP);
+            Assert.Empty(Inventory.Instance.loots);
+            s.Run("send UseWeapon");
+            Assert.Equal(0, GlobalData.weaponCharge);
+            Assert.True(GlobalData.POWER_Shot);
+
+            Inventory.Instance.loots.Add("26-5");
+            s.RunScript("send GoIdentify", "send UseLoot 0");
+            Assert.True(GlobalData.KnownScrolls[4]);
+            Assert.Equal(new[] { "26-5" }, Inventory.Instance.loots);
+            GlobalData.Cursed[1] = true;
+            s.RunScript("send BuyUncurse", "send Uncurse 1");
+            Assert.False(GlobalData.Cursed[1]);
+        }
+
+        // The chest at (5,10) is opened: the hero enters its cell and takes its gold.
+        [Fact]
+        public void TheHeroOpensAChestAndTakesItsGold()
+        {
+            Session s = OnBoard();
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 2);
+            Keys(s, "Up", 5);
+            Keys(s, "Right", 2);
+            int gold = GlobalData.PLAYER_GOLD;
+            Keys(s, "Up", 1);
+            Assert.Equal("5 10", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal("PLAYER-0-1-0", LevelData.dataObjectsLayer[5, 10]);
+            Assert.Equal(gold + 80, GlobalData.PLAYER_GOLD);
         }
         // The goblin at (8,2) sleeps until the hero stands beside it, then turns alert and hunting when
         // it sees the hero along its row, walks toward the hero, and attacks from beside it.
