@@ -70,6 +70,7 @@ namespace Game.Tests
             int life = GlobalData.MOB_LIFE;
             s.Run("send ThrowLoot 0");
             Assert.Equal(life - LevelData.DamageTraps[0], GlobalData.MOB_LIFE);
+            GlobalData.PLAYER_ATTACK = 500;
             for (int round = 0; round < 30 && GameManagerRPG.cantRun; round++)
             {
                 s.Run("click " + At(2, 7));
@@ -78,7 +79,8 @@ namespace Game.Tests
             Assert.False(GameManagerRPG.cantRun);
             Assert.DoesNotContain("MOB", LevelData.dataObjectsLayer[2, 7]);
             Assert.True(GlobalData.PLAYER_XP > 0);
-            Assert.Null(GameObject.Find("mob_2_7"));
+            s.Run("show");
+            Assert.DoesNotContain("- mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY + " [", s.Output);
             Assert.All(GameManagerRPG.listMonsters, m => Assert.Equal(-1, m.mobLife));
         }
 
