@@ -18,7 +18,7 @@ public class InventoryCAMPAIGN : Inventory
 	// goes back to the panel), a scroll (26) is read (GameManagerCAMPAIGN.LaunchSpell2); potions
 	// have no handler; an empty slot does nothing. No source gives a piece's mini-power: piece n
 	// fires power n % 20 + 1.
-	public void UseLoot(int slot)
+	public new void UseLoot(int slot)
 	{
 		if (slot >= loots.Count) return;
 		string[] loot = loots[slot].Split('-');
