@@ -146,10 +146,11 @@ public partial class GameManagerROGUE : MonoBehaviour
 		objectsLayer = new GameObject[36, 32];
 		hiddenObjectsLayer = new GameObject[36, 32];
 		darksLayer = new GameObject[36, 32];
-		// Mob stats are sized 10 by BOSSLEVEL, so a mob's level index must stay below BOSSLEVEL.
-		LevelData.mobHP = new int[10, GlobalData.BOSSLEVEL];
-		LevelData.mobATT = new int[10, GlobalData.BOSSLEVEL];
-		LevelData.mobDEF = new int[10, GlobalData.BOSSLEVEL];
+		// A rogue mob's level is the player's level plus a band (randomLevel), not the floor's BOSSLEVEL:
+		// the stats hold as many levels as rapportLevel, the board's other table by level.
+		LevelData.mobHP = new int[10, LevelData.rapportLevel.Length];
+		LevelData.mobATT = new int[10, LevelData.rapportLevel.Length];
+		LevelData.mobDEF = new int[10, LevelData.rapportLevel.Length];
 		LevelData.InitMobsData();
 		GlobalData.MOB_ATTACK = 1;
 		GlobalData.MOB_ATTACK_TOTAL = 1;
@@ -770,11 +771,17 @@ public partial class GameManagerROGUE : MonoBehaviour
 		}
 	}
 
+	// The mob lost dmg life: its red number over it (model: GameManager.ModifLifeMob), then the mob's HUD.
 	void ModifLifeMob (int dmg)
 	{
 		if (activeMob == null) return;
 		GameObject lifenumTile = Instantiate (GameData.inBoardPrefabs [4], activeMob.transform.position, transform.rotation) as GameObject;
 		lifenumTile.transform.position = new Vector3 (activeMob.transform.position.x - 8f, activeMob.transform.position.y + 16f, -10f);
+		lifenumTile.name = "lifeNumberMob";
+		multiScriptLife = lifenumTile.GetComponentsInChildren<tk2dSprite> ();
+		string digits = "" + Mathf.Abs (dmg);
+		for (int i = 0; i < digits.Length && i + 1 < multiScriptLife.Length; i++)
+			multiScriptLife [i + 1].spriteId = multiScriptLife [i + 1].GetSpriteIdByName ("RedNumber" + digits [i]);
 		myUI.UpdateLifeMob ();
 	}
 }

@@ -162,7 +162,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 					if(!GlobalData.POWER_Antidote)
 					{
 						
-						int savval = LevelData.DamagePoison[(LevelData.rapportLevel[GlobalData.MOB_LEVEL]+(3*(GlobalData.DUNGEON_ZONE-1)))-1];
+						// The poison the mob's panel shows (UIManagerROGUE): by its real level and the minizone.
+						int savval = LevelData.DamagePoison[LevelData.rapportLevel[Mathf.CeilToInt(GlobalData.MOB_REALLEVEL / 20.0f)] + 3 * (GlobalData.DUNGEON_MINIZONE - 1) - 1];
 						
 						// Poison power only ever rises to the strongest poison seen; a weaker
 						// poison never lowers it.

@@ -198,6 +198,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		else if (indexValues[0] == "PLAYER" && !cantRun) {
 			AudioController.Play("Toggle");
 			playerdamages = 0;
+			TestPoison(1);
 			TestFire(1);
 			CheckHitPlayer();
 			playerdamages = 0;
@@ -212,6 +213,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		else if (!dark && !cantRun && found && toMoveNumbers > 0 && (indexValues[0] == "0" || LevelData.dataSpecialTilesLayer[x, y] != 0)) {
 			checkPath();
+			TestPoison(toMoveNumbers);
 			if (LevelData.dataSpecialTilesLayer[x, y] == 2) { TestFire(toMoveNumbers - 1); putOnFirePlayer(); }
 			WalkPath(toMoveNumbers);
 			if (LevelData.dataSpecialTilesLayer[x, y] != 2) TestClickWater(x, y, toMoveNumbers);
@@ -253,7 +255,9 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>
 	/// Walks onto an item: loot (24 equipment, 25 potion, 26 scroll) goes to the inventory unless it is
-	/// full; the exit teleporter (27) leads to the next floor.
+	/// full; the exit teleporter (27) leads to the next floor. Pickups 0-5 and traps 8-10 and 33 act as the
+	/// puzzle's takeItem has them (model: GameManager.5), their sound, effect and number queued for
+	/// CheckHitPlayer; the traps 8-10 stay on their cell.
 	/// </summary>
 	void TakeItem(int x, int y)
 	{
@@ -266,6 +270,41 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			InventoryROGUE.Instance.ReplaceItems();
 			InventoryROGUE.Instance.ConvertInventoryToText();
 		}
+		int zone = GlobalData.DUNGEON_MINIZONE - 1;
+		switch (type) {
+			case 0: toPlaySound = 1; GlobalData.spellTaken++; break;			// book
+			case 1: toPlaySound = 1; GlobalData.chikenTaken++; break;		// chicken
+			case 2: toPlaySound = 1; GlobalData.manaTaken++; break;			// mana charm
+			case 3: toPlaySound = 1; GlobalData.PLAYER_ATTACK_BONUS++; break;	// attack buff
+			case 4: toPlaySound = 1; GlobalData.PLAYER_DEFENSE_BONUS++; break;	// defence buff
+			case 5: toPlaySound = 1; GlobalData.PLAYER_GOLD += 80; myUI.ShowOverBonus(80); break;	// gold
+			case 8:	// weakness (divine trap)
+				GlobalData.WEAKNESS_FORCE++;
+				GlobalData.PLAYER_ATTACK_BONUS -= GlobalData.ResistWeakness ? 1 : 2;
+				myUI.WeaknessMalus();
+				AnimeHitPlayer = true; goPlaceEffect = 12; toPlaySound = 2;
+				break;
+			case 9:	// trap (magical trap)
+				toModifLife = LevelData.DamageTraps[zone];
+				GlobalData.PLAYER_LIFE -= toModifLife;
+				AnimeHitPlayer = true; goPlaceEffect = 11; toPlaySound = 3;
+				break;
+			case 10:	// poison trap (natural trap): only a stronger poison hurts and raises the power
+				if (LevelData.DamagePoison[zone * 3] > GlobalData.POISON_POWER) {
+					GlobalData.POISON_POWER = LevelData.DamagePoison[zone * 3];
+					toModifLife = LevelData.DamageTrapsPoison[zone];
+					GlobalData.PLAYER_LIFE -= toModifLife;
+				}
+				GlobalData.isPoisoned = true;
+				GlobalData.POISON_FORCE++;
+				GlobalData.POISON_ROUND = GlobalData.NbRoundPoison;
+				myUI.PoisonMalus();
+				AnimeHitPlayer = true; goPlaceEffect = 13; toPlaySound = 4;
+				break;
+			case 33: putOnFirePlayer(); break;	// fire trap
+		}
+		initFace();
+		myUI.UpdatePlayerStats();
 		// A teleporter (17-22) sends the hero to its pair (17 <-> 18 ...) once the move ends (model: GameManager.5).
 		bool[] pairs = { teleport1B, teleport1A, teleport2B, teleport2A, teleport3B, teleport3A };
 		if (type >= 17 && type <= 22 && pairs[type - 17]) toGoTeleport = (type - 17) ^ 1;
@@ -276,6 +315,28 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 		if (type == 27) GoNextFloor();
 		else MoveMonsters();
+	}
+
+	/// <summary>
+	/// A carried loot pressed in the inventory panel (scene button): a piece of equipment is worn, its power
+	/// shown when charged; a scroll is read (LaunchSpell2). Potions have no handler in this board.
+	/// </summary>
+	void UseLoot(int slot)
+	{
+		string[] loot = InventoryROGUE.Instance.loots[slot].Split(chArray);
+		if (loot[0] == "24") {
+			AudioController.Play("PickItem");
+			InventoryROGUE.Instance.EquipLoot(slot);
+			ReplaceActivePowers();
+			ShowUpgradePlayer();
+			myUI.UpdatePlayerStats();
+		} else if (loot[0] == "26") {
+			InventoryROGUE.Instance.loots.RemoveAt(slot);
+			InventoryROGUE.Instance.ReplaceItems();
+			InventoryROGUE.Instance.ConvertInventoryToText();
+			GlobalData.KnownScrollsRogue[int.Parse(loot[1]) - 1] = true;
+			LaunchSpell2(int.Parse(loot[1]), true);
+		}
 	}
 
 	// An NPC (items 28-32) speaks: its panel opens with the text of its entry (model: GameManager.FillUpNpc1,
@@ -337,6 +398,10 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			return;
 		}
 		GlobalData.actualRogueLevel++;
+		// The floor's zone comes from the drawn run; a new zone is announced by the next floor's Start.
+		GlobalData.notNewZone = GlobalData.typeLevelsRogue[GlobalData.actualRogueLevel] == GlobalData.DUNGEON_MINIZONE;
+		GlobalData.DUNGEON_MINIZONE = GlobalData.typeLevelsRogue[GlobalData.actualRogueLevel];
+		GlobalData.DUNGEON_BASEZONE = GlobalData.DUNGEON_MINIZONE;
 		GlobalData.rogueNumberLevelToLoad = GlobalData.levelsRogue[GlobalData.actualRogueLevel];
 		GlobalData.rogueLevelToLoad = "Level " + GlobalData.rogueNumberLevelToLoad;
 		LoadLevelo.LoadGameLevelToTxtAsset(GlobalData.rogueLevelToLoad);
@@ -373,16 +438,27 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		}
 	}
 
+	// Poison ticks like fire (model: GameManager.TestPoison): each step or round costs POISON_POWER life
+	// until POISON_ROUND runs out and the poison is cured.
 	void TestPoison(int steps)
 	{
-		if (!GlobalData.isPoisoned || GlobalData.ResistPoison) return;
-		int dmg = LevelData.DamagePoison[GlobalData.DUNGEON_MINIZONE - 1] * steps;
+		if (!GlobalData.isPoisoned || steps <= 0) return;
+		int dmg = GlobalData.POISON_POWER * Mathf.Min(steps, GlobalData.POISON_ROUND);
 		playerdamages += dmg;
 		if (!inFight) {
 			if (toPoisonDamage == -1) toPoisonDamage = 0;
 			toPoisonDamage += dmg;
 		} else {
 			GlobalData.PLAYER_LIFE -= dmg;
+		}
+		GlobalData.POISON_ROUND -= steps;
+		if (GlobalData.POISON_ROUND <= 0) {
+			GlobalData.POISON_ROUND = 0;
+			GlobalData.isPoisoned = false;
+			GlobalData.POISON_FORCE = 0;
+			GlobalData.POISON_POWER = 0;
+			myUI.PoisonMalus();
+			initFace();
 		}
 	}
 

@@ -132,7 +132,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 	List<string> dataToPlace = new List<string>(), mobToPlace = new List<string>();
 	List<int> mobLevels = new List<int>();
 	string sex = "";
-	public GameObject altPowerAnim1, aprotectPoison, aprotectUndead, adivineLight, LoadingTXT, actualDetail2;
+	public GameObject altPowerAnim1, aprotectPoison, aprotectUndead, adivineLight;
 	public GameObject[] set1damage = new GameObject[6], set1effect = new GameObject[6], set2damage = new GameObject[6], set2effect = new GameObject[6];
 	public tk2dTextMesh DiceSetNumber, DiceSetNum1, DiceSetNum2;
 	public tk2dSprite playerFace;

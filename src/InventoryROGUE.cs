@@ -14,7 +14,10 @@ public class InventoryROGUE : MonoBehaviour
 	public static InventoryROGUE Instance;
 
 	// The catalogue has no values in the sources: plain values (3 kinds x 3 rarities x 4 pieces) that make the drops work.
+	// Kind 0 is a weapon, 1 an armour, 2 an accessory; a worn piece adds rarity + 1 to attack (weapon) or defence
+	// (armour), and its power is the LaunchSpell2 number of its kind (fireball, antidote, reach).
 	public static Equip[] equip = MakeEquip();
+	static readonly int[] kindPower = { 4, 3, 5 };
 	public static List<int> poolCommonClass = Pool(0);
 	public static List<int> poolUncommonClass = Pool(1);
 	public static List<int> poolRareClass = Pool(2);
@@ -65,6 +68,23 @@ public class InventoryROGUE : MonoBehaviour
 			icon.transform.localPosition = new Vector3((i % 4) * 64, -(i / 4) * 64, -1);
 		}
 		GlobalData.InventoryFull = loots.Count >= Slots;
+	}
+
+	// Wears the carried piece of slot: it leaves the loot, the piece worn in its place comes back to it, and
+	// the equipped slot, bonus and power that UseWeapon, UseArmor and UseAccessory read are set.
+	public void EquipLoot(int slot)
+	{
+		int index = int.Parse(loots[slot].Split('-')[1]);
+		Equip piece = equip[index];
+		int worn = piece.type == 0 ? GlobalData.weaponEquiped : piece.type == 1 ? GlobalData.armorEquiped : GlobalData.accessoryEquiped;
+		loots.RemoveAt(slot);
+		if (worn != -1) loots.Add("24-" + worn);
+		int bonus = piece.rarity + 1 - (worn != -1 ? equip[worn].rarity + 1 : 0);
+		if (piece.type == 0) { GlobalData.weaponEquiped = index; GlobalData.weaponPower = kindPower[0]; GlobalData.PLAYER_ATTACK_BONUS_EQUIP += bonus; }
+		else if (piece.type == 1) { GlobalData.armorEquiped = index; GlobalData.armorPower = kindPower[1]; GlobalData.PLAYER_DEFENSE_BONUS_EQUIP += bonus; }
+		else { GlobalData.accessoryEquiped = index; GlobalData.accessoryPower = kindPower[2]; }
+		ReplaceItems();
+		ConvertInventoryToText();
 	}
 
 	// The panel slides into view and back.

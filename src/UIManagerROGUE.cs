@@ -19,7 +19,7 @@ public partial class UIManagerROGUE : MonoBehaviour
 	public GameObject playerGold, playerHP, playerLevel, playerPiety, playerXP, playerMana, poisonMalus, weaknessMalus, fightBarPlayer, fightBarMob, endDetails;
 	GameObject mobHP, mobHP2, mobAtt, mobAtt2, mobAtt3, mobDef, mobDef2, mobDef3;
 	public tk2dTextMesh txtDaggers, endDetailsTxt;
-	public GameObject wallActivated, iceActivated;
+	public GameObject wallActivated, iceActivated, fadePanel;
 
 	void Awake()
 	{
@@ -36,6 +36,7 @@ public partial class UIManagerROGUE : MonoBehaviour
 		diviseur = GlobalData.VOID ? 1f : 2f;
 		alreadyDead = false;
 		inFight = false;
+		fadePanel.SetActive(false);
 		detectedBefore = "";
 		UpdatePlayerStats();
 		UpdateLife();
@@ -67,14 +68,14 @@ public partial class UIManagerROGUE : MonoBehaviour
 		GlobalData.MOB_TYPE = m.mobType;
 		GlobalData.MOB_RANK = m.mobRank;
 		GlobalData.MOB_REALRANK = m.realRank;
-		GlobalData.MOB_LEVEL = m.mobLevel;
+		GlobalData.MOB_LEVEL = m.mobBaseLevel;
 		GlobalData.MOB_REALLEVEL = m.mobLevel;
 		GlobalData.MOB_ZONE = m.mobZone;
 		GlobalData.MOB_isBOSS = m.isBoss;
 		GlobalData.MOB_ATTACK_BONUS = 0;
 		GlobalData.MOB_DEFENSE_BONUS = 0;
 		int type = Mathf.Clamp(m.mobType, 0, LevelData.mobHP.GetLength(0) - 1);
-		int level = Mathf.Clamp(m.mobLevel - 1, 0, LevelData.mobHP.GetLength(1) - 1);
+		int level = m.mobLevel - 1;
 		GlobalData.MOB_LIFEMAX = Mathf.CeilToInt(LevelData.mobHP[type, level] * (1f + (m.mobRank - 1) * 0.1f));
 		GlobalData.MOB_LIFE = m.mobLife == -1 ? GlobalData.MOB_LIFEMAX : m.mobLife;
 		GlobalData.MOB_ATTACK = LevelData.mobATT[type, level];
@@ -127,16 +128,17 @@ public partial class UIManagerROGUE : MonoBehaviour
 
 	public void WeaknessMalus() { weaknessMalus.SetActive(true); UpdatePlayerStats(); }
 
-	public void FadePanel() { }
+	public void FadePanel() { fadePanel.SetActive(true); }
 
-	// The hero's new level: the XP surplus carries over, the next step is 50 % more, life and mana grow.
+	// The hero's new level: the XP surplus carries over, the next step follows the ladder of the board's
+	// Start (15 at level 1, 45 at level 2, else 30 x level), life and mana grow.
 	void PlayerLevelUp()
 	{
 		AudioController.Play("Benediction");
 		GlobalData.PLAYER_LEVEL++;
 		GlobalData.PLAYER_XP = GlobalData.PLAYER_XPSURPLUS;
 		GlobalData.PLAYER_XPSURPLUS = 0;
-		GlobalData.PLAYER_XPTOLEVEL = Mathf.CeilToInt(GlobalData.PLAYER_XPTOLEVEL * 1.5f);
+		GlobalData.PLAYER_XPTOLEVEL = GlobalData.PLAYER_LEVEL == 2 ? 45 : 30 * GlobalData.PLAYER_LEVEL;
 		GlobalData.PLAYER_LIFEMAX += 10 + GlobalData.LifeBonus;
 		GlobalData.PLAYER_LIFE = GlobalData.PLAYER_LIFEMAX;
 		GlobalData.PLAYER_MANAMAX += 5 + GlobalData.ManaBonus;

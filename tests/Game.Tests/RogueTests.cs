@@ -253,5 +253,105 @@ namespace Game.Tests
             Assert.StartsWith("PLAYER-", Cell(ox, oy));
             Assert.Equal("0-0-0-1-0-0-0-0", Cell(x, y));
         }
+        // A key step onto (x, y) after laying cell there.
+        static void StepOn(Session s, int x, int y, string cell)
+        {
+            LevelData.dataObjectsLayer[x, y] = cell;
+            int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
+            s.RunScript("key " + (x > px ? "Right" : x < px ? "Left" : y > py ? "Up" : "Down"), "wait 0.4");
+        }
+
+        // Pickups and traps act (gold, trap, weakness, poison trap), and the poison costs a life a step
+        // until its rounds run out. The hero first opens the cells he will use at full life (no healing).
+        [Fact]
+        public void PickupsAndTrapsActAndThePoisonTicksUntilItWearsOff()
+        {
+            Session s = NewRun();
+            foreach (string k in new[] { "Up", "Up", "Up", "Right", "Left", "Down", "Down", "Down" }) s.RunScript("key " + k, "wait 0.4");
+            Assert.Equal("1 1", Pos());
+            StepOn(s, 2, 1, "ITEM-5-0-0-0-0-0-0");
+            Assert.Equal(80, GlobalData.PLAYER_GOLD);
+            float life = GlobalData.PLAYER_LIFE;
+            StepOn(s, 1, 1, "ITEM-9-0-0-0-0-0-0");
+            Assert.Equal(life - LevelData.DamageTraps[0], GlobalData.PLAYER_LIFE);
+            Assert.Equal("ITEM-9-0-0-0-0-0-0", Cell(1, 1));
+            StepOn(s, 1, 2, "ITEM-8-0-0-0-0-0-0");
+            Assert.Equal(-2, GlobalData.PLAYER_ATTACK_BONUS);
+            life = GlobalData.PLAYER_LIFE;
+            StepOn(s, 1, 3, "ITEM-10-0-0-0-0-0-0");
+            Assert.True(GlobalData.isPoisoned);
+            Assert.Equal(life - LevelData.DamageTrapsPoison[0], GlobalData.PLAYER_LIFE);
+
+            life = GlobalData.PLAYER_LIFE;
+            s.RunScript("key Up", "wait 0.4");
+            for (int i = 0; i < 12; i++) s.RunScript("key " + (i % 2 == 0 ? "Right" : "Left"), "wait 0.4");
+            Assert.False(GlobalData.isPoisoned);
+            Assert.Equal(life - GlobalData.NbRoundPoison * LevelData.DamagePoison[0], GlobalData.PLAYER_LIFE);
+        }
+
+        // A kill past 15 XP levels the hero up on the board's ladder (45 to level 3); the hit shows its damage
+        // in red digits over the mob; the fade panel opens.
+        [Fact]
+        public void AKillLevelsUpOnTheLadderTheHitShowsItsNumberAndThePanelFades()
+        {
+            Session s = NewRun();
+            Strong();
+            GlobalData.PLAYER_XP = 14;
+            MonsterR mob = Nearest(false);
+            WalkTo(s, mob.locX, mob.locY);
+            s.RunScript("wait 3", "send FadePanel", "show");
+            Assert.Equal(2, GlobalData.PLAYER_LEVEL);
+            Assert.Equal(45, GlobalData.PLAYER_XPTOLEVEL);
+            Assert.Contains("tk2dTextMesh.text: \"XP : " + GlobalData.PLAYER_XP + "/45\"", s.Output);
+            Assert.Contains("- fadePanel\n", s.Output.Replace("\r", ""));
+            tk2dSprite[] digits = GameObject.Find("lifeNumberMob").GetComponentsInChildren<tk2dSprite>();
+            string damage = "" + (GlobalData.MOB_LIFEMAX - GlobalData.MOB_LIFE);
+            Assert.Equal(digits[1].GetSpriteIdByName("RedNumber" + damage[0]), digits[1].spriteId);
+        }
+
+        // The third floor is the first of zone 2: it is announced and its mobs, of the player's level plus a
+        // band, have their level in the zone (20 less) and the stats of their own level.
+        [Fact]
+        public void TheNextZoneIsAnnouncedAndItsMobsKeepTheirOwnLevels()
+        {
+            Session s = NewRun();
+            Strong();
+            GlobalData.PLAYER_LEVEL = 25;
+            GlobalData.actualRogueLevel = 1;
+            MonsterR boss = GameManagerROGUE.listMonsters.First(m => m.isBoss);
+            int bx = boss.locX, by = boss.locY;
+            WalkTo(s, bx, by);
+            s.Run("wait 3");
+            WalkTo(s, bx, by);
+            s.RunScript("wait 2", "show");
+            Assert.Equal(2, GlobalData.actualRogueLevel);
+            Assert.Equal(GlobalData.typeLevelsRogue[2], GlobalData.DUNGEON_MINIZONE);
+            Assert.Equal(2, GlobalData.DUNGEON_MINIZONE);
+            Assert.Contains("tk2dTextMesh.text: \"ZONE 2\"", s.Output);
+
+            MonsterR mob = Nearest(false);
+            Assert.True(mob.mobLevel > GlobalData.BOSSLEVEL);
+            WalkTo(s, mob.locX, mob.locY);
+            Assert.Equal(mob.mobLevel - 20, GlobalData.MOB_LEVEL);
+            Assert.Equal(Mathf.CeilToInt(LevelData.mobHP[mob.mobType, mob.mobLevel - 1] * (1f + (mob.mobRank - 1) * 0.1f)), GlobalData.MOB_LIFEMAX);
+        }
+
+        // A carried weapon pressed in the inventory is worn: its slot, bonus and power are set, and its
+        // charged power fires from its icon.
+        [Fact]
+        public void ACarriedWeaponIsWornAndItsPowerFires()
+        {
+            Session s = NewRun();
+            StepOn(s, 2, 1, "ITEM-24-1-0-0-0-0-0");
+            Assert.Equal("24-1", GlobalData.lootsInInventoryTXT);
+            s.RunScript("send UseLoot 0", "wait 0.2");
+            Assert.Equal(1, GlobalData.weaponEquiped);
+            Assert.Equal(InventoryROGUE.equip[1].rarity + 1, GlobalData.PLAYER_ATTACK_BONUS_EQUIP);
+            Assert.Equal("", GlobalData.lootsInInventoryTXT);
+            s.RunScript("send UseWeapon", "wait 0.2");
+            Assert.Equal(0, GlobalData.weaponCharge);
+            Assert.Equal(GlobalData.weaponPower, GlobalData.activePower);
+            Assert.True(GlobalData.PowerSpell);
+        }
     }
 }
