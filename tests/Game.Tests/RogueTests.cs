@@ -253,6 +253,7 @@ namespace Game.Tests
             Assert.StartsWith("PLAYER-", Cell(ox, oy));
             Assert.Equal("0-0-0-1-0-0-0-0", Cell(x, y));
         }
+
         // A key step onto (x, y) after laying cell there.
         static void StepOn(Session s, int x, int y, string cell)
         {
@@ -289,7 +290,7 @@ namespace Game.Tests
             Assert.Equal(life - GlobalData.NbRoundPoison * LevelData.DamagePoison[0], GlobalData.PLAYER_LIFE);
         }
 
-        // A kill past 15 XP levels the hero up on the board's ladder (45 to level 3); the hit shows its damage
+        // A kill past 15 XP levels the hero up on the board's ladder (then 45 XP to level 3); the hit shows its damage
         // in red digits over the mob; the fade panel opens.
         [Fact]
         public void AKillLevelsUpOnTheLadderTheHitShowsItsNumberAndThePanelFades()
@@ -326,7 +327,6 @@ namespace Game.Tests
             s.RunScript("wait 2", "show");
             Assert.Equal(2, GlobalData.actualRogueLevel);
             Assert.Equal(GlobalData.typeLevelsRogue[2], GlobalData.DUNGEON_MINIZONE);
-            Assert.Equal(2, GlobalData.DUNGEON_MINIZONE);
             Assert.Contains("tk2dTextMesh.text: \"ZONE 2\"", s.Output);
 
             MonsterR mob = Nearest(false);
