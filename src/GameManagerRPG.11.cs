@@ -728,6 +728,7 @@ public partial class GameManagerRPG : MonoBehaviour
 				if (GlobalData.MOB_LIFE <=0)
 				{
 					KillTheMob();
+					ModifLifeMob(damageMobArrow);
 				}
 				else
 				{
@@ -784,6 +785,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (GlobalData.MOB_LIFE <=0)
 			{
 				KillTheMob();
+				ModifLifeMob(damageMobArrow);
 			}
 			else
 			{
@@ -825,6 +827,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (GlobalData.MOB_LIFE <=0)
 			{
 				KillTheMob();
+				ModifLifeMob(damageMobArrow);
 			}
 			else
 			{
@@ -866,6 +869,7 @@ public partial class GameManagerRPG : MonoBehaviour
 			if (GlobalData.MOB_LIFE <=0)
 			{
 				KillTheMob();
+				ModifLifeMob(damageMobArrow);
 			}
 			else
 			{

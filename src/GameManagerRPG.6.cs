@@ -202,6 +202,7 @@ public partial class GameManagerRPG : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 								KillTheMob();
+								ModifLifeMob(damages);
 							}
 							else
 							{
@@ -310,6 +311,7 @@ public partial class GameManagerRPG : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 								KillTheMob();
+								ModifLifeMob(damages);
 							}
 							else
 							{
@@ -380,6 +382,7 @@ public partial class GameManagerRPG : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 								KillTheMob();
+								ModifLifeMob(damages);
 							}
 							else
 							{
@@ -472,6 +475,7 @@ public partial class GameManagerRPG : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 								KillTheMob();
+								ModifLifeMob(damages);
 							}
 							else
 							{

@@ -199,7 +199,7 @@ public partial class GameManagerRPG : MonoBehaviour
 						// A kill skips the life bar update. Otherwise the bar height is scaled by
 						// the life left: with 94 of 100 life, the y scale is 94.
 						if (GlobalData.MOB_LIFE <= 0)
-							KillTheMob();
+							{ KillTheMob(); ModifLifeMob(damage); }
 						else
 						{
 							ModifLifeMob(damage);
@@ -297,7 +297,7 @@ public partial class GameManagerRPG : MonoBehaviour
 						GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - damage;
 						myUI.ShowMobDamages(damage);
 						if (GlobalData.MOB_LIFE <= 0)
-							KillTheMob();
+							{ KillTheMob(); ModifLifeMob(damage); }
 						else
 						{
 							ModifLifeMob(damage);
@@ -361,7 +361,7 @@ public partial class GameManagerRPG : MonoBehaviour
 						GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - damage;
 						myUI.ShowMobDamages(damage);
 						if (GlobalData.MOB_LIFE <= 0)
-							KillTheMob();
+							{ KillTheMob(); ModifLifeMob(damage); }
 						else
 						{
 							ModifLifeMob(damage);
@@ -448,7 +448,7 @@ public partial class GameManagerRPG : MonoBehaviour
 						GlobalData.MOB_LIFE = GlobalData.MOB_LIFE - damage;
 						myUI.ShowMobDamages(damage);
 						if (GlobalData.MOB_LIFE <= 0)
-							KillTheMob();
+							{ KillTheMob(); ModifLifeMob(damage); }
 						else
 						{
 							ModifLifeMob(damage);

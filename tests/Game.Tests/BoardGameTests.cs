@@ -135,6 +135,27 @@ namespace Game.Tests
             Assert.False(GlobalData.ExistSavePointRPG);
         }
 
+        // A class power that kills the fought monster takes it off the board and gives the kill's gold and XP.
+        [Fact]
+        public void AClassPowerThatKillsTheFoughtMonsterTakesItOffTheBoardAndGivesItsRewards()
+        {
+            Session s = OnBoard();
+            s.RunScript("key Up", "wait 0.5");
+            Click(s, 2, 3);
+            s.Run("wait 1");
+            Click(s, 3, 4);
+            s.RunScript("wait 1", "key Up", "wait 0.3", "key Up", "wait 0.3");
+            Click(s, 2, 7);
+            s.Run("wait 3");
+            GlobalData.PLAYER_CLASSNUM = 1;
+            GlobalData.AltPower[2] = 100;
+            GlobalData.MOB_LIFE = 1;
+            s.RunScript("send AltPower 3", "wait 1.5", "show");
+            Assert.DoesNotContain("- mob_" + GlobalData.MOB_LOCX + "_" + GlobalData.MOB_LOCY + " [", s.Output);
+            Assert.Equal(5, GlobalData.PLAYER_GOLD);
+            Assert.True(GlobalData.PLAYER_XP > 0);
+        }
+
         static void Keys(Session s, string key, int times)
         {
             for (int i = 0; i < times; i++) s.RunScript("key " + key, "wait 0.3");
