@@ -249,19 +249,22 @@ public partial class GameManager : MonoBehaviour
 				}
 				else if (indexValues[0] == "PLAYER")
 				{
-					objectsLayer[col, row] = Instantiate(LevelData.playerPrefabs[0], transform.position, transform.rotation) as GameObject;
-					objectsLayer[col, row].name = "player";
-					objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row));
-					playerHolder = Instantiate(LevelData.playerPrefabs[16], objectsLayer[col, row].transform.position, transform.rotation) as GameObject;
-					playerHolder.name = "PlayerHolder";
-					objectsLayer[col, row].transform.parent = playerHolder.transform;
-					player = objectsLayer[col, row];
-					ombre = GameObject.Find("OmbrePlayer").GetComponent<tk2dSprite>();
 					GlobalData.PlayerPosX = col;
 					GlobalData.PlayerPosY = row;
 				}
 			}
 		}
+
+		// Without a PLAYER cell (a save point made on a cell that keeps its entry under the hero: fire,
+		// a teleport pad), the hero stands at the saved PlayerPosX/Y, as on the rogue board.
+		int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
+		player = Instantiate(LevelData.playerPrefabs[0], transform.position, transform.rotation) as GameObject;
+		player.name = "player";
+		player.transform.position = new Vector3(px * 64, py * 64, GlobalData.calcZ(px, py));
+		playerHolder = Instantiate(LevelData.playerPrefabs[16], player.transform.position, transform.rotation) as GameObject;
+		playerHolder.name = "PlayerHolder";
+		player.transform.parent = playerHolder.transform;
+		ombre = GameObject.Find("OmbrePlayer").GetComponent<tk2dSprite>();
 
 		if (!testReloadCheckpoint)
 		{

@@ -391,6 +391,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASavePointOnAPadOrOnFireLoadsTheHeroBackThere()
+        {
+            // A teleport pad and a burning cell keep their entry under the hero, so neither holds PLAYER.
+            Session s = InLevel(2);
+            Keys(s, "Right", "Right", "Up", "Right");
+            s.RunScript("wait 1.2", "key SavePoint", "wait 1.2", "key LoadPoint", "wait 1.5");
+            At(8, 2);
+            Assert.NotNull(GameObject.Find("player"));
+            Assert.Equal("ITEM-18-0-0", LevelData.dataObjectsLayer[8, 2]);
+
+            s.RunScript("send ToRestart", "wait 1.2");
+            Keys(s, "Up", "Up", "Up", "Right", "Right", "Right", "Up");
+            s.RunScript("key SavePoint", "wait 1.2", "key LoadPoint", "wait 1.5");
+            At(4, 5);
+            Assert.Equal("WALL-2-0-0", LevelData.dataObjectsLayer[4, 5]);
+            Keys(s, "Down");
+            At(4, 4);
+        }
+
+        [Fact]
         public void LeavingForTheMenuKeepsTheBoardForTheNextRun()
         {
             string data = Play.NewData();
