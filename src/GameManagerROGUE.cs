@@ -233,6 +233,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		cursed[1].SetActive(false);
 		cursed[2].SetActive(false);
 		cursed[3].SetActive(false);
+		warningZone.SetActive(false);
+		warningBoss.SetActive(false);
 		
 		//MOB ANIM =FALSE
 		AnimeHitPlayer=false;

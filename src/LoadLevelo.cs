@@ -1474,6 +1474,10 @@ public class LoadLevelo {
 		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=notNewZone")) {
 			GlobalData.notNewZone = ES2.Load<bool>(memo+".txt?savelocation=playerprefs&tag=notNewZone");
 		}
+
+		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=POISON_ROUND")) {
+			GlobalData.POISON_ROUND = ES2.Load<int>(memo+".txt?savelocation=playerprefs&tag=POISON_ROUND");
+		}
 		
 		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=POWER_Vanish")) {
 			GlobalData.POWER_Vanish = ES2.Load<bool>(memo+".txt?savelocation=playerprefs&tag=POWER_Vanish");

@@ -163,6 +163,7 @@ public static class SaveLevel {
 			ES2.Save(GlobalData.reachSpecialROGUE, k + "reachSpecialROGUE");
 			ES2.Save(GlobalData.passedBOSSLEVEL, k + "passedBOSSLEVEL");
 			ES2.Save(GlobalData.notNewZone, k + "notNewZone");
+			ES2.Save(GlobalData.POISON_ROUND, k + "POISON_ROUND");
 			ES2.Save(GlobalData.statMobKilled, k + "statMobKilled");
 		}
 	}

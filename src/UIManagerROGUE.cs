@@ -37,6 +37,8 @@ public partial class UIManagerROGUE : MonoBehaviour
 		alreadyDead = false;
 		inFight = false;
 		fadePanel.SetActive(false);
+		poisonMalus.SetActive(GlobalData.isPoisoned);
+		weaknessMalus.SetActive(GlobalData.WEAKNESS_FORCE > 0);
 		detectedBefore = "";
 		UpdatePlayerStats();
 		UpdateLife();

@@ -290,6 +290,29 @@ namespace Game.Tests
             Assert.Equal(life - GlobalData.NbRoundPoison * LevelData.DamagePoison[0], GlobalData.PLAYER_LIFE);
         }
 
+        // A fresh floor shows no poison or weakness icon and no zone or lair warning; a hero poisoned when the
+        // run is left is still poisoned in the next session: the icon shows and his next step costs the poison.
+        [Fact]
+        public void ThePoisonOfALeftRunGoesOnInTheNextSessionAndOnlyThenItsIconShows()
+        {
+            string data = Play.NewData();
+            Session s = NewRun(data);
+            s.Run("show");
+            foreach (string icon in new[] { "poisonMalus", "weaknessMalus", "warningZone", "warningBoss" })
+                Assert.Contains("- " + icon + " (inactive)", s.Output);
+            StepOn(s, 2, 1, "ITEM-10-0-0-0-0-0-0");
+            Assert.True(GlobalData.isPoisoned);
+            s.RunScript("send ToMain", "wait 1");
+
+            Session again = Play.Start(data);
+            again.RunScript("wait 3", "send ContinueRogue", "wait 2", "show");
+            Assert.Contains("- poisonMalus\n", again.Output.Replace("\r", ""));
+            float life = GlobalData.PLAYER_LIFE;
+            again.RunScript("key Left", "wait 0.4");
+            Assert.True(GlobalData.isPoisoned);
+            Assert.Equal(life - GlobalData.POISON_POWER, GlobalData.PLAYER_LIFE);
+        }
+
         // A kill past 15 XP levels the hero up on the board's ladder (then 45 XP to level 3); the hit shows its damage
         // in red digits over the mob; the fade panel opens.
         [Fact]
