@@ -331,7 +331,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 	/// <summary>
 	/// Walks onto an item: loot (24 equipment, 25 potion, 26 scroll) goes to the inventory unless it is
-	/// full; a trap (8-10, 33) strikes; the exit teleporter (27) ends the map.
+	/// full; a pickup (0-5) is taken as the puzzle's takeItem has it (model: GameManager.5); a trap (8-10, 33)
+	/// strikes; the exit teleporter (27) ends the map.
 	/// </summary>
 	void TakeItem(int x, int y)
 	{
@@ -344,6 +345,15 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			InventoryCAMPAIGN.Instance.ReplaceItems();
 			InventoryCAMPAIGN.Instance.ConvertInventoryToText();
 		}
+		switch (type) {
+			case 0: GlobalData.spellTaken++; break;			// book
+			case 1: GlobalData.chikenTaken++; break;		// chicken
+			case 2: GlobalData.manaTaken++; break;			// mana charm
+			case 3: GlobalData.PLAYER_ATTACK_BONUS++; break;	// attack boost
+			case 4: GlobalData.PLAYER_DEFENSE_BONUS++; break;	// defence boost
+			case 5: GlobalData.PLAYER_GOLD += 80; myUI.ShowOverBonus(80); break;	// gold
+		}
+		if (type <= 5) { toPlaySound = 1; myUI.UpdatePlayerStats(); }
 		// A teleporter (17-22) sends the hero to its pair (17 <-> 18 ...) once the move ends (model: GameManager.5).
 		bool[] pairs = { teleport1B, teleport1A, teleport2B, teleport2A, teleport3B, teleport3A };
 		if (type >= 17 && type <= 22 && pairs[type - 17]) toGoTeleport = (type - 17) ^ 1;

@@ -1003,6 +1003,11 @@ public class LoadLevelo {
 		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=KnownScrollsCampaign")) {
 			GlobalData.KnownScrollsCampaign = ES2.LoadArray<bool>(memo+".txt?savelocation=playerprefs&tag=KnownScrollsCampaign");
 		}
+		
+		// The kills so far count in the score at the end of the campaign.
+		if (ES2.Exists(memo+".txt?savelocation=playerprefs&tag=statMobKilled")) {
+			GlobalData.statMobKilled = ES2.LoadArray<int>(memo+".txt?savelocation=playerprefs&tag=statMobKilled");
+		}
 
 		
 		// Equipment and inventory are guarded here, unlike in LoadPoint, so campaign saves without

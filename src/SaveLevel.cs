@@ -192,6 +192,7 @@ public static class SaveLevel {
 		ES2.Save(GlobalData.wizardEyeLocCampaign, k + "wizardEyeLocCampaign");
 		ES2.Save(GlobalData.KnownPotionsCampaign, k + "KnownPotionsCampaign");
 		ES2.Save(GlobalData.KnownScrollsCampaign, k + "KnownScrollsCampaign");
+		ES2.Save(GlobalData.statMobKilled, k + "statMobKilled");
 		ES2.Save(GlobalData.isOfficial, k + "isOfficial");
 	}
 

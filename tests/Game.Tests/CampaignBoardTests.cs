@@ -157,6 +157,35 @@ namespace Game.Tests
             foreach (string sound in new[] { "MagicTrap", "NaturalTrap", "DivineTrap", "FireOn" }) Assert.Contains(sound, AudioController.Played);
         }
 
+        // The pickups are taken as the hero steps on them, one key step each: book (0), chicken (1), mana
+        // charm (2), attack (3) and defence (4) boosts, 80 gold (5).
+        [Fact]
+        public void PickupsAreTakenAsTheHeroStepsOnThem()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            // The hero stands at (1, 1): pickups on (2..4, 1) and (4, 2..4), in the level's object layer.
+            string[] level = GlobalData.campaignLevels[0].Split('$'), rows = level[17].Split(';');
+            for (int i = 0; i < 6; i++)
+            {
+                int x = i < 3 ? i + 2 : 4, y = i < 3 ? 1 : i - 1;
+                string[] row = rows[y].Split(',');
+                row[x] = "ITEM-" + i + "-0-0-0-0-0-0";
+                rows[y] = string.Join(",", row);
+            }
+            level[17] = string.Join(";", rows);
+            GlobalData.campaignLevels[0] = string.Join("$", level);
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5");
+            AudioController.Played.Clear();
+            foreach (string key in new[] { "Right", "Right", "Right", "Up", "Up", "Up" }) s.RunScript("key " + key, "wait 0.5");
+            Assert.Equal("4 4", GlobalData.PlayerPosX + " " + GlobalData.PlayerPosY);
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 80 }, new[] { GlobalData.spellTaken, GlobalData.chikenTaken, GlobalData.manaTaken,
+                GlobalData.PLAYER_ATTACK_BONUS, GlobalData.PLAYER_DEFENSE_BONUS, GlobalData.PLAYER_GOLD });
+            Assert.Equal("+10%", Text("playerDEFBonus"));
+            Assert.Equal(6, AudioController.Played.FindAll(p => p == "PickItem").Count);
+        }
+
         // A carried weapon is worn from the inventory panel and its power fired, then a kill that
         // reaches the next level shows it on the level badge.
         [Fact]
@@ -182,7 +211,7 @@ namespace Game.Tests
             Assert.Equal(badge.GetSpriteIdByName("GreenNumber2"), badge.spriteId);
         }
 
-        // The last save point spent shows none left, and the panel goes; with none left: refused. A save point survives a new run of the player (Continue).
+        // The last save point spent shows none left, and the panel goes; with none left: refused. A save point survives a new run of the player (Continue), with the kills so far.
         [Fact]
         public void SavePointIsRefusedWhenNoneIsLeftAndIsLoadedBackInANewRun()
         {
@@ -203,6 +232,7 @@ namespace Game.Tests
 
             // Back to the menu saves the point and marks the campaign to continue.
             GlobalData.PLAYER_GOLD = 42;
+            GlobalData.statMobKilled[0] = 2;   // two kills, as the fights count them
             int px = GlobalData.PlayerPosX, py = GlobalData.PlayerPosY;
             string board = LevelData.dataObjectsLayer[px, py];
             s.RunScript("send ToMain", "wait 0.5");
@@ -217,6 +247,8 @@ namespace Game.Tests
             Assert.Equal(42, GlobalData.PLAYER_GOLD);
             Assert.Equal(0, GlobalData.saveLeft);
             Assert.Equal(1, GlobalData.campaignPosi);
+            again.Run("send ToCredits");   // the earlier launch's kills count at the end
+            Assert.Contains("Monsters killed: 2", Text("endDetailsTxt"));
         }
 
         // Breaking a wall by hand opens the cell and hurts: the zone's wall damage, 30 % of it for class 1.
