@@ -181,6 +181,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
               // survivor, so a dead mob's bar is never scaled to zero or below.
               if (GlobalData.MOB_LIFE <= 0)
               {
+                this.myUI.UpdateLifeMob();
                 this.KillTheMob();
               }
               else
@@ -272,6 +273,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
               this.myUI.ShowMobDamages(damage);
               if (GlobalData.MOB_LIFE <= 0)
               {
+                this.myUI.UpdateLifeMob();
                 this.KillTheMob();
               }
               else
@@ -330,6 +332,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
               this.myUI.ShowMobDamages(damage);
               if (GlobalData.MOB_LIFE <= 0)
               {
+                this.myUI.UpdateLifeMob();
                 this.KillTheMob();
               }
               else
@@ -411,6 +414,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
               this.myUI.ShowMobDamages(damage);
               if (GlobalData.MOB_LIFE <= 0)
               {
+                this.myUI.UpdateLifeMob();
                 this.KillTheMob();
               }
               else

@@ -175,6 +175,7 @@ void LaunchAltAction(int numPower)
 				myUI.ShowMobDamages(damages);
 				if(GlobalData.MOB_LIFE<=0)
 				{
+					myUI.UpdateLifeMob();
 					KillTheMob();
 				}
 				else 
@@ -222,6 +223,7 @@ void LaunchAltAction(int numPower)
 				myUI.ShowMobDamages(damages);
 				if(GlobalData.MOB_LIFE<=0)
 				{
+					myUI.UpdateLifeMob();
 					KillTheMob();
 				}
 				else 
@@ -262,6 +264,7 @@ void LaunchAltAction(int numPower)
 				myUI.ShowMobDamages(damages);
 				if(GlobalData.MOB_LIFE<=0)
 				{
+					myUI.UpdateLifeMob();
 					KillTheMob();
 				}
 				else 
@@ -304,6 +307,7 @@ void LaunchAltAction(int numPower)
 				myUI.ShowMobDamages(damages);
 				if(GlobalData.MOB_LIFE<=0)
 				{
+					myUI.UpdateLifeMob();
 					KillTheMob();
 				}
 				else 

@@ -194,6 +194,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						myUI.ShowMobDamages(shotDamage);
 						if (GlobalData.MOB_LIFE <= 0)
 						{
+							myUI.UpdateLifeMob();
 							KillTheMob();
 						}
 						else
@@ -299,6 +300,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						myUI.ShowMobDamages(lightDamage);
 						if (GlobalData.MOB_LIFE <= 0)
 						{
+							myUI.UpdateLifeMob();
 							KillTheMob();
 						}
 						else
@@ -354,6 +356,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						myUI.ShowMobDamages(missileDamage);
 						if (GlobalData.MOB_LIFE <= 0)
 						{
+							myUI.UpdateLifeMob();
 							KillTheMob();
 						}
 						else
@@ -449,6 +452,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						myUI.ShowMobDamages(stabDamage);
 						if (GlobalData.MOB_LIFE <= 0)
 						{
+							myUI.UpdateLifeMob();
 							KillTheMob();
 						}
 						else

@@ -165,6 +165,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					myUI.ShowMobDamages (tmpdmg);
 					if (GlobalData.MOB_LIFE <= 0) {
 						KillTheMob ();
+						ModifLifeMob (tmpdmg);
 					} else { //On détermine le pouvoir en fonction de la vie restante
 						ModifLifeMob (tmpdmg);
 						tk2dSprite sprbar = listMonsters [numMob].mobBar.transform.GetComponent<tk2dSprite> ();
@@ -249,6 +250,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					myUI.ShowMobDamages (tmpdmg);
 					if (GlobalData.MOB_LIFE <= 0) {
 						KillTheMob ();
+						ModifLifeMob (tmpdmg);
 					} else { //On détermine le pouvoir en fonction de la vie restante
 						ModifLifeMob (tmpdmg);
 						tk2dSprite sprbar = listMonsters [numMob].mobBar.transform.GetComponent<tk2dSprite> ();
@@ -304,6 +306,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					myUI.ShowMobDamages (tmpdmg);
 					if (GlobalData.MOB_LIFE <= 0) {
 						KillTheMob ();
+						ModifLifeMob (tmpdmg);
 					} else { //On détermine le pouvoir en fonction de la vie restante
 						ModifLifeMob (tmpdmg);
 						tk2dSprite sprbar = listMonsters [numMob].mobBar.transform.GetComponent<tk2dSprite> ();
@@ -375,6 +378,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					myUI.ShowMobDamages (tmpdmg);
 					if (GlobalData.MOB_LIFE <= 0) {
 						KillTheMob ();
+						ModifLifeMob (tmpdmg);
 					} else { //On détermine le pouvoir en fonction de la vie restante
 						ModifLifeMob (tmpdmg);
 						tk2dSprite sprbar = listMonsters [numMob].mobBar.transform.GetComponent<tk2dSprite> ();

@@ -149,7 +149,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					damagesPower = Mathf.CeilToInt(damagesPower * 20f / 100f);
 					GlobalData.MOB_LIFE -= damagesPower;
 					myUI.ShowMobDamages(damagesPower);
-					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); }
+					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); ModifLifeMob(damagesPower); }
 					else
 					{
 						ModifLifeMob(damagesPower);
@@ -191,7 +191,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					damagesPower = Mathf.CeilToInt(damagesPower * 20f / 100f);
 					GlobalData.MOB_LIFE -= damagesPower;
 					myUI.ShowMobDamages(damagesPower);
-					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); }
+					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); ModifLifeMob(damagesPower); }
 					else
 					{
 						ModifLifeMob(damagesPower);
@@ -226,7 +226,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					damagesPower = Mathf.CeilToInt(damagesPower * 20f / 100f);
 					GlobalData.MOB_LIFE -= damagesPower;
 					myUI.ShowMobDamages(damagesPower);
-					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); }
+					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); ModifLifeMob(damagesPower); }
 					else
 					{
 						ModifLifeMob(damagesPower);
@@ -263,7 +263,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 					damagesPower = Mathf.CeilToInt(damagesPower * 20f / 100f);
 					GlobalData.MOB_LIFE -= damagesPower;
 					myUI.ShowMobDamages(damagesPower);
-					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); }
+					if(GlobalData.MOB_LIFE <= 0)	{ KillTheMob(); ModifLifeMob(damagesPower); }
 					else
 					{
 						ModifLifeMob(damagesPower);

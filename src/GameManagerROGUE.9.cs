@@ -249,6 +249,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 								KillTheMob();
+								ModifLifeMob(hit);
 							}
 							else
 							{
@@ -374,6 +375,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 									KillTheMob();
+									ModifLifeMob(hit);
 							}
 							else
 							{
@@ -441,6 +443,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 									KillTheMob();
+									ModifLifeMob(hit);
 							}
 							else
 							{
@@ -556,6 +559,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 							if (GlobalData.MOB_LIFE <= 0)
 							{
 									KillTheMob();
+									ModifLifeMob(hit);
 							}
 							else
 							{
