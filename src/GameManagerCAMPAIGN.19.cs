@@ -310,6 +310,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
             // fight has started.
             if (!firstHit && GlobalData.MOB_LIFE <= 0)
             {
+                myUI.UpdateLifeMob();
                 KillTheMob();
                 playerdamages = 0;
                 mobdamages = 0;
@@ -1348,6 +1349,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
         if (GlobalData.MOB_LIFE <= 0)
         {
+			myUI.UpdateLifeMob();
 			KillTheMob();
 
             // Achievement 12 counts kills by the ice spell and unlocks at 50.

@@ -39,6 +39,27 @@ namespace Game.Tests
         [Fact]
         public void OnTheCampaignBoard()
         {
+            Session s = CampaignMap();
+            ShotKills(s, GameManagerCAMPAIGN.listMonsters.Where(m => !LevelData.dataDarksLayer[m.locX, m.locY]).First());
+        }
+
+        // The ice spell's kill too (ResolveIceSpell): the monster goes and its gold is given.
+        [Fact]
+        public void ByTheIceSpellOnTheCampaignBoard()
+        {
+            Session s = CampaignMap();
+            MonsterR mob = GameManagerCAMPAIGN.listMonsters.Where(m => !LevelData.dataDarksLayer[m.locX, m.locY]).First();
+            mob.mobLife = 1;
+            GlobalData.IceSpell = true;
+            s.RunScript("mouse " + mob.locX * 64 + " " + mob.locY * 64, "wait 0.1", "click " + mob.locX * 64 + " " + mob.locY * 64, "wait 3", "show");
+            Assert.DoesNotContain(mob, GameManagerCAMPAIGN.listMonsters);
+            Assert.DoesNotContain("- mob_" + mob.locX + "_" + mob.locY + " [", s.Output);
+            Assert.True(GlobalData.PLAYER_GOLD > 0);
+        }
+
+        // The first official map, started as the board story starts it.
+        static Session CampaignMap()
+        {
             Session s = Play.Start();
             s.Run("wait 2.2");
             LoadLevelo.LoadOfficialCampaignToTxtAsset("Campaign1");
@@ -47,7 +68,7 @@ namespace Game.Tests
             GlobalData.isOfficial = 1;
             GlobalData.GameMode = "NORMAL";
             s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
-            ShotKills(s, GameManagerCAMPAIGN.listMonsters.Where(m => !LevelData.dataDarksLayer[m.locX, m.locY]).First());
+            return s;
         }
     }
 }
