@@ -1150,51 +1150,10 @@ public partial class GameManagerRPG : MonoBehaviour
 		LoadLevelo.LoadBoardToTxtAsset(numi);
 		GlobalData.DUNGEON_MODE = 4;
 		GlobalData.GameState = "CAMPAIGN";
-		PrepareCampaign();
+		SelectLevelManagerRPG4.PrepareCampaign();
 		if (numi == 126) GlobalData.campaignPosi = 2;
 		Application.LoadLevel("DialogRPG");
 	}
-
-	// As SelectLevelManagerRPG4.PrepareCampaign: the story's dialogs and maps from CampaignTXT.
-	void PrepareCampaign()
-    {
-         char[] delimiterChars = { '~' };
-        GlobalData.campaignDialogs[0] = string.Empty;
-        for (int i = 0; i < 10; i++)
-        {
-            GlobalData.campaignDialogs[i + 1] = string.Empty;
-            GlobalData.campaignLevels[i] = string.Empty;
-            GlobalData.campaignPosi = 1;
-            GlobalData.campaignLenght = 2;
-        }
-
-        string[] fields = GlobalData.CampaignTXT.Split(delimiterChars);
-
-        GlobalData.campaignTitle = fields[0];
-        GlobalData.campaignLenght = int.Parse(fields[1]);
-     
-        GlobalData.campaignDialogs[0] = fields[2];
-        GlobalData.campaignDialogs[10] = fields[3];
-        GlobalData.campaignLevels[0] = fields[4];
-        GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[0];
-        SaveLevel.SaveLevelToPrefs("CampaignMap1");
-        LevelData.ConvertStringToLevelArrays(GlobalData.dungeonLayersTXT, LevelData.dataTilesLayer,
-               LevelData.dataSpecialTilesLayer, LevelData.dataRandomLayer, LevelData.dataObjectsLayer);
-        int j = 0;
-        for (int i = 0; i < GlobalData.campaignLenght - 1; i++)
-        {
-            GlobalData.campaignDialogs[1 + i] = fields[5 + i + j];
-            GlobalData.campaignLevels[i + 1] = fields[6 + i + j];
-            SaveLevel.SaveLevelToPrefs("CampaignMap" + (i + 2));
-            j++;
-
-        }
-
-        if (fields.Length > 4 + GlobalData.campaignLenght + j)
-        {
-            GlobalData.campaignDialogs[GlobalData.campaignLenght] = fields[4 + GlobalData.campaignLenght + j];
-        }
-    }
 
 	void unlockAchiev(int n)
 	{

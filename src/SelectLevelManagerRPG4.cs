@@ -542,7 +542,7 @@ public class SelectLevelManagerRPG4 : MonoBehaviour
         Application.LoadLevel("DialogRPG");
 
     }
-   private void PrepareCampaign()
+   internal static void PrepareCampaign()
     {
          char[] delimiterChars = { '~' };
         GlobalData.campaignDialogs[0] = string.Empty;
