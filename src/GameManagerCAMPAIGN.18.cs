@@ -398,7 +398,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 	private void putOnFirePlayer() {
 		animatedFlame.SetActive(true);
 			// DamageFire is indexed by DUNGEON_MINIZONE-1, so minizones count from 1. Column 1 is
-			// the value shown on the burn label; column 0 is the damage dealt now.
+			// the value shown on the burn label; column 0 is the damage, which
+			// testQuadDark takes when the move ends (firstFireDamages).
 			GlobalData.isOnFire = 4;
 			effectFire.SetActive(true);
 			effectFireTxt.text = "" + LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE-1,1];
@@ -417,7 +418,6 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			flameOn = true;
 			myUI.ShowPlayerDamages(firedamages);
 			GlobalData.statTotalReceive += firedamages;
-			GlobalData.PLAYER_LIFE -= firedamages;
 			ModifLife(-firedamages, -1);
 	}
 

@@ -249,7 +249,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 		testValues(x, y);
 		GlobalData.PlayerToMove = toMoveNumbers;
 
-		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye)) {
+		// A power aimed at a lit cell where no monster stands goes on as for any other cell.
+		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye) && (GlobalData.POWER_WizardEye || GlobalData.POWER_Teleport || indexValues[0] == "MOB")) {
 			if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 			else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 			else GoActivePower(x, y);

@@ -579,28 +579,6 @@ public partial class GameManagerROGUE : MonoBehaviour {
         icoEffectMob.GetComponent<tk2dSprite>().spriteId = numberShowEffect[GameRPGData.effectDice[GameRPGData.mobDice[mobDiceChosen].dieEffect, diceFaceUp[3] - 1]];
     }
 
-    /// <summary>
-    /// Ignored while a question is pending. A click either starts the next round of a live fight or
-    /// dismisses the dice after the fight ends.
-    /// </summary>
-    void InvisibleClick()
-    {
-        if (!GlobalData.questionAsk)
-        {
-
-            if (attackResolved && cantRun && (GlobalData.MOB_LIFE > 0) && !finishingFight)
-            {
-                StartAttack(GlobalData.MOB_LOCX, GlobalData.MOB_LOCY);
-            }
-            else if (GlobalData.clickdicebar && finishingFight && inFight)
-            {
-                AudioController.Play("Slide");
-                RemoveDice();
-            }
-
-        }
-    }
-
     void ClickDismiss()
     {
         if (GlobalData.clickdicebar && finishingFight)

@@ -175,7 +175,8 @@ public partial class GameManagerROGUE : MonoBehaviour {
 		testValues(x, y);
 		GlobalData.PlayerToMove = toMoveNumbers;
 
-		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye)) {
+		// A power aimed at a lit cell where no monster stands goes on as for any other cell.
+		if (GlobalData.PowerSpell && (!dark || GlobalData.POWER_WizardEye) && (GlobalData.POWER_WizardEye || GlobalData.POWER_Teleport || indexValues[0] == "MOB")) {
 			if (GlobalData.POWER_WizardEye) ResolveWizardEye(x, y);
 			else if (GlobalData.POWER_Teleport) ResolveTeleport(x, y);
 			else GoActivePower(x, y);
@@ -319,10 +320,12 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 	/// <summary>
 	/// A carried loot pressed in the inventory panel (scene button): a piece of equipment is worn, its power
-	/// shown when charged; a scroll is read (LaunchSpell2). Potions have no handler in this board.
+	/// shown when charged; a scroll is read (LaunchSpell2). Potions have no handler in this board;
+	/// an empty slot does nothing.
 	/// </summary>
 	void UseLoot(int slot)
 	{
+		if (slot >= InventoryROGUE.Instance.loots.Count) return;
 		string[] loot = InventoryROGUE.Instance.loots[slot].Split(chArray);
 		if (loot[0] == "24") {
 			AudioController.Play("PickItem");

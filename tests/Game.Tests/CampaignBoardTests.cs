@@ -151,10 +151,36 @@ namespace Game.Tests
             s.RunScript("key Right", "wait 0.5");
             Assert.Equal(1, GlobalData.WEAKNESS_FORCE);
             Assert.True(GlobalData.PLAYER_ATTACK_TOTAL < GlobalData.PLAYER_ATTACK);
+            // The hidden trap costs its fire damage once (the poison is cured and the cells around are lit
+            // first, so the step costs and heals nothing else).
+            GlobalData.isPoisoned = false;
+            for (int i = 3; i <= 5; i++) for (int j = 1; j <= 3; j++) LevelData.dataDarksLayer[i, j] = false;
+            float life = GlobalData.PLAYER_LIFE;
             s.RunScript("key Up", "wait 0.5");
             Assert.Equal(2, GlobalData.PlayerPosY);
             Assert.Equal(4, GlobalData.isOnFire);
+            Assert.Equal(life - LevelData.DamageFire[GlobalData.DUNGEON_MINIZONE - 1, 0], GlobalData.PLAYER_LIFE);
             foreach (string sound in new[] { "MagicTrap", "NaturalTrap", "DivineTrap", "FireOn" }) Assert.Contains(sound, AudioController.Played);
+        }
+
+        // An armed class power (the warrior's shield rush) aimed at a lit cell where no monster stands:
+        // the hero walks there as to any other cell and the power stays armed.
+        [Fact]
+        public void AnArmedPowerAimedAtAnEmptyCellWalksThere()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            GlobalData.AltPower[1] = 100;
+            s.RunScript("send AltPower 2", "wait 0.2");
+            Assert.True(GlobalData.PowerSpell);
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY;
+            Assert.False(LevelData.dataDarksLayer[x + 1, y]);
+            Assert.False(LevelData.dataObjectsLayer[x + 1, y].StartsWith("MOB"));
+            s.RunScript("key Right", "wait 0.5");
+            Assert.Equal(x + 1, GlobalData.PlayerPosX);
+            Assert.True(GlobalData.PowerSpell);
         }
 
         // The pickups are taken as the hero steps on them, one key step each: book (0), chicken (1), mana

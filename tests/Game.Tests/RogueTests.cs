@@ -196,7 +196,28 @@ namespace Game.Tests
             Assert.False(Cell(mx, my).StartsWith("MOB-"));
         }
 
-        // The chest of the dice-set panel keeps the run and opens the dice screen, whose Back returns to it;
+        // Input that aims at nothing: an empty bag slot pressed does nothing, and an armed power clicked on a
+        // lit cell where no monster stands walks the hero there as to any other cell, the power still armed.
+        [Fact]
+        public void AnEmptyLootSlotDoesNothingAndAPowerOnAnEmptyCellWalksThere()
+        {
+            Session s = NewRun();
+            s.RunScript("send UseLoot 0", "wait 0.2");
+            Assert.Equal("", GlobalData.lootsInInventoryTXT);
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY, ox = -1, oy = -1;
+            for (int i = x - 2; i <= x + 2 && ox < 0; i++)
+                for (int j = y - 2; j <= y + 2 && ox < 0; j++)
+                    if (i > 0 && j > 0 && i < GlobalData.COLUMNS - 1 && j < GlobalData.ROWS - 1 && !LevelData.dataDarksLayer[i, j]
+                        && !LevelData.dataTilesLayer[i, j] && Cell(i, j) == "0-0-0-1-0-0-0-0" && Mathf.Abs(i - x) + Mathf.Abs(j - y) >= 2) { ox = i; oy = j; }
+            Assert.True(ox >= 0);
+            s.RunScript("send AltPower 2", "wait 0.2");
+            Assert.True(GlobalData.PowerSpell);
+            Click(s, ox, oy);
+            Assert.Equal(ox + " " + oy, Pos());
+            Assert.True(GlobalData.PowerSpell);
+        }
+
+                // The chest of the dice-set panel keeps the run and opens the dice screen, whose Back returns to it;
         // an NPC stepped at opens its panel (the hero stays) until it is closed.
         [Fact]
         public void TheDiceChestReturnsToTheSameRunAndAnNpcTalksInsteadOfBeingWalkedOn()
