@@ -871,7 +871,7 @@ public class CampaignEditor : MonoBehaviour
 			for (int i = 0; i < tresResult.Length - 1; i++)
 			{
 				string[] resultLevel2 = new string[10];
-				resultLevel2 = tresResult[i].Split(delimiterChars2);
+				resultLevel2 = tresResult[i].Split(delimiterChars2, 3);
 				dialogPerso1.Add(resultLevel2[0]);
 				dialogPerso2.Add(resultLevel2[1]);
 				dialogText.Add(resultLevel2[2]);

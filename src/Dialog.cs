@@ -623,10 +623,10 @@ public class Dialog : MonoBehaviour {
 		dialogPerso1.Clear();
 		dialogPerso2.Clear();
 		dialogText.Clear();
-		// Stopping at Length-1 drops the piece after the final '|'. Text holding '_' or '|' would
-		// split wrongly.
+		// Stopping at Length-1 drops the piece after the final '|'. Only the first two '_' split an
+		// entry, so the text keeps its own '_'.
 		for (int i = 0; i < ldata.Length-1; i++) {
-			ldata2 = ldata[i].Split(delimitatedata);
+			ldata2 = ldata[i].Split(delimitatedata, 3);
 			dialogPerso1.Add(ldata2[0]);
 			dialogPerso2.Add(ldata2[1]);
 			dialogText.Add(ldata2[2]);
