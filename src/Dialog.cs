@@ -281,8 +281,8 @@ public class Dialog : MonoBehaviour {
 	void GoSkip(){
 		AudioController.Play("Toggle");
 		char[] delimitate = {'|'};
-		// Skipping the final dialogue goes to the ending book when one exists. Otherwise it starts
-		// the next level, even at the end of the campaign.
+		// Skipping the final dialogue goes to the ending book when one exists, or to victory when
+		// it does not. Otherwise it starts the next level.
 		if(GlobalData.campaignPosi==GlobalData.campaignLenght && GlobalData.campaignDialogs[10]!=string.Empty){
 			bigMapScroll.SetActive(false);
 			showDialog.SetActive(false);
@@ -301,6 +301,12 @@ public class Dialog : MonoBehaviour {
 			}
 			BigText.text=end;
 			BigText2.text=end2;
+		} else if(GlobalData.campaignPosi==GlobalData.campaignLenght){
+			ResetAll();
+			TitleLoc.transform.localPosition = new Vector3(0, -80, -5);
+			AudioController.Play("Victory");
+			GameObject temp2 = Instantiate(Resources.Load("Prefabs/UI/VictoryCampaign"), questionPlace.transform.position, transform.rotation) as GameObject;
+			testReward();
 		} else {
 			StartLevel();
 		}
