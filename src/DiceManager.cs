@@ -1271,6 +1271,8 @@ private GameObject[] dataDetailsEffects = new GameObject[40];
 		
 		holderSet1.SetActive(false);
 		holderSet2.SetActive(false);
+		miniCancel1.SetActive(false);
+		miniCancel2.SetActive(false);
 		dice[2].SetActive(false);
 		dice[3].SetActive(false);
 		set1full=GlobalData.playerDiceSet[0,classSelected]!=-1;
