@@ -28,6 +28,7 @@ playerdamages += LevelData.DamageFire[GlobalData.DUNGEON_ZONE-1,1] * GlobalData.
 
 AudioController.Play("FireOff");
 animatedFlame.SetActive(false);
+force = GlobalData.isOnFire;
 GlobalData.isOnFire = 0;
 
 flameOn = false;
@@ -50,8 +51,8 @@ if(toFireDamage == -1)
 	toFireDamage = 0;
 }
 
-// This uses force rather than the stacks actually burned, so when force exceeds the remaining
-// stacks the queued amount is larger than the amount added to playerdamages.
+// force has been lowered to the stacks actually burned, so the queued amount matches the amount
+// added to playerdamages.
 toFireDamage += LevelData.DamageFire[GlobalData.DUNGEON_ZONE-1,1] * force;
 }
 else

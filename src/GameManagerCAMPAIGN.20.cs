@@ -497,6 +497,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			playerdamages += burn * GlobalData.isOnFire;
 			AudioController.Play("FireOff");
 			animatedFlame.SetActive(false);
+			force = GlobalData.isOnFire;
 			GlobalData.isOnFire = 0;
 			flameOn = false;
 			effectFire.SetActive(false);

@@ -426,6 +426,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			playerdamages += burn * GlobalData.isOnFire;
 			AudioController.Play("FireOff");
 			animatedFlame.SetActive(false);
+			force = GlobalData.isOnFire;
 			GlobalData.isOnFire = 0;
 			flameOn = false;
 			effectFire.SetActive(false);
