@@ -267,7 +267,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 							if (GlobalData.PlayerPosX == listMonsters[i].locX + colonne & GlobalData.PlayerPosY == listMonsters[i].locY + line) 
 							{
 								listMonsters[i].mobAttack = true;
-								listMonsters[i].mobRound = 0;
+								listMonsters[i].mobRound = GlobalData.NbRoundHunt;
 							} 
 							else 
 							{

@@ -770,7 +770,7 @@ public partial class GameManagerRPG : MonoBehaviour
 						if (m.locX + dx == GlobalData.PlayerPosX && m.locY + dy == GlobalData.PlayerPosY)
 						{
 							m.mobAttack = true;
-							m.mobRound = 0;
+							m.mobRound = GlobalData.NbRoundHunt;
 						}
 						else if (m.mobType < 6 || m.mobType >= 8)
 						{
