@@ -400,7 +400,6 @@ void UpdateFightDetail(int modplay, int modmob)
 	{
 		int buffFire = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL)+GlobalData.vsELEMENTS;
 		playerDetailStart.text = "^C15f2ddff"+buffFire+"^Cffffffff-"+GlobalData.MOB_DEFENSE_TOTAL+addedbounce+"=";
-		yourDamageStart+=GlobalData.vsELEMENTS;
 	}
 	playerDetailStart.Commit();
 	if(mobAdvance==0)
