@@ -89,11 +89,15 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 				case 5:
 					if (!GlobalData.PowerSpell && !GameManagerCAMPAIGN.cantRun)
 					{
+						bool reachAlreadyApplied = GlobalData.POWER_Reach;
 						GlobalData.POWER_Reach = true;
 						AudioController.Play("CastSpell");
-						// Range grows for the current class only and does not set PowerSpell, so
+						// Range grows once for the current class only and does not set PowerSpell, so
 						// it stacks with a pending targeted power.
-						LevelData.playerRange[GlobalData.PLAYER_CLASSNUM]++;
+						if (!reachAlreadyApplied)
+						{
+							LevelData.playerRange[GlobalData.PLAYER_CLASSNUM]++;
+						}
 						powerActivated.SetActive(value: true);
 					}
 					else

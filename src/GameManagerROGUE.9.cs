@@ -125,7 +125,11 @@ public partial class GameManagerROGUE : MonoBehaviour
 						break;
 				
 					case 5:
-						if ( GlobalData.PowerSpell == false && cantRun == false)
+						if (GlobalData.POWER_Reach)
+						{
+							AudioController.Play("NotGood");
+						}
+						else if ( GlobalData.PowerSpell == false && cantRun == false)
 						{
 							GlobalData.POWER_Reach = true;
 							
