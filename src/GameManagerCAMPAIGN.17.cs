@@ -390,9 +390,10 @@ void UpdateFightDetail(int modplay, int modmob)
 	int defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 	if(GlobalData.ResistPoison==true && GlobalData.MOB_TYPE==4)
 	{
-		// Poison resistance against MOB_TYPE 4 adds 20% of defence, rounded up. This changes the
-		// displayed defence only. For example, defence 10 shows as 12.
+		// Poison resistance against MOB_TYPE 4 adds 20% of defence, rounded up, to the defence
+		// shown and to the mob's hit. For example, defence 10 counts as 12.
 		defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL)+Mathf.CeilToInt((GlobalData.PLAYER_DEFENSE_TOTAL*20f)/100f);
+		hisDamageStart = GlobalData.MOB_ATTACK_TOTAL - defensePlayer+leechdamage;
 	}
 	
 	playerDetailStart.text = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL)+"-"+GlobalData.MOB_DEFENSE_TOTAL+addedbounce+"=";

@@ -348,6 +348,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
 		{
 			defMob = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
+			totalmob = GlobalData.MOB_ATTACK_TOTAL - defMob + leechdamage;
 		}	
 
 
@@ -358,7 +359,6 @@ public partial class GameManagerROGUE : MonoBehaviour
 		{ 
 			int attenim = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + GlobalData.vsELEMENTS;
 			playerDetailStart.text = "^C15f2ddff" + attenim + "^Cffffffff-" + GlobalData.MOB_DEFENSE_TOTAL + bounceText + "=";
-			totalplay += GlobalData.vsELEMENTS;
 		}
 		playerDetailStart.Commit();
 		// When mobAdvance is non-zero the mob breakdown lines are blanked, though playerdamages is

@@ -31,9 +31,10 @@ public partial class GameManagerRPG : MonoBehaviour {
 
 		int PloydefenseTXT = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4){
-			// The 20% poison-resistance bonus is added only to the displayed defense. The damage
-			// in tempDamp still uses the plain defense.
+			// The 20% poison-resistance bonus is added to the displayed defense and to the
+			// damage in tempDamp.
 			PloydefenseTXT = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
+			tempDamp = GlobalData.MOB_ATTACK_TOTAL - PloydefenseTXT + leechdamage;
 		}
 
 		playerDetailStart.text = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + "-" + GlobalData.MOB_DEFENSE_TOTAL + doTharm2 + "=";
