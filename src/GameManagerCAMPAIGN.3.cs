@@ -287,37 +287,31 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
 						// Other item types index itemsPrefabs directly.
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					else if(values[1]==29)
 					{
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					else if(values[1]==30)
 					{
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					else if(values[1]==31)
 					{
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					else if(values[1]==32)
 					{
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					else if(values[1]==33)
 					{
 						objectsLayer[i,j]=Instantiate(LevelData.itemsPrefabs[values[1]-4], transform.position, transform.rotation) as GameObject;
 						objectsLayer[i,j].transform.position = new Vector3(i * 64, j * 64, GlobalData.calcZ(i,j)+1);
-						listItems.Add(new Item(objectsLayer[i,j],i,j));
 					}
 					// Items
 					else

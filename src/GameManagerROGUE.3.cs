@@ -288,27 +288,21 @@ public partial class GameManagerROGUE : MonoBehaviour
 							// Types 28 to 33 map to itemsPrefabs entries 24 to 29.
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else if (values [1] == 29) { //NPC2
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else if (values [1] == 30) { //NPC3
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else if (values [1] == 31) { //NPC4
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else if (values [1] == 32) { //NPC5
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else if (values [1] == 33) { //TRAP
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1] - 4], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
-							listItems.Add (new Item (objectsLayer [i, k], i, k));
 						} else {
 							objectsLayer [i, k] = Instantiate (LevelData.itemsPrefabs [values [1]], transform.position, transform.rotation) as GameObject;
 							objectsLayer [i, k].transform.position = new Vector3 (i * 64, k * 64, GlobalData.calcZ (i, k) + 1f);
