@@ -1035,7 +1035,7 @@ public partial class GameManager : MonoBehaviour
 			myUI.refreshInfo();
 		}
 
-		if (Input.GetButton("LoadPoint"))
+		if (Input.GetButton("LoadPoint") && !cantHitKey)
 		{
 			LoadPoint();
 			StartCoroutine(WaitForKeyUp("LoadPoint"));

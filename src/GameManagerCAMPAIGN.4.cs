@@ -14,7 +14,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour
             this.myUI.refreshInfo();
         }
         //Global test input
-        if (Input.GetButton("LoadPoint"))
+        if (Input.GetButton("LoadPoint") && !cantHitKey)
         {
             LoadPoint();
             StartCoroutine(WaitForKeyUp("LoadPoint"));

@@ -12,8 +12,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
             myUI.refreshInfo();
         }
 
-        // GetButton is true on every held frame, and loading ignores the question and lock flags.
-        if (Input.GetButton("LoadPoint"))
+        if (Input.GetButton("LoadPoint") && !cantHitKey)
         {
             LoadPoint();
             StartCoroutine(WaitForKeyUp("LoadPoint"));
