@@ -571,7 +571,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 			}else if(!GlobalData.BonusWalls){											//If player's class is the second one and has no walls bonus
 				// Example: tile damage 5 gives ceil(1.5) = 2 as the shown damage.
 				wallDamagethis = Mathf.CeilToInt(LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] * 0.3f);	//Damages of the wall reduced more than normal
-				GlobalData.PLAYER_LIFE -= LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1]-Mathf.CeilToInt(LevelData.DamageTiles[GlobalData.DUNGEON_ZONE - 1] * 0.3f);
+				GlobalData.PLAYER_LIFE -= Mathf.CeilToInt(LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] * 0.3f);
 			}else{																		//Last damage test
 				// Integer division rounds down: tile damage 7 costs 3.
 				wallDamagethis = LevelData.DamageTiles[GlobalData.DUNGEON_MINIZONE - 1] / 2;
