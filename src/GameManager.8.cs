@@ -592,9 +592,9 @@ public partial class GameManager : MonoBehaviour {
         numberName="lifeNumber"+counterlife;
 			
 		// A negative life is flipped positive before the digits are split, because C# % and / keep
-		// the sign and would produce names such as "RedNumber-5". The red colour carries the
-		// minus.
-		life=numberColor=="Red" ? -life : life;
+		// the sign and would produce names such as "RedNumber-5". This holds for drains too. The
+		// colour carries the minus.
+		life=life<0 ? -life : life;
         
         if (type!=-1) {
 		hitPlayer = Instantiate(LevelData.playerPrefabs[3+type], player.transform.position,transform.rotation) as GameObject;

@@ -735,7 +735,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 		lifenumTile.transform.position = new Vector3 (player.transform.position.x - 8f, player.transform.position.y + 16f, -10f);
 		lifenumTile.name = "lifeNumber" + counterlife;
 		numberName = "lifeNumber" + counterlife;
-		life = (colo == "Red") ? -life : life;
+		life = (life < 0) ? -life : life;
 		int ni = life % 10;
 		int nj = life / 10 % 10;
 		int nk = life / 100 % 10;

@@ -689,10 +689,10 @@ public partial class GameManagerRPG : MonoBehaviour
         Effect1.transform.position = new Vector3((player.transform.position.x - 8), (player.transform.position.y + 16), -10);
         Effect1.name = "lifeNumber" + counterlife;
         numberName = "lifeNumber" + counterlife;
-        // The sign is flipped only for the red case, so a negative damage value becomes positive
+        // The sign is flipped for any negative value, drains included, so it becomes positive
         // before its digits are split. Digit sprites are looked up by name, and a negative digit
         // would build a name such as "RedNumber-3".
-        life = (suitcase == "Red" ? -life : life);
+        life = (life < 0 ? -life : life);
 
         // HIT this ?
         if (type != -1)
