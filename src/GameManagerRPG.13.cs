@@ -957,9 +957,9 @@ public partial class GameManagerRPG : MonoBehaviour
 		if (numi == 1)
 		{
 			string content = TextAsk1Npc3.text;
-			// The ask label must hold an integer, since int.Parse throws on anything else,
-			// including an empty string.
-			int ask = int.Parse(content);
+			// The ask label must hold an integer or be empty. An empty label counts as 0, as in
+			// FillUpNpc3.
+			int ask = content == string.Empty ? 0 : int.Parse(content);
 
 			if (ask > 0)
 			{
@@ -1011,7 +1011,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		{
 
 			string content = TextAsk2Npc3.text;
-			int ask = int.Parse(content);
+			int ask = content == string.Empty ? 0 : int.Parse(content);
 
 			if (ask > 0)
 			{
@@ -1093,7 +1093,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		if (numi == 1)
 		{
 			string content = TextAsk1Npc4.text;
-			int ask = int.Parse(content);
+			int ask = content == string.Empty ? 0 : int.Parse(content);
 
 			if (ask > 0)
 			{
@@ -1144,7 +1144,7 @@ public partial class GameManagerRPG : MonoBehaviour
 		{
 
 			string content = TextAsk2Npc4.text;
-			int ask = int.Parse(content);
+			int ask = content == string.Empty ? 0 : int.Parse(content);
 
 			if (ask > 0)
 			{
