@@ -14,7 +14,7 @@ public partial class GameManagerRPG : MonoBehaviour
             detectLocation();
             myUI.refreshInfo();
         }
-        if (Input.GetButton("LoadPoint"))
+        if (Input.GetButton("LoadPoint") && !cantHitKey)
         {
             LoadPoint();
             // Waits for the button's release.
