@@ -93,7 +93,11 @@ public partial class GameManagerRPG : MonoBehaviour
 						}
 						break;
 					case 5: //Range+1
-						if (GlobalData.PowerSpell == false && cantRun == false)
+						if (GlobalData.POWER_Reach)
+						{
+							AudioController.Play("NotGood");
+						}
+						else if (GlobalData.PowerSpell == false && cantRun == false)
 						{
 							GlobalData.POWER_Reach = true;
 							AudioController.Play("CastSpell");
