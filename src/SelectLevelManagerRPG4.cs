@@ -571,10 +571,12 @@ public class SelectLevelManagerRPG4 : MonoBehaviour
         {
             GlobalData.campaignDialogs[1 + i] = fields[5 + i + j];
             GlobalData.campaignLevels[i + 1] = fields[6 + i + j];
+            GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[i + 1];
             SaveLevel.SaveLevelToPrefs("CampaignMap" + (i + 2));
             j++;
 
         }
+        GlobalData.dungeonLayersTXT = GlobalData.campaignLevels[0];
 
         if (fields.Length > 4 + GlobalData.campaignLenght + j)
         {
