@@ -5,8 +5,8 @@ using System.Text.RegularExpressions;
 public class SignIn : MonoBehaviour {
 
     public GUISkin myGUISkin;
-    private int sizeW = Screen.width/2  - (200);
-    private int sizeH = Screen.height/2  - (200);
+    private int sizeW;
+    private int sizeH;
 
     string PlayerEmail = string.Empty;
 	string PlayerPassword = string.Empty;
@@ -26,6 +26,8 @@ public class SignIn : MonoBehaviour {
 
     void Start()
     {
+        sizeW = Screen.width/2  - (200);
+        sizeH = Screen.height/2  - (200);
         style.normal.textColor = Color.white;
     }
 
