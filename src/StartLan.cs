@@ -31,6 +31,7 @@ public class StartLan : MonoBehaviour
 	/// </summary>
 	string mAddress = GlobalData.MultiLastJoin;
 	string mMessage = string.Empty;
+	bool mJoinOnConnect = false;
 
 	/// <summary>
 	/// Cache some initial values.
@@ -100,9 +101,9 @@ public class StartLan : MonoBehaviour
 		txtAlertMulti.GetComponent<tk2dTextMesh>().color = Color.green;
 		txtAlertMulti.GetComponent<tk2dTextMesh>().Commit();
 
-		// The join request follows the connect call straight away. The channel must match the one
+		// The join request is sent once the connection is up. The channel must match the one
 		// used in the other join paths.
-		TNManager.JoinChannel(1, "Example Chat");
+		mJoinOnConnect = true;
 	}
 
 	void LaunchJoin ()
@@ -119,7 +120,7 @@ public class StartLan : MonoBehaviour
 		txtAlertMulti.GetComponent<tk2dTextMesh>().Commit();
 
 
-		TNManager.JoinChannel(1, "Example Chat");
+		mJoinOnConnect = true;
 	}
 
 	void TestConnect()
@@ -188,15 +189,18 @@ public class StartLan : MonoBehaviour
 			Debug.Log("ok");
 		}
 
-		if (GlobalData.DUNGEON_MODE == 4)
-		{
-			TNManager.JoinChannel(1, "Example Chat");
-		}
+		mJoinOnConnect = (GlobalData.DUNGEON_MODE == 4);
 
 	}
 
 
 	
+	void OnNetworkConnect (bool success, string message)
+	{
+		if (success && mJoinOnConnect) TNManager.JoinChannel(1, "Example Chat");
+		mJoinOnConnect = false;
+	}
+
 	void DrawServerList()
 	{
 
@@ -230,7 +234,7 @@ public class StartLan : MonoBehaviour
 	void GoChannel()
 	{
 		TNManager.Connect(ent.externalAddress, ent.internalAddress);
-		TNManager.JoinChannel(1, "Example Chat");
+		mJoinOnConnect = true;
 		
 	}
 

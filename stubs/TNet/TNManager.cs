@@ -1,11 +1,12 @@
 // Stand-in for TNet's TNManager (own code, written from the game's calls): the game's connection to a
-// server over TCP on 127.0.0.1. Connecting is asynchronous: the result is known from the next frame on.
-// A channel join asked for while the connection is being set up is sent once it is up; when the
-// server confirms it, the channel's level is loaded.
+// server over TCP on 127.0.0.1. Connecting is asynchronous: from the next frame on, the result goes to
+// every script's OnNetworkConnect(bool success, string message). A channel join needs the connection;
+// when the server confirms it, the channel's level is loaded.
 using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -17,8 +18,6 @@ public static class TNManager
 	static TcpClient client;
 	static Task<TcpClient> connecting;
 	static bool connected;
-	static int joinChannel;
-	static string joinLevel;
 
 	static TNManager() { Engine.Tick += Frame; }
 
@@ -64,14 +63,12 @@ public static class TNManager
 
 	public static void JoinChannel(int channelID, string levelName)
 	{
-		if (!connected && connecting == null)
+		if (!connected)
 		{
 			Debug.LogWarning("JoinChannel " + channelID + ": not connected");
 			return;
 		}
-		joinChannel = channelID;
-		joinLevel = levelName;
-		if (connected) SendJoin();
+		SendJoin(channelID, levelName);
 	}
 
 	static void Disconnect()
@@ -80,10 +77,9 @@ public static class TNManager
 		client = null;
 		connecting = null;
 		connected = false;
-		joinChannel = 0;
 	}
 
-	// Once a frame: the connect's outcome, a closed connection, a join waiting to be sent.
+	// Once a frame: the connect's outcome, a closed connection.
 	static void Frame()
 	{
 		if (connecting != null)
@@ -97,7 +93,7 @@ public static class TNManager
 				Debug.Log("Unable to connect");
 				Disconnect();
 			}
-			else if (joinChannel != 0) SendJoin();
+			Broadcast(connected, connected ? string.Empty : "Unable to connect");
 		}
 		else if (connected && client.Client.Poll(0, SelectMode.SelectRead) && client.Client.Available == 0)
 		{
@@ -106,10 +102,18 @@ public static class TNManager
 		}
 	}
 
-	static void SendJoin()
+	static void Broadcast(bool success, string message)
 	{
-		int id = joinChannel;
-		joinChannel = 0;
+		foreach (GameObject g in Engine.Objects())
+			foreach (MonoBehaviour b in g.GetComponents<MonoBehaviour>())
+			{
+				MethodInfo m = b.GetType().GetMethod("OnNetworkConnect", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (m != null) m.Invoke(b, new object[] { success, message });
+			}
+	}
+
+	static void SendJoin(int id, string levelName)
+	{
 		try
 		{
 			NetworkStream stream = client.GetStream();
@@ -124,6 +128,6 @@ public static class TNManager
 			Disconnect();
 			return;
 		}
-		Application.LoadLevel(joinLevel);
+		Application.LoadLevel(levelName);
 	}
 }
