@@ -237,6 +237,24 @@ namespace Game.Tests
             Assert.False(GlobalData.Cursed[1]);
         }
 
+        // An NPC that asks nothing for a reward (its cost left empty) gives it and leaves its panel.
+        [Fact]
+        public void AnNpcThatAsksNothingGivesItsReward()
+        {
+            Session s = OnBoard();
+            GlobalData.npc3Content = new[] { "A gift for the road.#Take it##GOLD-20#Leave it#0#EMPTY-0#NPC1" };
+            LevelData.dataObjectsLayer[6, 6] = "ITEM-30-1-0";
+            Keys(s, "Up", 3);
+            Keys(s, "Right", 5);
+            Keys(s, "Up", 2);
+            Assert.True(GameManagerRPG.Instance.Npc3.activeSelf);
+            int gold = GlobalData.PLAYER_GOLD;
+            s.Run("send RewardsNPC3 1");
+            Assert.Equal(gold + 20, GlobalData.PLAYER_GOLD);
+            Assert.False(GameManagerRPG.Instance.Npc3.activeSelf);
+            Assert.False(GlobalData.questionAsk);
+        }
+
         // The chest at (5,10) is opened: the hero enters its cell and takes its gold.
         [Fact]
         public void TheHeroOpensAChestAndTakesItsGold()

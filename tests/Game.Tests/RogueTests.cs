@@ -253,6 +253,25 @@ namespace Game.Tests
             s.RunScript("mouse " + x * 64 + " " + y * 64, "wait 0.1", "click " + x * 64 + " " + y * 64, "wait 1");
         }
 
+        // Breaking a wall by hand costs class 1 (without the wall bonus) 30 % of the zone's wall damage:
+        // 2 of 4 on the second zone. The cells around it are open, so no reveal heals.
+        [Fact]
+        public void ClassOneBreaksAWallForAThirdOfItsDamage()
+        {
+            Session s = NewRun();
+            GlobalData.PLAYER_CLASSNUM = 1;
+            GlobalData.BonusWalls = false;
+            GlobalData.DUNGEON_MINIZONE = 2;
+            int x = GlobalData.PlayerPosX, y = GlobalData.PlayerPosY + 1;
+            LevelData.dataObjectsLayer[x, y] = "0-0-0-1-0-0-0-0";
+            LevelData.dataTilesLayer[x, y] = true;
+            for (int i = x - 1; i <= x + 1; i++) for (int j = y - 1; j <= y + 1; j++) LevelData.dataDarksLayer[i, j] = false;
+            float life = GlobalData.PLAYER_LIFE;
+            Click(s, x, y);
+            Assert.False(LevelData.dataTilesLayer[x, y]);
+            Assert.Equal(life - 2, GlobalData.PLAYER_LIFE);
+        }
+
         [Fact]
         public void AClickWalksThePathToAnOpenCellButNotIntoTheDark()
         {

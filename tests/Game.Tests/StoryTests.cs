@@ -65,6 +65,13 @@ namespace Game.Tests
             Assert.Equal(1, GlobalData.officialDone);
             Assert.True(Active("ShowReward"));
             Assert.False(Active("showBook"));
+
+            // With no ending book, skipping the final dialogue leads to the victory too.
+            GlobalData.campaignDialogs[10] = "";
+            s.RunScript("load Dialog", "key Cancel");
+            Assert.Equal("Dialog", s.Scene);
+            Assert.Equal(2, GlobalData.campaignPosi);
+            Assert.Equal("Victory", AudioController.Played[AudioController.Played.Count - 1]);
         }
 
         // Official rewards come only in order: the next one is given, one that skips a campaign is not.
