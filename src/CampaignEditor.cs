@@ -343,8 +343,8 @@ public class CampaignEditor : MonoBehaviour
 			myQuestion.transform.parent = emptyQuestion.transform;
 			myQuestion.transform.localPosition = new Vector3(-200f, 0, -8);
 			myQuestion.transform.name = "INFO1";
-			GameObject lolita = GameObject.Find("ToCancel1");
-			lolita.GetComponent<tk2dButtonOriginal>().targetObject = editorM;
+			GameObject cancelButton = GameObject.Find("ToCancel1");
+			cancelButton.GetComponent<tk2dButtonOriginal>().targetObject = editorM;
 		}
 	}
 	

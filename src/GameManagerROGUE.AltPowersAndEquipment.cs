@@ -344,11 +344,11 @@ public partial class GameManagerROGUE : MonoBehaviour
 			bounceText = "^C15f2ddff" + "+" + bouncedamage;
 		}	
 		// poison resistance
-		int defMob = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
+		int defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
 		{
-			defMob = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
-			totalmob = GlobalData.MOB_ATTACK_TOTAL - defMob + leechdamage;
+			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
+			totalmob = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
 		}	
 
 
@@ -365,7 +365,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 		// still computed.
 		if(mobAdvance == 0)
 		{
-			mobDetailStart.text = GlobalData.MOB_ATTACK_TOTAL + "-" +  defMob + leechText + "="; 
+			mobDetailStart.text = GlobalData.MOB_ATTACK_TOTAL + "-" +  defensePlayer + leechText + "="; 
 			mobDetailStart.Commit();
 		}
 		else

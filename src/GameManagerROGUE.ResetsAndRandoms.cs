@@ -681,7 +681,7 @@ public partial class GameManagerROGUE : MonoBehaviour
 	{
 		bool IsAlone = false;
 		bool IsTwo = false;
-		string colo = "Green";
+		string numberColor = "Green";
 		int nID = LevelData.HealTiles [GlobalData.DUNGEON_MINIZONE - 1];
 		int ni = nID % 10;
 		int nj = nID / 10 % 10;
@@ -694,19 +694,19 @@ public partial class GameManagerROGUE : MonoBehaviour
 		multiScriptLife = lifenumTile.GetComponentsInChildren<tk2dSprite> ();
 		
 		if (IsTwo == false) {
-			int spritelife1 = multiScriptLife [3].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [3].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [3].spriteId = spritelife1;
-			int spritelife2 = multiScriptLife [2].GetSpriteIdByName (colo + "Number" + nj);
+			int spritelife2 = multiScriptLife [2].GetSpriteIdByName (numberColor + "Number" + nj);
 			multiScriptLife [2].spriteId = spritelife2;
-			int spritelife3 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + nk);
+			int spritelife3 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + nk);
 			multiScriptLife [1].spriteId = spritelife3;
 		} else if (IsAlone == false) {
-			int spritelife1 = multiScriptLife [2].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [2].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [2].spriteId = spritelife1;
-			int spritelife2 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + nj);
+			int spritelife2 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + nj);
 			multiScriptLife [1].spriteId = spritelife2;
 		} else {
-			int spritelife1 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [1].spriteId = spritelife1;
 		}
 	}
@@ -719,19 +719,19 @@ public partial class GameManagerROGUE : MonoBehaviour
 	{
 		bool IsAlone = false;
 		bool IsTwo = false;
-		string colo = (Mathf.Sign (life) == -1) ? "Red" : "Green";
+		string numberColor = (Mathf.Sign (life) == -1) ? "Red" : "Green";
 		// Type 1 overrides both the color and the prefab chosen from the sign.
-		int bip = (colo == "Red") ? 4 : 5;
+		int modelNumber = (numberColor == "Red") ? 4 : 5;
 
 		if (type == 1) {
-			colo = "Blue";
-			bip = 20;
+			numberColor = "Blue";
+			modelNumber = 20;
 		}
 		if (life == 0) return;
 
 		counterlife++;
 		GameObject lifenumTile;
-		lifenumTile = Instantiate (GameData.inBoardPrefabs [bip], player.transform.position, transform.rotation) as GameObject;
+		lifenumTile = Instantiate (GameData.inBoardPrefabs [modelNumber], player.transform.position, transform.rotation) as GameObject;
 		lifenumTile.transform.position = new Vector3 (player.transform.position.x - 8f, player.transform.position.y + 16f, -10f);
 		lifenumTile.name = "lifeNumber" + counterlife;
 		numberName = "lifeNumber" + counterlife;
@@ -749,19 +749,19 @@ public partial class GameManagerROGUE : MonoBehaviour
 		// Hundreds are checked first, so 105 still shows three digits even though its tens digit
 		// is 0. Only the lowest three digits are ever drawn.
 		if (IsTwo == false) {
-			int spritelife1 = multiScriptLife [3].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [3].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [3].spriteId = spritelife1;
-			int spritelife2 = multiScriptLife [2].GetSpriteIdByName (colo + "Number" + nj);
+			int spritelife2 = multiScriptLife [2].GetSpriteIdByName (numberColor + "Number" + nj);
 			multiScriptLife [2].spriteId = spritelife2;
-			int spritelife3 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + nk);
+			int spritelife3 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + nk);
 			multiScriptLife [1].spriteId = spritelife3;
 		} else if (IsAlone == false) {
-			int spritelife1 = multiScriptLife [2].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [2].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [2].spriteId = spritelife1;
-			int spritelife2 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + nj);
+			int spritelife2 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + nj);
 			multiScriptLife [1].spriteId = spritelife2;
 		} else {
-			int spritelife1 = multiScriptLife [1].GetSpriteIdByName (colo + "Number" + ni);
+			int spritelife1 = multiScriptLife [1].GetSpriteIdByName (numberColor + "Number" + ni);
 			multiScriptLife [1].spriteId = spritelife1;
 		}
 		// The counter cycles 1, 2, 1, so at most two names, lifeNumber1 and lifeNumber2, are in

@@ -8,9 +8,9 @@ public partial class GameManagerRPG : MonoBehaviour {
 
 		// Raw damage before modifiers. It can be zero or negative when defense is higher than
 		// attack, and nothing here clamps it.
-		int tempDamm = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
+		int yourDamageStart = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
 
-		int tempDamp = GlobalData.MOB_ATTACK_TOTAL - Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
+		int hisDamageStart = GlobalData.MOB_ATTACK_TOTAL - Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
 
 		if(reUpPlayer){
 			reUpPlayerTxt.SetActive (true);
@@ -19,31 +19,31 @@ public partial class GameManagerRPG : MonoBehaviour {
 			reUpMobTxt.SetActive (true);
 		}
 
-		string doTharm = string.Empty;
+		string addedleech = string.Empty;
 		if(leechdamage != 0){
-			doTharm = "^C15f2ddff+"+ leechdamage;
+			addedleech = "^C15f2ddff+"+ leechdamage;
 		}
 
-		string doTharm2 = string.Empty;
+		string addedbounce = string.Empty;
 		if(bouncedamage != 0){
-			doTharm2 = "^C15f2ddff+" + bouncedamage;
+			addedbounce = "^C15f2ddff+" + bouncedamage;
 		}
 
-		int PloydefenseTXT = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
+		int defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4){
 			// The 20% poison-resistance bonus is added to the displayed defense and to the
-			// damage in tempDamp.
-			PloydefenseTXT = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
-			tempDamp = GlobalData.MOB_ATTACK_TOTAL - PloydefenseTXT + leechdamage;
+			// damage in hisDamageStart.
+			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
+			hisDamageStart = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
 		}
 
-		playerDetailStart.text = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + "-" + GlobalData.MOB_DEFENSE_TOTAL + doTharm2 + "=";
+		playerDetailStart.text = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + "-" + GlobalData.MOB_DEFENSE_TOTAL + addedbounce + "=";
 
 		//	PRENDS EN COMPTE le vs ELEMENTS
 		if(GlobalData.MOB_TYPE == 1 && GlobalData.vsELEMENTS > 0){
-			int tempatkELE = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + GlobalData.vsELEMENTS;
-			playerDetailStart.text = "^C15f2ddff" + tempatkELE + "^Cffffffff-"+ GlobalData.MOB_DEFENSE_TOTAL + doTharm2 + "=";
-			tempDamm += GlobalData.vsELEMENTS;
+			int buffFire = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + GlobalData.vsELEMENTS;
+			playerDetailStart.text = "^C15f2ddff" + buffFire + "^Cffffffff-"+ GlobalData.MOB_DEFENSE_TOTAL + addedbounce + "=";
+			yourDamageStart += GlobalData.vsELEMENTS;
 
 		}
 
@@ -52,7 +52,7 @@ public partial class GameManagerRPG : MonoBehaviour {
 		// While mobAdvance is nonzero the mob's breakdown is blanked, but playerdamages is still
 		// computed below.
 		if(mobAdvance == 0){
-		mobDetailStart.text = GlobalData.MOB_ATTACK_TOTAL + "-" + PloydefenseTXT + doTharm + "=";
+		mobDetailStart.text = GlobalData.MOB_ATTACK_TOTAL + "-" + defensePlayer + addedleech + "=";
 		mobDetailStart.Commit ();
 		}else{
 			mobDetailStart.text = string.Empty;
@@ -64,15 +64,15 @@ public partial class GameManagerRPG : MonoBehaviour {
 		// Positive modifiers round up and negative ones round down, so any nonzero percentage
 		// moves the damage by at least 1 in its own direction. Example: 7 damage at +10% gives 7 +
 		// ceil(0.7) = 8, and at -10% gives 7 + floor(-0.7) = 6.
-		mobdamages = tempDamm + Mathf.CeilToInt((tempDamm * modplay / 100f));
+		mobdamages = yourDamageStart + Mathf.CeilToInt((yourDamageStart * modplay / 100f));
 		}else{	
-		mobdamages = tempDamm + Mathf.FloorToInt((tempDamm * modplay / 100f));
+		mobdamages = yourDamageStart + Mathf.FloorToInt((yourDamageStart * modplay / 100f));
 		}	
 		
 		if(modmob > 0 ){ // MOB
-		playerdamages = tempDamp + Mathf.CeilToInt((tempDamp * modmob / 100f));
+		playerdamages = hisDamageStart + Mathf.CeilToInt((hisDamageStart * modmob / 100f));
 		}else{
-		playerdamages = tempDamp + Mathf.FloorToInt((tempDamp * modmob / 100f));
+		playerdamages = hisDamageStart + Mathf.FloorToInt((hisDamageStart * modmob / 100f));
 		}
 		
 			// NEW VERSION
@@ -95,36 +95,36 @@ public partial class GameManagerRPG : MonoBehaviour {
 		
 		//	affiche le post calcul
 		
-		string doTharma;
-		string doTharmb;
+		string middleModPlay;
+		string middleModMob;
 		
 		// The sign decides the colour: negative modifiers are red and print their own minus sign,
 		// positive ones get an explicit plus, and zero adds nothing.
 		if(modplay < 0 ){
-			doTharma = "^Cd50000ff" + modplay + "%^Cfc971bff=" + mobdamages;
+			middleModPlay = "^Cd50000ff" + modplay + "%^Cfc971bff=" + mobdamages;
 		}else{
 			if(modplay > 0 ){
-				doTharma = "^C00ff00ff+" + modplay + "%^Cfc971bff=" + mobdamages;
+				middleModPlay = "^C00ff00ff+" + modplay + "%^Cfc971bff=" + mobdamages;
 			}else{
-				doTharma = string.Empty;
+				middleModPlay = string.Empty;
 			}
 		}
 		
 		if(modmob < 0 ){
-			doTharmb = "^Cd50000ff" + modmob + "%^Cfc971bff=" + playerdamages;
+			middleModMob = "^Cd50000ff" + modmob + "%^Cfc971bff=" + playerdamages;
 		}else{
 			if(modmob > 0 ){
-				doTharmb = "^C00ff00ff+" + modmob + "%^Cfc971bff=" + playerdamages;
+				middleModMob = "^C00ff00ff+" + modmob + "%^Cfc971bff=" + playerdamages;
 			}else{
-				doTharmb = string.Empty;
+				middleModMob = string.Empty;
 			}
 		}
 
-		playerDetailEnd.text = "^Cfc971bff" + tempDamm + doTharma;
+		playerDetailEnd.text = "^Cfc971bff" + yourDamageStart + middleModPlay;
 		playerDetailEnd.Commit ();
 		
 		if(mobAdvance == 0){
-		mobDetailEnd.text = "^Cfc971bff" + tempDamp + doTharmb ;
+		mobDetailEnd.text = "^Cfc971bff" + hisDamageStart + middleModMob ;
 		mobDetailEnd.Commit ();
 		}else{
 			mobDetailEnd.text = string.Empty;
