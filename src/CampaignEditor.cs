@@ -243,8 +243,7 @@ public class CampaignEditor : MonoBehaviour
 			GlobalData.reInitEditor = false;
 			LoadLevelo.LoadGameLevelToFile(GlobalData.levelToLoad);
 			char[] delimiterChars = { '$' };
-			string[] resultLevel = new string[10];
-			resultLevel = GlobalData.dungeonLayersTXT.Split(delimiterChars);
+			string[] resultLevel = GlobalData.dungeonLayersTXT.Split(delimiterChars);
 			GlobalData.DUNGEON_SIZE = int.Parse(resultLevel[2]);
 			GlobalData.DUNGEON_TYPE = int.Parse(resultLevel[3]);
 			GlobalData.DUNGEON_ZONE = int.Parse(resultLevel[8]);
@@ -859,9 +858,8 @@ public class CampaignEditor : MonoBehaviour
 			char[] delimiterChars2 = { '_' };
 			char[] delimiterChars3 = { '|' };
 			char[] delimiterChars4 = { '$' };
-			string[] resultLevel = new string[10];
 			string[] tresResult;
-			resultLevel = dialogCampaignTXT[stateSelect - 1].Split(delimiterChars4);
+			string[] resultLevel = dialogCampaignTXT[stateSelect - 1].Split(delimiterChars4);
 			dialogLoc = int.Parse(resultLevel[0]);
 			dialogScrollPosi = float.Parse(resultLevel[1]);
 			tresResult = resultLevel[2].Split(delimiterChars3);
@@ -870,8 +868,7 @@ public class CampaignEditor : MonoBehaviour
 			dialogText.Clear();
 			for (int i = 0; i < tresResult.Length - 1; i++)
 			{
-				string[] resultLevel2 = new string[10];
-				resultLevel2 = tresResult[i].Split(delimiterChars2, 3);
+				string[] resultLevel2 = tresResult[i].Split(delimiterChars2, 3);
 				dialogPerso1.Add(resultLevel2[0]);
 				dialogPerso2.Add(resultLevel2[1]);
 				dialogText.Add(resultLevel2[2]);

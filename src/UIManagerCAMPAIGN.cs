@@ -122,8 +122,8 @@ public partial class UIManagerCAMPAIGN : MonoBehaviour
 			// UpdateMobStats.
 			attackBonus = (GameManagerCAMPAIGN.listMonsters [numMob].isBoss) ? attackBonus + 2 : attackBonus;
 			defenseBonus = (GameManagerCAMPAIGN.listMonsters [numMob].isBoss) ? defenseBonus + 2 : defenseBonus;
-			// A non-boss of the dungeon's boss type in VOID mode gets +1 step and the same marker
-			// as a boss. The non-short-circuit & evaluates all three operands.
+			// A non-boss of the dungeon's boss type in VOID mode gets +1 step and the boss-type
+			// marker. The non-short-circuit & evaluates all three operands.
 			if (values [1] == GlobalData.DUNGEON_BOSSTYPE & !GameManagerCAMPAIGN.listMonsters [numMob].isBoss & GlobalData.VOID) {
 				attackBonus++;
 				defenseBonus++;
