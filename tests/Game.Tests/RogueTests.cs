@@ -256,7 +256,7 @@ namespace Game.Tests
         // Breaking a wall by hand costs class 1 (without the wall bonus) 30 % of the zone's wall damage:
         // 2 of 4 on the second zone. The cells around it are open, so no reveal heals.
         [Fact]
-        public void ClassOneBreaksAWallForAThirdOfItsDamage()
+        public void ClassOneBreaksAWallForThirtyPercentOfItsDamage()
         {
             Session s = NewRun();
             GlobalData.PLAYER_CLASSNUM = 1;
