@@ -26,11 +26,11 @@ public class CameraZoom : MonoBehaviour {
 		int stateOne = 60;
 		int stateTwo = 120;
 		
-		// Field of view by state: 1 gives 20, 0 gives 60, 2 gives 120.
-		if(zoomState == 1) {
+		// Field of view by state: 0 gives 20, 1 gives 60, 2 gives 120.
+		if(zoomState == 0) {
 			Camera.main.fieldOfView = stateZero;
 		}
-		if(zoomState == 0) {
+		if(zoomState == 1) {
 			Camera.main.fieldOfView = stateOne;
 		}
 		if(zoomState == 2) {
