@@ -173,6 +173,8 @@ public partial class GameManager : MonoBehaviour
 				// Clicking the hero's own cell applies one turn of poison and fire and then clears
 				// the pending damage total.
 				playerdamages = 0;
+
+				StartCoroutine(WaitForButtonUp());
 			}
 
 
@@ -248,7 +250,7 @@ public partial class GameManager : MonoBehaviour
 
 		/***********Zoom Keys*****************************************************************************************************/
 
-		if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) && GlobalData.zoomState == 1)
+		if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButtonDown("ZoomMinus")) && GlobalData.zoomState == 1)
 		{
 			// Zoom states run from -2 to 2, with ZoomFactor 2, 1.5, 1, 0.75, 0.5 and tile ratio
 			// 128, 96, 64, 48, 32. Each wheel notch or key press moves one state. Going from state
@@ -267,7 +269,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(32);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) && GlobalData.zoomState == 0)
+		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButtonDown("ZoomMinus")) && GlobalData.zoomState == 0)
 		{
 			TCAM.ZoomFactor = 0.75f;
 
@@ -279,7 +281,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(48);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) && GlobalData.zoomState == -1)
+		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButtonDown("ZoomMinus")) && GlobalData.zoomState == -1)
 		{
 			TCAM.ZoomFactor = 1f;
 
@@ -291,7 +293,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(64);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) && GlobalData.zoomState == -2)
+		else if ((Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButtonDown("ZoomMinus")) && GlobalData.zoomState == -2)
 		{
 			TCAM.ZoomFactor = 1.5f;
 
@@ -305,7 +307,7 @@ public partial class GameManager : MonoBehaviour
 		}
 		else
 
-		if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) && GlobalData.zoomState == 2)
+		if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButtonDown("ZoomPlus")) && GlobalData.zoomState == 2)
 		{
 			TCAM.ZoomFactor = 0.75f;
 
@@ -317,7 +319,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(48);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) && GlobalData.zoomState == 1)
+		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButtonDown("ZoomPlus")) && GlobalData.zoomState == 1)
 		{
 			TCAM.ZoomFactor = 1f;
 
@@ -329,7 +331,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(64);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) && GlobalData.zoomState == 0)
+		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButtonDown("ZoomPlus")) && GlobalData.zoomState == 0)
 		{
 			TCAM.ZoomFactor = 1.5f;
 
@@ -341,7 +343,7 @@ public partial class GameManager : MonoBehaviour
 
 			ChangeRatio(96);
 		}
-		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) && GlobalData.zoomState == -1)
+		else if ((Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButtonDown("ZoomPlus")) && GlobalData.zoomState == -1)
 		{
 			TCAM.ZoomFactor = 2f;
 

@@ -180,8 +180,8 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 			ClickCell(GlobalData.boardX, GlobalData.boardY);
 			StartCoroutine(WaitForButtonUp());
 		}
-		else if (Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButton("ZoomMinus")) Zoom(1);
-		else if (Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButton("ZoomPlus")) Zoom(-1);
+		else if (Input.GetAxis("Mouse ScrollWheel") < 0 || Input.GetButtonDown("ZoomMinus")) Zoom(1);
+		else if (Input.GetAxis("Mouse ScrollWheel") > 0 || Input.GetButtonDown("ZoomPlus")) Zoom(-1);
 		else if (Input.GetButton("PanRight") && !cantHitKey) Pan(-64, 0);
 		else if (Input.GetButton("PanLeft") && !cantHitKey) Pan(64, 0);
 		else if (Input.GetButton("PanUp") && !cantHitKey) Pan(0, -64);
