@@ -265,7 +265,6 @@ public partial class GameManagerRPG : MonoBehaviour
 
                         objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4], transform.position, transform.rotation) as GameObject;
                         objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-                        listItems.Add(new Item(objectsLayer[col, row], col, row));
                         
                     }
                     else if (values[1] == 30)
@@ -274,7 +273,6 @@ public partial class GameManagerRPG : MonoBehaviour
 
                         objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4], transform.position, transform.rotation) as GameObject;
                         objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-                        listItems.Add(new Item(objectsLayer[col, row], col, row));
                     }
                     else if (values[1] == 31)
                     {
@@ -282,7 +280,6 @@ public partial class GameManagerRPG : MonoBehaviour
 
                         objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4], transform.position, transform.rotation) as GameObject;
                         objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-                        listItems.Add(new Item(objectsLayer[col, row], col, row));
                     }
                     else if (values[1] == 32)
                     {
@@ -290,13 +287,11 @@ public partial class GameManagerRPG : MonoBehaviour
 
                         objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4], transform.position, transform.rotation) as GameObject;
                         objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-                        listItems.Add(new Item(objectsLayer[col, row], col, row));
                     }
                     else if (values[1] == 33)
                     { 
                         objectsLayer[col, row] = Instantiate(LevelData.itemsPrefabs[values[1] - 4], transform.position, transform.rotation) as GameObject;
                         objectsLayer[col, row].transform.position = new Vector3(col * 64, row * 64, GlobalData.calcZ(col, row) + 1);
-                        listItems.Add(new Item(objectsLayer[col, row], col, row));
                     }
                     else
                     {
