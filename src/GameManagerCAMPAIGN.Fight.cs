@@ -900,15 +900,19 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
         }
 		
 		// Raw damages are rebuilt here so bounce and leech are included once each, then scaled by
-		// the modifiers.
+		// the modifiers. The hero's defence follows the same rules as above.
 		int rawmobdamages = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
-        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
 		
 		int playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
 		{
 			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f/100f);
 		}
+		else if(GlobalData.MOB_TYPE == 3)
+		{
+			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+		}
+        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - playerrealdef + leechdamage;
 		
 		
 
@@ -965,7 +969,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
         // rounded up; negatives count as zero for the comparison. The reUp flags record that the
         // floor was used.
         int Rvaldef = playerdamages;
-        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
 
         if (playerdamages < 0)
             Rvaldef = 0;
@@ -979,7 +983,7 @@ public partial class GameManagerCAMPAIGN : MonoBehaviour {
 
 
         int Rvalatt = mobdamages;
-        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
 		
 		if(mobdamages < 0)
 			Rvalatt = 0;

@@ -350,6 +350,12 @@ public partial class GameManagerROGUE : MonoBehaviour
 			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
 			totalmob = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
 		}	
+		else if(GlobalData.MOB_TYPE == 3)
+		{
+			// Type 3 counts only the base defense and the equipment's, as in ResolveAttack.
+			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+			totalmob = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
+		}
 
 
 

@@ -247,15 +247,19 @@ public partial class GameManagerROGUE : MonoBehaviour {
         }
 		
 		// Raw damages are rebuilt here so bounce and leech are included once each, then scaled by
-		// the modifiers.
+		// the modifiers. The hero's defence follows the same rules as above.
 		int rawmobdamages = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
-        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
 		
 		int playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
 		{
 			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f/100f);
 		}
+		else if(GlobalData.MOB_TYPE == 3)
+		{
+			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+		}
+        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - playerrealdef + leechdamage;
 		
 		
 
@@ -312,7 +316,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
         // rounded up; negatives count as zero for the comparison. The reUp flags record that the
         // floor was used.
         int Rvaldef = playerdamages;
-        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
 
         if (playerdamages < 0)
             Rvaldef = 0;
@@ -326,7 +330,7 @@ public partial class GameManagerROGUE : MonoBehaviour {
 
 
         int Rvalatt = mobdamages;
-        test = Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL * 10f / 100f);
+        test = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL * 10f / 100f);
 		
 		if(mobdamages < 0)
 			Rvalatt = 0;

@@ -241,15 +241,19 @@ public partial class GameManagerRPG : MonoBehaviour {
         }
 		
 		// Raw damages are rebuilt here so bounce and leech are included once each, then scaled by
-		// the modifiers.
+		// the modifiers. The hero's defence follows the same rules as above.
 		int rawmobdamages = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) - GlobalData.MOB_DEFENSE_TOTAL + bouncedamage;
-        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + leechdamage;
 		
 		int playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL);
 		if(GlobalData.ResistPoison && GlobalData.MOB_TYPE == 4)
 		{
 			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f/100f);
 		}
+		else if(GlobalData.MOB_TYPE == 3)
+		{
+			playerrealdef = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+		}
+        int rawplayerdamages = (GlobalData.MOB_ATTACK_TOTAL) - playerrealdef + leechdamage;
 		
 		
 

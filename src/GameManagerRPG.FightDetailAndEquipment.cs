@@ -35,6 +35,10 @@ public partial class GameManagerRPG : MonoBehaviour {
 			// damage in hisDamageStart.
 			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL) + Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE_TOTAL * 20f / 100f);
 			hisDamageStart = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
+		}else if(GlobalData.MOB_TYPE == 3){
+			// Type 3 counts only the base defense and the equipment's, as in ResolveAttack.
+			defensePlayer = Mathf.CeilToInt(GlobalData.PLAYER_DEFENSE) + GlobalData.PLAYER_DEFENSE_BONUS_EQUIP;
+			hisDamageStart = GlobalData.MOB_ATTACK_TOTAL - defensePlayer + leechdamage;
 		}
 
 		playerDetailStart.text = Mathf.CeilToInt(GlobalData.PLAYER_ATTACK_TOTAL) + "-" + GlobalData.MOB_DEFENSE_TOTAL + addedbounce + "=";

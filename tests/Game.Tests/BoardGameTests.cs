@@ -84,6 +84,31 @@ namespace Game.Tests
             Assert.All(GameManagerRPG.listMonsters, m => Assert.Equal(-1, m.mobLife));
         }
 
+        // A type 3 monster's hit counts only the hero's own defence, not his blessings (21 - 5, not 21 - 8).
+        [Fact]
+        public void ATypeThreeMonsterHitsThroughTheDefenceBonus()
+        {
+            Session s = OnBoard();
+            s.RunScript("key Up", "wait 0.5");
+            Click(s, 2, 3);
+            s.Run("wait 1");
+            Click(s, 3, 4);
+            s.RunScript("wait 1", "key Up", "wait 0.3", "key Up", "wait 0.3");
+            GameManagerRPG.Monster mob = GameManagerRPG.listMonsters.Find(m => m.locX == 2 && m.locY == 7);
+            mob.mobType = 3;
+            mob.mobLevel = 20;
+            mob.mobLife = 5000;
+            GlobalData.PLAYER_DEFENSE_BONUS = 5;
+            Click(s, 2, 7);
+            s.Run("wait 3");
+            float life = GlobalData.PLAYER_LIFE;
+            Click(s, 2, 7);
+            s.Run("wait 3");
+            Assert.Equal(8, GlobalData.PLAYER_DEFENSE_TOTAL);
+            Assert.Equal(21, GlobalData.MOB_ATTACK_TOTAL);
+            Assert.Equal(life - 16, GlobalData.PLAYER_LIFE);
+        }
+
         [Fact]
         public void TheLoadPointKeyGoesBackToTheSavePointOrElseRestartsTheLevel()
         {

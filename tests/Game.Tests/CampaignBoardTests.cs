@@ -300,6 +300,26 @@ namespace Game.Tests
             }
         }
 
+        // A hit below a tenth of its attacker's attack is raised to that, so the hero's strong attack does
+        // not lower a mob's hit (7 - 5) to a tenth of its own.
+        [Fact]
+        public void AStrongHeroDoesNotLowerTheMobsHit()
+        {
+            Session s = Play.Start();
+            s.Run("wait 2.2");
+            StartOfficial("NORMAL");
+            s.RunScript("load Dialog", "send GoStart", "wait 1.5", "key Right", "wait 0.5");
+            MonsterR mob = Nearest();
+            mob.mobLevel = 20;
+            mob.mobLife = 5000;
+            GlobalData.PLAYER_ATTACK = 300;
+            float life = GlobalData.PLAYER_LIFE;
+            Click(s, mob.locX, mob.locY);
+            s.Run("wait 3");
+            Assert.Equal(7, GlobalData.MOB_ATTACK_TOTAL);
+            Assert.Equal(life - 2, GlobalData.PLAYER_LIFE);
+        }
+
         // At no life left the hero dies (tomb, death panel); the load point restarts from the map's checkpoint.
         [Fact]
         public void DeadHeroGetsTheDeathPanelAndTheLoadPointBringsTheMapBack()

@@ -72,6 +72,23 @@ namespace Game.Tests
             GlobalData.PLAYER_LIFE = 5000;
         }
 
+        // The nearest mob made a strong one that a round does not kill, the hero next to it with the given
+        // attack; one step into it is one round. The life the hero lost.
+        static float OneRound(Session s, int attack)
+        {
+            Strong();
+            GlobalData.PLAYER_ATTACK = attack;
+            MonsterR mob = Nearest(false);
+            mob.mobLevel = 20;
+            mob.mobLife = 5000;
+            int x = mob.locX - 1, y = mob.locY;
+            if (LevelData.dataTilesLayer[x, y] || Cell(x, y).StartsWith("MOB")) { x = mob.locX; y = mob.locY - 1; }
+            WalkTo(s, x, y);
+            float life = GlobalData.PLAYER_LIFE;
+            s.RunScript("key " + (mob.locX > x ? "Right" : "Up"), "wait 3");
+            return life - GlobalData.PLAYER_LIFE;
+        }
+
         [Fact]
         public void ANewRunIsNamedFightsWithDiceTakesLootAndGoesOnInTheNextSession()
         {
@@ -270,6 +287,32 @@ namespace Game.Tests
             Click(s, x, y);
             Assert.False(LevelData.dataTilesLayer[x, y]);
             Assert.Equal(life - 2, GlobalData.PLAYER_LIFE);
+        }
+
+        // A hit below a tenth of its attacker's attack is raised to that. The hero's strong attack does not
+        // lower the mob's hit (18 - 5, +20 % by its die, is 16); poison resistance (defence 15 + 3 against
+        // 18) does not take it below 2; a type 3 mob counts only the hero's own defence (18 - 12, +20 %).
+        [Fact]
+        public void AHitIsRaisedToATenthOfItsAttackersAttack()
+        {
+            Session s = NewRun();
+            Assert.Equal(16, OneRound(s, 300));
+            Assert.False(Engine.Objects().First(g => g.name == "reUpMobTxt").activeSelf);
+
+            s = NewRun();
+            Nearest(false).mobType = 4;
+            GlobalData.ResistPoison = true;
+            GlobalData.PLAYER_DEFENSE = 12;
+            float lost = OneRound(s, 10);
+            Assert.Equal(Mathf.CeilToInt(GlobalData.MOB_ATTACK_TOTAL / 10f), lost);
+            Assert.True(Engine.Objects().First(g => g.name == "reUpMobTxt").activeSelf);
+
+            s = NewRun();
+            Nearest(false).mobType = 3;
+            GlobalData.PLAYER_DEFENSE = 12;
+            GlobalData.PLAYER_DEFENSE_BONUS = 5;
+            Assert.Equal(8, OneRound(s, 10));
+            Assert.Equal(18, GlobalData.PLAYER_DEFENSE_TOTAL);
         }
 
         [Fact]
